@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+
+namespace NORDEREN.Perseo2.PerseoGui
+{
+    public class FormEditSlideshow : Form
+    {
+        private IContainer components;
+        private Button buttonOK;
+        private Button buttonCancel;
+        private ListView listView;
+        private ImageList imageList;
+        private GroupBox groupBox;
+        private Button buttonUp;
+        private Button buttonDown;
+        private Button buttonRemove;
+        private Button buttonAdd;
+        private ToolTip toolTip1;
+        private ToolTip toolTip2;
+        private ToolTip toolTip3;
+
+        public List<string> Imagenes { get; set; }
+
+        public FormEditSlideshow()
+        {
+            InitializeComponent();
+            InitializeListView();
+        }
+
+        private void InitializeListView()
+        {
+            // Runs after InitializeComponent, so these settings override the designer's header
+            // style.
+            listView.View = View.Details;
+            listView.FullRowSelect = true;
+            listView.GridLines = true;
+            listView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+            ColumnHeader columnHeader1 = new ColumnHeader();
+            columnHeader1.Text = Properties.Resources.File;
+            listView.Columns.Add(columnHeader1);
+            ColumnHeader columnHeader2 = new ColumnHeader();
+            listView.OwnerDraw = true;
+            listView.DrawColumnHeader += delegate (object sender, DrawListViewColumnHeaderEventArgs e)
+            {
+                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control), e.Bounds);
+                e.DrawText();
+            };
+            listView.DrawItem += delegate (object sender, DrawListViewItemEventArgs e)
+            {
+                // Only the header is custom drawn, and items keep default drawing.
+                e.DrawDefault = true;
+            };
+            // The only column spans the client width.
+            listView.Columns[0].Width = listView.ClientSize.Width;
+        }
+
+        private void FormEditSlideshow_Load(object sender, EventArgs e)
+        {
+            // A caller may leave this unset, and the add, remove and move handlers assume a list.
+            if (Imagenes == null)
+            {
+                Imagenes = new List<string>();
+            }
+            // Thumbnails are added in the same order as items, so the counter equals each item's
+            // image index.
+            int num = 0;
+            foreach (string imagene in Imagenes)
+            {
+                if (File.Exists(imagene))
+                {
+                    imageList.Images.Add(FixedSize(Image.FromFile(imagene), 128, 128));
+                }
+                else
+                {
+                    imageList.Images.Add(FixedSize(Properties.Resources._404, 128, 128));
+                }
+                ListViewItem listViewItem = new ListViewItem();
+                listViewItem.ImageIndex = num;
+                listViewItem.Text = imagene;
+                listView.Items.Add(listViewItem);
+                num++;
+            }
+            toolTip1.SetToolTip(buttonUp, Properties.Resources.ToolTipGoUp);
+            toolTip2.SetToolTip(buttonDown, Properties.Resources.ToolTipGoDown);
+            toolTip3.SetToolTip(buttonRemove, Properties.Resources.ToolTipRemove);
+        }
+
+        private void listView_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Everything is disabled first, then re-enabled by position. A single item enables
+            // only Remove.
+            buttonUp.Enabled = (buttonDown.Enabled = (buttonRemove.Enabled = false));
+            if (listView.SelectedIndices.Count != 0)
+            {
+                int num = listView.SelectedIndices[0];
+                buttonRemove.Enabled = true;
+                if (num != 0)
+                {
+                    buttonUp.Enabled = true;
+                }
+                if (num != listView.Items.Count - 1)
+                {
+                    buttonDown.Enabled = true;
+                }
+            }
+        }
+
+        private void buttonAdd_Click(object sender, EventArgs e)
+        {
+            string filter = Properties.Resources.FiltroImagenes + " |*.jpg;*.jpeg;*.gif;*.png;*.bmp";
+            string title = Properties.Resources.FiltroImagenesMsg;
+            string str1 = Properties.Settings.Default.LastDirImg;
+            // Falls back to My Pictures when the remembered folder no longer exists.
+            str1 = (Directory.Exists(str1) ? str1 : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
+            OpenFileDialog openFileDialog = new OpenFileDialog
+            {
+                Filter = filter,
+                InitialDirectory = str1,
+                Title = title,
+                Multiselect = true,
+            };
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                foreach (string fileNameToAdd in openFileDialog.FileNames)
+                {
+                    string str2 = fileNameToAdd;
+                    Imagenes.Add(str2);
+                    AddImageToList(str2);
+                }
+                // FileName is the first selected file. All files picked in one dialog share its
+                // folder.
+                Properties.Settings.Default.LastDirImg = Path.GetDirectoryName(openFileDialog.FileName);
+            }
+        }
+
+        private void buttonRemove_Click(object sender, EventArgs e)
+        {
+            if (listView.SelectedIndices.Count == 0)
+            {
+                return;
+            }
+            // Removal does not change the selection, so both reads return the same index.
+            Imagenes.RemoveAt(listView.SelectedIndices[0]);
+            RemoveImageFromList(listView.SelectedIndices[0]);
+        }
+
+        private void buttonUp_Click(object sender, EventArgs e)
+        {
+            if (listView.SelectedIndices.Count == 0)
+            {
+                return;
+            }
+            // Swaps the selected picture with the one above by moving the upper one below it. For
+            // [a,b,c] with c selected (2), b is removed and reinserted at 2, giving [a,c,b].
+            // Imagenes and the list view must keep the same order, because both are indexed by the
+            // selected position.
+            int num = listView.SelectedIndices[0];
+            if (num != 0)
+            {
+                string item = Imagenes[num - 1];
+                Imagenes.RemoveAt(num - 1);
+                Imagenes.Insert(num, item);
+                MoveUpImageInList(num);
+            }
+        }
+
+        private void buttonDown_Click(object sender, EventArgs e)
+        {
+            if (listView.SelectedIndices.Count == 0)
+            {
+                return;
+            }
+            // Swaps the selected picture with the one below by moving the lower one above it. For
+            // [a,b,c] with a selected (0), b is reinserted at 0, giving [b,a,c].
+            int num = listView.SelectedIndices[0];
+            if (num != listView.Items.Count - 1)
+            {
+                string item = Imagenes[num + 1];
+                Imagenes.RemoveAt(num + 1);
+                Imagenes.Insert(num, item);
+                MoveDownImageInList(num);
+            }
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            base.DialogResult = DialogResult.Cancel;
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            base.DialogResult = DialogResult.OK;
+        }
+
+        private void AddImageToList(string filename)
+        {
+            // Read before Add, because Add appends at position Count. Thumbnails are never removed
+            // from imageList, so each item keeps a valid ImageIndex after removals and moves.
+            int imageIndex = imageList.Images.Count;
+            if (File.Exists(filename))
+            {
+                imageList.Images.Add(FixedSize(Image.FromFile(filename), 128, 128));
+            }
+            else
+            {
+                imageList.Images.Add(FixedSize(Properties.Resources._404, 128, 128));
+            }
+            ListViewItem listViewItem = new ListViewItem();
+            listViewItem.ImageIndex = imageIndex;
+            listViewItem.Text = filename;
+            listView.Items.Add(listViewItem);
+        }
+
+        private void RemoveImageFromList(int index)
+        {
+            listView.Items.RemoveAt(index);
+        }
+
+        private void MoveDownImageInList(int index)
+        {
+            listView.EnsureVisible(index);
+            ListViewItem value = listView.Items[index + 1];
+            listView.Items.RemoveAt(index + 1);
+            listView.Items.Insert(index, value);
+            listView.SelectedIndices.Clear();
+            listView.SelectedIndices.Add(index + 1);
+            listView.Select();
+        }
+
+        private void MoveUpImageInList(int index)
+        {
+            listView.EnsureVisible(index - 1);
+            // Selection moves to index - 1 so it follows the picture that went up, and Select
+            // keeps focus on the list for repeated moves.
+            ListViewItem value = listView.Items[index - 1];
+            listView.Items.RemoveAt(index - 1);
+            listView.Items.Insert(index, value);
+            listView.SelectedIndices.Clear();
+            listView.SelectedIndices.Add(index - 1);
+            listView.Select();
+        }
+
+        /// <summary>
+        /// Scales to fit Width x Height, keeps the aspect ratio and centres the result on white.
+        /// For 256x128 into 128x128 the scale is 0.5, so the image is drawn as 128x64 at y = 32.
+        /// </summary>
+        private static Image FixedSize(Image imgPhoto, int Width, int Height)
+        {
+            int width = imgPhoto.Width;
+            int height = imgPhoto.Height;
+            int x = 0;
+            int y = 0;
+            int num = 0;
+            int num2 = 0;
+            float num3 = 0f;
+            float num4 = 0f;
+            float num5 = 0f;
+            num4 = (float)Width / (float)width;
+            num5 = (float)Height / (float)height;
+            // The smaller ratio wins so both sides fit, and only the axis with spare room gets an
+            // offset.
+            if (num5 < num4)
+            {
+                num3 = num5;
+                num = Convert.ToInt16((Width - width * num3) / 2f);
+            }
+            else
+            {
+                num3 = num4;
+                num2 = Convert.ToInt16((Height - height * num3) / 2f);
+            }
+            int width2 = (int)((float)width * num3);
+            int height2 = (int)((float)height * num3);
+            Bitmap bitmap = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            bitmap.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+            Graphics graphics = Graphics.FromImage(bitmap);
+            graphics.Clear(Color.White);
+            graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+            graphics.DrawImage(imgPhoto, new Rectangle(num, num2, width2, height2), new Rectangle(x, y, width, height), GraphicsUnit.Pixel);
+            graphics.Dispose();
+            return bitmap;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        // Designer-generated method
+        private void InitializeComponent()
+        {
+            components = new Container();
+            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(FormEditSlideshow));
+            buttonOK = new Button();
+            buttonCancel = new Button();
+            listView = new ListView();
+            imageList = new ImageList(components);
+            groupBox = new GroupBox();
+            buttonUp = new Button();
+            buttonDown = new Button();
+            buttonRemove = new Button();
+            buttonAdd = new Button();
+            toolTip1 = new ToolTip(components);
+            toolTip2 = new ToolTip(components);
+            toolTip3 = new ToolTip(components);
+            groupBox.SuspendLayout();
+            SuspendLayout();
+            componentResourceManager.ApplyResources(buttonOK, "buttonOK");
+            buttonOK.Name = "buttonOK";
+            buttonOK.UseVisualStyleBackColor = true;
+            buttonOK.Click += buttonOK_Click;
+            componentResourceManager.ApplyResources(buttonCancel, "buttonCancel");
+            buttonCancel.DialogResult = DialogResult.Cancel;
+            buttonCancel.Name = "buttonCancel";
+            buttonCancel.UseVisualStyleBackColor = true;
+            buttonCancel.Click += buttonCancel_Click;
+            componentResourceManager.ApplyResources(listView, "listView");
+            listView.HeaderStyle = ColumnHeaderStyle.None;
+            listView.HideSelection = false;
+            listView.LargeImageList = imageList;
+            listView.Name = "listView";
+            listView.SmallImageList = imageList;
+            listView.UseCompatibleStateImageBehavior = false;
+            listView.View = View.Details;
+            listView.SelectedIndexChanged += listView_SelectedIndexChanged;
+            imageList.ColorDepth = ColorDepth.Depth32Bit;
+            componentResourceManager.ApplyResources(imageList, "imageList");
+            imageList.TransparentColor = Color.Transparent;
+            componentResourceManager.ApplyResources(groupBox, "groupBox");
+            groupBox.Controls.Add(buttonUp);
+            groupBox.Controls.Add(buttonDown);
+            groupBox.Controls.Add(buttonRemove);
+            groupBox.Controls.Add(buttonAdd);
+            groupBox.Controls.Add(listView);
+            groupBox.Name = "groupBox";
+            groupBox.TabStop = false;
+            componentResourceManager.ApplyResources(buttonUp, "buttonUp");
+            buttonUp.Name = "buttonUp";
+            buttonUp.UseVisualStyleBackColor = true;
+            buttonUp.Click += buttonUp_Click;
+            componentResourceManager.ApplyResources(buttonDown, "buttonDown");
+            buttonDown.Name = "buttonDown";
+            buttonDown.UseVisualStyleBackColor = true;
+            buttonDown.Click += buttonDown_Click;
+            componentResourceManager.ApplyResources(buttonRemove, "buttonRemove");
+            buttonRemove.Name = "buttonRemove";
+            buttonRemove.UseVisualStyleBackColor = true;
+            buttonRemove.Click += buttonRemove_Click;
+            componentResourceManager.ApplyResources(buttonAdd, "buttonAdd");
+            buttonAdd.Name = "buttonAdd";
+            buttonAdd.UseVisualStyleBackColor = true;
+            buttonAdd.Click += buttonAdd_Click;
+            componentResourceManager.ApplyResources(this, "$this");
+            AutoScaleMode = AutoScaleMode.Dpi;
+            Controls.Add(groupBox);
+            Controls.Add(buttonOK);
+            Controls.Add(buttonCancel);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "FormEditSlideshow";
+            ShowIcon = false;
+            Load += FormEditSlideshow_Load;
+            groupBox.ResumeLayout(false);
+            ResumeLayout(false);
+        }
+    }
+}

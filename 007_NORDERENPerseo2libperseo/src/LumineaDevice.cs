@@ -1,0 +1,668 @@
+namespace NORDEREN.Perseo2.libperseo
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Net;
+    using System.Net.Sockets;
+    using System.Text;
+
+    /// <summary>
+    /// One physical product together with the Device entries it exposes. The padded marker strings
+    /// in Device.Name tell its light and effect entries apart.
+    /// </summary>
+    public class LumineaDevice
+    {
+        /// <summary>
+        /// The surrounding spaces are part of each marker; the Contains checks in this class depend
+        /// on matching them exactly.
+        /// </summary>
+        private static string DMX_light = " DMX_light ";
+        private static string DMX_effects = " DMX_effects ";
+        private static string UDP_light = " UDP_light ";
+        private static string UDP_effects = " UDP_effects ";
+        private static string RF = " RF ";
+        private static Random rd = new Random();
+        private int _baseDmx;
+        private List<string> _ips;
+        public ConfigMode configMode;
+        public LumineaType tipo;
+
+        public static string getEffectName(Effect effect)
+        {
+            switch (effect)
+            {
+                case Effect.Toogle_burbujas:
+                    return Properties.Resource.effect_ToogleBurbujas;
+
+                case Effect.Flopeo:
+                    return Properties.Resource.effect_flopeo;
+
+                case Effect.On:
+                    return Properties.Resource.effect_on;
+
+                case Effect.Off:
+                    return Properties.Resource.effect_off;
+
+                case Effect.una_flopa:
+                    return Properties.Resource.effect_flopa;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Initialised here so that the BaseDmx and Ips setters, which the constructor calls, have
+        /// a list to walk.
+        /// </summary>
+        public List<Device> familyDevices { get; set; } = new List<Device>();
+
+        public LumineaDevice(string name, RangoRF rango, int baseDMX, bool hasBubbles, LumineaType lumineaType, List<string> ips)
+        {
+            this.Id = GetRandomID();
+            this.Name = name;
+            this.Rango = rango;
+            this.hasBubbles = hasBubbles;
+            this.BaseDmx = baseDMX;
+            this.tipo = lumineaType;
+            this.familyDevices = new List<Device>();
+            this.noTodos = false;
+            this.noTodos = false;
+            this.Ips = ips;
+        }
+
+        public LumineaDevice()
+        {
+            this.Id = GetRandomID();
+            this.Name = Properties.Resource.typeGeneric;
+            this.familyDevices = new List<Device>();
+            this.tipo = LumineaType.Luminea;
+            this.noTodos = false;
+        }
+
+        public static string GetRandomID()
+        {
+            return (DateTime.UtcNow.ToString("MMddyyyyHHssmm") + GetRandomString());
+        }
+
+        public static string GetRandomString()
+        {
+            string str = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789";
+            int length = 4;
+            char[] chArray = new char[length];
+            for (int i = 0; i < length; i++)
+            {
+                chArray[i] = str[rd.Next(0, str.Length)];
+            }
+            return new string(chArray);
+        }
+
+        /// <summary>
+        /// Returns an empty Device, never null, when no light entry exists, for example before
+        /// createFamilyDevices has run.
+        /// </summary>
+        public Device getLightingDevice()
+        {
+            foreach (Device device in this.familyDevices)
+            {
+                // The match is exact on the marker, which fits light entries because their Name is
+                // the bare marker, while effect entries prepend the device name.
+                if ((device.Name == DMX_light) || (device.Name == UDP_light))
+                {
+                    return device;
+                }
+            }
+            return new Device();
+        }
+
+        /// <summary>
+        /// Only bubble-capable devices react. effect must equal one of the localised effect
+        /// resource strings; any other text sends DMX nothing and sends an empty CMD over Wi-Fi.
+        /// </summary>
+        public void SendEffect(string effect)
+        {
+            if (this.hasBubbles)
+            {
+                if (this.configMode == ConfigMode.DMX)
+                {
+                    if (effect == Properties.Resource.effect_off)
+                    {
+                        DMX.Effect(this.BaseDmx, 0);
+                    }
+                    else if (effect == Properties.Resource.effect_on)
+                    {
+                        DMX.Effect(this.BaseDmx, 1);
+                    }
+                    else if (effect == Properties.Resource.effect_flopa)
+                    {
+                        DMX.Effect(this.BaseDmx, 2);
+                    }
+                    else if (effect == Properties.Resource.effect_flopeo)
+                    {
+                        DMX.Effect(this.BaseDmx, 3);
+                    }
+                    else if (effect == Properties.Resource.effect_ToogleBurbujas)
+                    {
+                        DMX.Effect(this.BaseDmx, 4);
+                    }
+                }
+                else if (this.configMode == ConfigMode.WIFI)
+                {
+                    string cmd = "";
+                    if (effect == Properties.Resource.effect_off)
+                    {
+                        cmd = "09";
+                    }
+                    else if (effect == Properties.Resource.effect_on)
+                    {
+                        cmd = "0A";
+                    }
+                    else if (effect == Properties.Resource.effect_flopa)
+                    {
+                        cmd = "0C";
+                    }
+                    else if (effect == Properties.Resource.effect_flopeo)
+                    {
+                        cmd = "0B";
+                    }
+                    else if (effect == Properties.Resource.effect_ToogleBurbujas)
+                    {
+                        cmd = "08";
+                    }
+                    // Each datagram is "FFFF/CMD=" plus the two-character code and CRLF, sent to
+                    // port 0x15b3 (5555) on every configured address.
+                    byte[] datagram = Encoding.ASCII.GetBytes("FFFF/CMD=" + cmd + "\r\n");
+                    foreach (string ip in this.Ips)
+                    {
+                        UdpClient client = new UdpClient();
+                        IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip), 0x15b3);
+                        client.Connect(endPoint);
+                        client.SendAsync(datagram, datagram.Length);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Looks up the RF entry whose effect name equals the argument. It returns 0 when there is
+        /// none, so 0 cannot be told apart from a missing code.
+        /// </summary>
+        public int GetIREffectCode(string effect)
+        {
+            Device device = this.familyDevices.Find(d =>
+            (((d.Name.Contains(RF) && (d.Extra is string)) && (d.Extra.ToString() == effect)))
+           );
+            if (device != null)
+            {
+                return device.Code;
+            }
+            return 0;
+        }
+
+        public List<Device> getFamilyEffectsDevices()
+        {
+            List<Device> list = new List<Device>();
+            foreach (Device device in this.familyDevices)
+            {
+                if (((device.Name.Contains(RF) || device.Name.Contains(UDP_effects)) || device.Name.Contains(DMX_effects)))
+                {
+                    list.Add(device);
+                }
+            }
+            return list;
+        }
+
+        public void SetName(string name)
+        {
+            this.Name = name;
+        }
+
+        public string GetName()
+        {
+            return this.Name;
+        }
+
+        public string getMode()
+        {
+            switch (this.configMode)
+            {
+                case ConfigMode.DMX_RF:
+                    return Properties.Resource.modeRF_DMX;
+
+                case ConfigMode.DMX:
+                    return Properties.Resource.modeDMX;
+            }
+            return Properties.Resource.modeWIFi;
+        }
+
+        /// <summary>
+        /// Rebuilds all entries from scratch for the given mode, so any entry edited earlier is
+        /// lost. It must run after BaseDmx, Ips and Rango are set, because their values are copied
+        /// in here.
+        /// </summary>
+        public void createFamilyDevices(ConfigMode mode)
+        {
+            this.familyDevices.Clear();
+            this.configMode = mode;
+            switch (mode)
+            {
+                case ConfigMode.DMX_RF:
+                case ConfigMode.DMX:
+                {
+                    Device device;
+                    device = new Device {
+                        ID = this.Id,
+                        Name = DMX_light,
+                        Code = this.BaseDmx,
+                        Extra = new List<string> { "70", "R", "G", "B", "-1", "-1", "-1", "-1" }
+                    };
+                    this.familyDevices.Add(device);
+                    break;
+                }
+                case ConfigMode.WIFI:
+                {
+                    Device item = new Device {
+                        ID = this.Id,
+                        Name = UDP_light,
+                        Code = -2,
+                        Extra = this.Ips
+                    };
+                    this.familyDevices.Add(item);
+                    break;
+                }
+            }
+            if (this.hasBubbles)
+            {
+                switch (mode)
+                {
+                    case ConfigMode.DMX_RF:
+                        // Each range uses its own set of RF codes, and within each effect the code
+                        // drops by one from A to C. For example, the off code is 0x49 in A, 0x48
+                        // in B, 0x47 in C, and 70 in ABC.
+                        switch (this.Rango)
+                        {
+                            case RangoRF.A:
+                            {
+                                Device device2 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_ToogleBurbujas,
+                                    Code = 0x2b
+                                };
+                                this.familyDevices.Add(device2);
+                                Device device4 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_off,
+                                    Code = 0x49
+                                };
+                                this.familyDevices.Add(device4);
+                                Device device5 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_on,
+                                    Code = 0x59
+                                };
+                                this.familyDevices.Add(device5);
+                                Device device6 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopeo,
+                                    Code = 0x60
+                                };
+                                this.familyDevices.Add(device6);
+                                Device device7 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopa,
+                                    Code = 0x70
+                                };
+                                this.familyDevices.Add(device7);
+                                break;
+                            }
+                            case RangoRF.B:
+                            {
+                                Device device8 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_ToogleBurbujas,
+                                    Code = 0x2a
+                                };
+                                this.familyDevices.Add(device8);
+                                Device device9 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_off,
+                                    Code = 0x48
+                                };
+                                this.familyDevices.Add(device9);
+                                Device device10 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_on,
+                                    Code = 0x58
+                                };
+                                this.familyDevices.Add(device10);
+                                Device device11 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopeo,
+                                    Code = 0x5f
+                                };
+                                this.familyDevices.Add(device11);
+                                Device device12 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopa,
+                                    Code = 0x6f
+                                };
+                                this.familyDevices.Add(device12);
+                                break;
+                            }
+                            case RangoRF.C:
+                            {
+                                Device device13 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_ToogleBurbujas,
+                                    Code = 0x29
+                                };
+                                this.familyDevices.Add(device13);
+                                Device device14 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_off,
+                                    Code = 0x47
+                                };
+                                this.familyDevices.Add(device14);
+                                Device device15 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_on,
+                                    Code = 0x57
+                                };
+                                this.familyDevices.Add(device15);
+                                Device device16 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopeo,
+                                    Code = 0x5e
+                                };
+                                this.familyDevices.Add(device16);
+                                Device device17 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopa,
+                                    Code = 110
+                                };
+                                this.familyDevices.Add(device17);
+                                break;
+                            }
+                            case RangoRF.ABC:
+                            {
+                                Device device18 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_ToogleBurbujas,
+                                    Code = 40
+                                };
+                                this.familyDevices.Add(device18);
+                                Device device19 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_off,
+                                    Code = 70
+                                };
+                                this.familyDevices.Add(device19);
+                                Device device20 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_on,
+                                    Code = 0x56
+                                };
+                                this.familyDevices.Add(device20);
+                                Device device21 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopeo,
+                                    Code = 0x5d
+                                };
+                                this.familyDevices.Add(device21);
+                                Device device22 = new Device {
+                                    Name = RF,
+                                    Extra = Properties.Resource.effect_flopa,
+                                    Code = 0x6d
+                                };
+                                this.familyDevices.Add(device22);
+                                break;
+                            }
+                        }
+                        break;
+
+                    case ConfigMode.DMX:
+                    {
+                        // The numbers used here in DMX and Wi-Fi modes follow the Effect enum
+                        // values (off 1, on 2, flopeo 3, flopa 4, toggle 0), not the values
+                        // SendEffect writes to DMX.
+                        Device device23 = new Device();
+                        device23.ID = this.Id;
+                        device23.Name = this.Name + DMX_effects;
+                        device23.Extra = Properties.Resource.effect_off;
+                        device23.Code = 1;
+                        this.familyDevices.Add(device23);
+                        Device device24 = new Device();
+                        device24.ID = this.Id;
+                        device24.Name = this.Name + DMX_effects;
+                        device24.Extra = Properties.Resource.effect_on;
+                        device24.Code = 2;
+                        this.familyDevices.Add(device24);
+                        Device device25 = new Device();
+                        device25.ID = this.Id;
+                        device25.Name = this.Name + DMX_effects;
+                        device25.Extra = Properties.Resource.effect_flopa;
+                        device25.Code = 4;
+                        this.familyDevices.Add(device25);
+                        Device device26 = new Device();
+                        device26.ID = this.Id;
+                        device26.Name = this.Name + DMX_effects;
+                        device26.Extra = Properties.Resource.effect_flopeo;
+                        device26.Code = 3;
+                        this.familyDevices.Add(device26);
+                        Device device27 = new Device();
+                        device27.ID = this.Id;
+                        device27.Name = this.Name + DMX_effects;
+                        device27.Extra = Properties.Resource.effect_ToogleBurbujas;
+                        device27.Code = 0;
+                        this.familyDevices.Add(device27);
+                        break;
+                    }
+                    case ConfigMode.WIFI:
+                    {
+                        Device device28 = new Device();
+                        device28.ID = this.Id;
+                        device28.Name = this.Name + UDP_effects;
+                        device28.Extra = Properties.Resource.effect_off;
+                        device28.Code = 1;
+                        this.familyDevices.Add(device28);
+                        Device device29 = new Device();
+                        device29.ID = this.Id;
+                        device29.Name = this.Name + UDP_effects;
+                        device29.Extra = Properties.Resource.effect_on;
+                        device29.Code = 2;
+                        this.familyDevices.Add(device29);
+                        Device device30 = new Device();
+                        device30.ID = this.Id;
+                        device30.Name = this.Name + UDP_effects;
+                        device30.Extra = Properties.Resource.effect_flopa;
+                        device30.Code = 4;
+                        this.familyDevices.Add(device30);
+                        Device device31 = new Device();
+                        device31.ID = this.Id;
+                        device31.Name = this.Name + UDP_effects;
+                        device31.Extra = Properties.Resource.effect_flopeo;
+                        device31.Code = 3;
+                        this.familyDevices.Add(device31);
+                        Device device32 = new Device();
+                        device32.ID = this.Id;
+                        device32.Name = this.Name + UDP_effects;
+                        device32.Extra = Properties.Resource.effect_ToogleBurbujas;
+                        device32.Code = 0;
+                        this.familyDevices.Add(device32);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each factory fixes the default range, base DMX address and network address for its type.
+        /// Only the tube has bubbles. The tube takes its name from the lamp resource.
+        /// </summary>
+        public static LumineaDevice newTube()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.110");
+            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.A, 0x7f, true, LumineaType.Tube, list);
+        }
+
+        public static LumineaDevice newFibreOptics()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.120");
+            return new LumineaDevice(Properties.Resource.typeFibreOptics, RangoRF.B, 0xc0, false, LumineaType.FibreOptics, list);
+        }
+
+        public static LumineaDevice newLamp()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.150");
+            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.C, 0x140, false, LumineaType.Lamp, list);
+        }
+
+        public static LumineaDevice newPlanet()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.170");
+            return new LumineaDevice(Properties.Resource.typePlanet, RangoRF.C, 0xff, false, LumineaType.Planet, list);
+        }
+
+        public static LumineaDevice newCarpet()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.190");
+            return new LumineaDevice(Properties.Resource.typeCarpet, RangoRF.C, 400, false, LumineaType.Carpet, list);
+        }
+
+        public static LumineaDevice newFountain()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.140");
+            return new LumineaDevice(Properties.Resource.typeFountain, RangoRF.C, 0x94, false, LumineaType.Fountain, list);
+        }
+
+        public static LumineaDevice newCourtain()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.130");
+            return new LumineaDevice(Properties.Resource.typeCourtain, RangoRF.C, 0x180, false, LumineaType.Courtain, list);
+        }
+
+        public static LumineaDevice newSky()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.180");
+            return new LumineaDevice(Properties.Resource.typeSky, RangoRF.C, 0xe0, false, LumineaType.Sky, list);
+        }
+
+        public static LumineaDevice newPool()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.160");
+            return new LumineaDevice(Properties.Resource.typePool, RangoRF.C, 0x75, false, LumineaType.Pool, list);
+        }
+
+        public static LumineaDevice newLedLine()
+        {
+            List<string> list = new List<string>();
+            list.Add("192.168.11.100");
+            return new LumineaDevice(Properties.Resource.typeLedLine, RangoRF.C, 1, false, LumineaType.LedLine, list);
+        }
+
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+
+        public int BaseDmx
+        {
+            get
+            {
+                return this._baseDmx;
+            }
+            // Also updates the Code of any existing light entry, so the entries stay consistent
+            // with the base address after createFamilyDevices has run.
+            set
+            {
+                this._baseDmx = value;
+                foreach (Device device in this.familyDevices)
+                {
+                    if (device.Name.Contains(DMX_light))
+                    {
+                        device.Code = value;
+                    }
+                }
+            }
+        }
+
+        public List<string> Ips
+        {
+            get
+            {
+                return this._ips;
+            }
+            // Existing network light entries are given the same list reference, so later changes
+            // to the list are visible through both.
+            set
+            {
+                this._ips = value;
+                foreach (Device device in this.familyDevices)
+                {
+                    if (device.Name.Contains(UDP_light))
+                    {
+                        device.Extra = value;
+                    }
+                }
+            }
+        }
+
+        public bool noTodos { get; set; }
+
+        public bool hasBubbles { get; set; }
+
+        public bool isGeneral { get; set; }
+
+        public RangoRF Rango { get; set; }
+
+        public enum ConfigMode
+        {
+            DMX_RF = 0,
+            DMX = 1,
+            WIFI = 2
+        }
+
+        /// <summary>
+        /// The enum values match the effect Codes given to DMX and Wi-Fi effect entries in
+        /// createFamilyDevices.
+        /// </summary>
+        public enum Effect
+        {
+            Toogle_burbujas = 0,
+            Off = 1, 
+            On = 2, 
+            Flopeo = 3,
+            una_flopa = 4
+        }
+
+        public enum LumineaType
+        {
+            Tube = 0,
+            FibreOptics = 1,
+            Lamp = 2,
+            Planet = 3,
+            Carpet = 4,
+            Fountain = 5,
+            Courtain = 6,
+            Sky = 7,
+            Pool = 8,
+            LedLine = 9,
+            Luminea = 10
+        }
+
+        public enum RangoRF
+        {
+            A = 0,
+            B = 1,
+            C = 2,
+            ABC = 3
+        }
+    }
+}
