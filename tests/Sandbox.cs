@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Perseo.Tests
+{
+    /// <summary>
+    /// Gives the test run its own temporary HOME and XDG folders (ApplicationData under Mono), and
+    /// runs from the output folder, where Logger.config and the program's files are.
+    /// </summary>
+    public static class Sandbox
+    {
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "perseo-tests-" + Guid.NewGuid().ToString("N"));
+
+        static Sandbox()
+        {
+            Directory.CreateDirectory(Root);
+            Environment.SetEnvironmentVariable("HOME", Root);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        public static string AppData => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORDEREN Adaptaciones", "NORDEREN Control VELDAREX");
+
+        public static void Init() { }
+
+        /// <summary>Waits until the condition holds, for at most the given time.</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end) return false;
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+    }
+}
