@@ -34,6 +34,9 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         public void UpdateFormDisplay(Image backgroundImage)
         {
+            // Layered windows are Windows' own: elsewhere (Mono) the form paints its
+            // BackgroundImage as any form does.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             // The screen DC serves as the destination DC; passing a null window handle returns the
             // whole screen's DC.
             IntPtr desktopDC = API.GetDC(IntPtr.Zero);

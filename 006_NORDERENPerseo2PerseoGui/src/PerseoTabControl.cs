@@ -9,6 +9,10 @@ using Microsoft.Win32;
 
 namespace NORDEREN.Perseo2.PerseoGui
 {
+    public delegate bool PreRemoveTab(int index);
+    public delegate void PosRemoveTab(int index);
+    public delegate void AddTab();
+
     [ToolboxBitmap(typeof(PerseoTabControl))]
     public class PerseoTabControl : TabControl
     {
@@ -29,8 +33,8 @@ namespace NORDEREN.Perseo2.PerseoGui
         public AddTab AddTabPage;
         private System.ComponentModel.Container components = null;
 
-        private static int currentDPI = (int)Registry.GetValue(
-             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0);
+        private static int currentDPI = (int)(Registry.GetValue(
+             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
         /// <summary>
         /// This is the ratio to 96 DPI. For example, 144 DPI gives 1.5.
         /// </summary>
@@ -211,7 +215,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             base.OnHandleCreated(e);
             // Sent in OnHandleCreated because SendMessage needs a window handle, and a recreated
             // handle gets the message again.
-            SendMessage(this.Handle, 0x1331, IntPtr.Zero, new IntPtr(0));
+            // user32 is Windows' own: elsewhere (Mono) the tabs keep their default minimum width.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(this.Handle, 0x1331, IntPtr.Zero, new IntPtr(0));
         }
 
         private void CloseTab(int i)
@@ -255,8 +261,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 }        
             } }
 
-        private static int currentDPI = (int)Registry.GetValue(
-             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0);
+        private static int currentDPI = (int)(Registry.GetValue(
+             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
         /// <summary>
         /// This is the inverse of the control's scale. For example, 144 DPI gives about 0.667, so
         /// the 8.25 pt font becomes about 5.5 pt and minW becomes 25.

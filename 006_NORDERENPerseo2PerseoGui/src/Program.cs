@@ -23,7 +23,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 {
     static class Program
     {
-        public static readonly int WM_SHOWME = RegisterWindowMessage("WM_SHOWME");
+        // user32 is Windows' own: elsewhere (Mono) the message stays unregistered.
+        public static readonly int WM_SHOWME = Environment.OSVersion.Platform == PlatformID.Win32NT ? RegisterWindowMessage("WM_SHOWME") : 0;
         private static libbjerror.SaveError saveError = new libbjerror.SaveError();
 
         private const string GUID = "{B8C5F689-EB4D-440d-9FEC-C500C2EDEBB8}";
@@ -58,7 +59,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         [HandleProcessCorruptedStateExceptions]
         static void Main()
         {
-            if (Environment.OSVersion.Version.Major >= 6) SetProcessDPIAware();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6) SetProcessDPIAware();
 
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.AppStarting;
 

@@ -21,6 +21,12 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.handle = handle;
         }
 
+        /// <summary>
+        /// The mixer is reached through user32, which is Windows' own: elsewhere (Mono) the
+        /// volume keys do nothing.
+        /// </summary>
+        private static bool HasMixer => Environment.OSVersion.Platform == PlatformID.Win32NT;
+
         private void Mute()
         {
             SendMessageW(this.handle, WM_APPCOMMAND, this.handle, (IntPtr)APPCOMMAND_VOLUME_MUTE);
@@ -28,11 +34,13 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         public void Down()
         {
-            SendMessageW(this.handle, WM_APPCOMMAND, this.handle, (IntPtr)APPCOMMAND_VOLUME_DOWN);
+            if (HasMixer)
+                SendMessageW(this.handle, WM_APPCOMMAND, this.handle, (IntPtr)APPCOMMAND_VOLUME_DOWN);
         }
         public void Up()
         {
-            SendMessageW(this.handle, WM_APPCOMMAND, this.handle, (IntPtr)APPCOMMAND_VOLUME_UP);
+            if (HasMixer)
+                SendMessageW(this.handle, WM_APPCOMMAND, this.handle, (IntPtr)APPCOMMAND_VOLUME_UP);
         }
 
 

@@ -1,0 +1,4 @@
+using System.Reflection;
+
+// Build and revision are the build's date and time: Program.Version reads them back as a date.
+[assembly: AssemblyVersion("1.7.*")]
