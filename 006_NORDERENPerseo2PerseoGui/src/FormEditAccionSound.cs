@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
-using BJ.CentralDeviceV2;
+using NORDEREN.CentralDeviceV2;
 using NORDEREN.Perseo2.PerseoGui.src.gui;
 using NORDEREN.Perseo2.libMM;
 using NORDEREN.Perseo2.PerseoGui.Properties;

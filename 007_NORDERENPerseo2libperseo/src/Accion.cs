@@ -218,6 +218,8 @@ namespace NORDEREN.Perseo2.libperseo
 		public Accion(String name, int code, int duration, IR ir)
             : this(name, code, duration, ir, null, null, 0, false, false, 0, null, null) { }
 
+		public Accion(String name, int code, int duration) : this(name, code, duration, new IR()) { }
+
 		/// <summary>
 		/// Default is a zero-length WAIT, so a fresh action does nothing when run.
 		/// </summary>

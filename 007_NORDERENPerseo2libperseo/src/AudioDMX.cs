@@ -46,11 +46,18 @@ namespace NORDEREN.Perseo2.libperseo
         #region METHODS--API
         /// <summary>
         /// An unknown device name falls back to device 0, because getDeviceNumber returns 0 when
-        /// nothing matches.
+        /// nothing matches; a failed device lookup is logged and leaves the number as it was.
         /// </summary>
         public static void Init(string guid)
         {
-            _deviceNumber = getDeviceNumber(guid);
+            try
+            {
+                _deviceNumber = getDeviceNumber(guid);
+            }
+            catch (Exception ex)
+            {
+                libUtil.Logger.GetInstance().Error(ex.ToString());
+            }
         }
         public static void Start(int channel, List<string> config, int mode)
         {

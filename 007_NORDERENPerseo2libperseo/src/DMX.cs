@@ -65,7 +65,7 @@ namespace NORDEREN.Perseo2.libperseo
             }
         }
 
-        public static void RGB(int channel, List<String> config, int red, int green, int blue, bool checkLicense,bool stop)
+        public static void RGB(int channel, List<String> config, int red, int green, int blue, bool checkLicense,bool stop = false)
         {
             // Sends the colour as ASCII hex to UDP port 5555 on every IP. For example, (255,16,0)
             // becomes "FFFF/RGB=FF1000\r\n".

@@ -406,7 +406,7 @@ namespace NORDEREN.Perseo2.libperseo
             {
                 foreach(Celda celda in escena.Celdas)
                 {
-                    foreach(Accion acc in celda.Acciones)
+                    foreach(Accion acc in celda.Acciones ?? new List<Accion>())
                     {
                         // Web URLs are not checked; only missing local files are listed.
                         if (!String.IsNullOrEmpty(acc.Playlist) && !acc.Playlist.StartsWith("http") && !File.Exists(acc.Playlist))
