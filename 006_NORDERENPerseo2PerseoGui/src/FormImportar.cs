@@ -97,7 +97,7 @@ namespace NORDEREN.Perseo2.PerseoGui
       }
       clbCategorias.SetItemChecked(0, true);
     }
-    private void buttonOK_Click(object sender, EventArgs e)
+    private void buttonOK_Click(object sender, EventArgs args)
     {
       // OK works in two steps. The first click enables the category section and relabels the
       // button; only the second click imports.
@@ -116,10 +116,8 @@ namespace NORDEREN.Perseo2.PerseoGui
           // Vinculamos los IDs de cada categoría.
           foreach (Categoria cat in clbCategorias.CheckedItems)
           {
-            cat.Id = Categoria.GetRandomID();
             selectedCategoriesIDs.Add(cat.Id);
-            // The new category is matched by the ID just assigned, so it joins the list only when
-            // it is checked.
+            // The new category is matched by its ID, so it joins the list only when it is checked.
             if (cat.Id == newCat.Id)
             {
               existingCaegories.Add(newCat);

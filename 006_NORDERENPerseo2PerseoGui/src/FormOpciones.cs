@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using NORDEREN.Perseo2.libperseo;
-using NORDEREN.Perseo2.libperseo.expresiones;
 
 namespace NORDEREN.Perseo2.PerseoGui
 {
@@ -147,7 +146,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             nupInterval.Value = Perseo.Instance.User.Interval / 1000m;
 
             // If the saved voice is not in the list, the selection stays on the first voice.
-            comboBoxVoices.SelectedItem = Properties.Settings.Default.TTSVoice;
+            if (comboBoxVoices.Items.Contains(Properties.Settings.Default.TTSVoice))
+                comboBoxVoices.SelectedItem = Properties.Settings.Default.TTSVoice;
 
             // Index 0 is null, meaning the system language. It lines up with the item the designer
             // already put in the combo, so each combo index is also an index into languagesCodes.
