@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using NORDEREN.Perseo2.libperseo;
-using NORDEREN.Perseo2.libUtil;
+using NORDEREN.libUtil;
 
 
 namespace NORDEREN.Perseo2.PerseoGui

@@ -2191,9 +2191,10 @@ namespace NORDEREN.Perseo2.PerseoGui
         #endregion
 
         /// <summary>
-        /// GetValue returns the 0 default when the value name is absent.
+        /// GetValue returns the 0 default when the value name is absent, and null when the key is
+        /// (outside Windows), which counts as the standard 96.
         /// </summary>
-        private static int currentDPI = (int)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0);
+        private static int currentDPI = (int)(Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
         private Panel panelScroll;
         private SplitContainer splitContainer;
         private Label label1;

@@ -1,4 +1,4 @@
-using NORDEREN.Perseo2.libMM.Media;
+using static NORDEREN.Perseo2.libMM.Media;
 using NORDEREN.Perseo2.libperseo;
 using NORDEREN.Perseo2.PerseoGui.Properties;
 using NORDEREN.Perseo2.PerseoGui.src.gui;
@@ -129,11 +129,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                 cmbScreen.ValueMember = "Value";
 
                 var lstScreen = new[] {
-                        new { Text = Resources.ScreenPrimary, Value = ( int )MultimediaScreen.PRIMARY},
-                        new { Text = Resources.ScreenSecondary, Value = ( int )MultimediaScreen.SECONDARY },
-                        new { Text = Resources.ScreenLeft, Value = ( int )MultimediaScreen.LEFT },
-                        new { Text = Resources.ScreenRight, Value = ( int )MultimediaScreen.RIGHT },
-                        new { Text = Resources.ScreenAll, Value = ( int )MultimediaScreen.ALL }
+                        new { Text = Resources.ScreenPrimary, Value = ( int )MultimediaScreen.primary},
+                        new { Text = Resources.ScreenSecondary, Value = ( int )MultimediaScreen.secondary },
+                        new { Text = Resources.ScreenLeft, Value = ( int )MultimediaScreen.left },
+                        new { Text = Resources.ScreenRight, Value = ( int )MultimediaScreen.right },
+                        new { Text = Resources.ScreenAll, Value = ( int )MultimediaScreen.all }
                     };
 
 				// DisplayMember and ValueMember are set first, so SelectedValue matches the int
@@ -142,20 +142,20 @@ namespace NORDEREN.Perseo2.PerseoGui
 				// Any screen value not listed, PRIMARY included, falls back to PRIMARY.
 				switch (accion.MediaScreen)
 				{
-					case MultimediaScreen.RIGHT:
-						cmbScreen.SelectedValue = ( int )MultimediaScreen.RIGHT;
+					case MultimediaScreen.right:
+						cmbScreen.SelectedValue = ( int )MultimediaScreen.right;
 						break;
-					case MultimediaScreen.SECONDARY:
-						cmbScreen.SelectedValue = ( int )MultimediaScreen.SECONDARY;
+					case MultimediaScreen.secondary:
+						cmbScreen.SelectedValue = ( int )MultimediaScreen.secondary;
 						break;
-					case MultimediaScreen.LEFT:
-						cmbScreen.SelectedValue = ( int )MultimediaScreen.LEFT;
+					case MultimediaScreen.left:
+						cmbScreen.SelectedValue = ( int )MultimediaScreen.left;
 						break;
-					case MultimediaScreen.ALL:
-						cmbScreen.SelectedValue = ( int )MultimediaScreen.ALL;
+					case MultimediaScreen.all:
+						cmbScreen.SelectedValue = ( int )MultimediaScreen.all;
 						break;
 					default:
-						cmbScreen.SelectedValue = ( int )MultimediaScreen.PRIMARY;
+						cmbScreen.SelectedValue = ( int )MultimediaScreen.primary;
 						break;
 				}
 

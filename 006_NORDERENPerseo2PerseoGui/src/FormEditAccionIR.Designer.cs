@@ -1,3 +1,5 @@
+using NORDEREN.CentralDeviceV2;
+
 namespace NORDEREN.Perseo2.PerseoGui
 {
     partial class FormEditAccionIR

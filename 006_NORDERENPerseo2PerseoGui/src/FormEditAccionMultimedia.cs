@@ -1,4 +1,4 @@
-using NORDEREN.Perseo2.libMM.Media;
+using static NORDEREN.Perseo2.libMM.Media;
 using NORDEREN.Perseo2.libperseo;
 using NORDEREN.Perseo2.PerseoGui.src.gui;
 using System;
@@ -34,12 +34,12 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Each entry's Value is the MultimediaType as an int. Handlers read it back with
             // Convert.ToInt32 on SelectedValue and cast it to the enum.
             var source = new[] {
-                new { Text = "Stop", Value = (int)MultimediaType.Stop },
-                new { Text = Properties.Resources.MultimediaImage, Value = (int)MultimediaType.Image },
-                new { Text = Properties.Resources.MultimediaVideoFile, Value = (int)MultimediaType.VideoFile},
-                new { Text = Properties.Resources.MultimediaSlideshow, Value = (int)MultimediaType.Slideshow},
-                new { Text = Properties.Resources.MultimediaVideoYoutube, Value = (int)MultimediaType.VideoYoutube},
-                new { Text = Properties.Resources.MultimediaWeb, Value = (int)MultimediaType.Web }
+                new { Text = "Stop", Value = (int)MultimediaType.stop },
+                new { Text = Properties.Resources.MultimediaImage, Value = (int)MultimediaType.image },
+                new { Text = Properties.Resources.MultimediaVideoFile, Value = (int)MultimediaType.videoFile},
+                new { Text = Properties.Resources.MultimediaSlideshow, Value = (int)MultimediaType.slideshow},
+                new { Text = Properties.Resources.MultimediaVideoYoutube, Value = (int)MultimediaType.videoYoutube},
+                new { Text = Properties.Resources.MultimediaWeb, Value = (int)MultimediaType.web }
             };
             cmbType.DataSource = source;
 
@@ -48,11 +48,11 @@ namespace NORDEREN.Perseo2.PerseoGui
             cmbScreen.DisplayMember = "Text";
             cmbScreen.ValueMember = "Value";
             var sourceScreen = new[] {
-                new { Text = Properties.Resources.ScreenPrimary, Value = (int)MultimediaScreen.PrimaryScreen },
-                new { Text = Properties.Resources.ScreenSecondary, Value = (int)MultimediaScreen.SecondaryScreen },
-                new { Text = Properties.Resources.ScreenLeft, Value = (int)MultimediaScreen.ScreenLeft },
-                new { Text = Properties.Resources.ScreenRight, Value = (int)MultimediaScreen.ScreenRight },
-                new { Text = Properties.Resources.ScreenAll, Value = (int)MultimediaScreen.AllScreens },
+                new { Text = Properties.Resources.ScreenPrimary, Value = (int)MultimediaScreen.primary },
+                new { Text = Properties.Resources.ScreenSecondary, Value = (int)MultimediaScreen.secondary },
+                new { Text = Properties.Resources.ScreenLeft, Value = (int)MultimediaScreen.left },
+                new { Text = Properties.Resources.ScreenRight, Value = (int)MultimediaScreen.right },
+                new { Text = Properties.Resources.ScreenAll, Value = (int)MultimediaScreen.all },
             };
             cmbScreen.DataSource = sourceScreen;
 
@@ -71,9 +71,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             // The same array is bound to all three scaling combos, so their values always match
             // the MultimediaAdjust members.
             var sourceAdjust = new[] {
-                new { Text = Properties.Resources.AdjustBlackBars, Value = (int)MultimediaAdjust.BlackBars },
-                new { Text = Properties.Resources.AdjustStretch, Value = (int)MultimediaAdjust.Stretch },
-                new { Text = Properties.Resources.AdjustZoomCrop, Value = (int)MultimediaAdjust.Crop }
+                new { Text = Properties.Resources.AdjustBlackBars, Value = (int)MultimediaAdjust.blackbars },
+                new { Text = Properties.Resources.AdjustStretch, Value = (int)MultimediaAdjust.stretch },
+                new { Text = Properties.Resources.AdjustZoomCrop, Value = (int)MultimediaAdjust.zoomAndCrop }
             };
             cmbAdjustSlideShow.DataSource = sourceAdjust;
             cmbAdjustImage.DataSource = sourceAdjust;
@@ -90,23 +90,23 @@ namespace NORDEREN.Perseo2.PerseoGui
             MultimediaType type = (MultimediaType)Convert.ToInt32(cmbType.SelectedValue);
             switch (type)
             {
-                case MultimediaType.Stop:
+                case MultimediaType.stop:
                     pnlImage.Visible = false;
                     pnlSlideShow.Visible = pnlVideo.Visible = pnlWeb.Visible = pnlYoutube.Visible = false;
                     break;
-                case MultimediaType.Image:
+                case MultimediaType.image:
                     pnlImage.Visible = true;
                     pnlSlideShow.Visible = pnlVideo.Visible = pnlWeb.Visible = pnlYoutube.Visible = false;
                     break;
-                case MultimediaType.VideoFile:
+                case MultimediaType.videoFile:
                     pnlVideo.Visible = true;
                     pnlSlideShow.Visible = pnlImage.Visible = pnlWeb.Visible = pnlYoutube.Visible = false;
                     break;
-                case MultimediaType.VideoYoutube:
+                case MultimediaType.videoYoutube:
                     pnlYoutube.Visible = true;
                     pnlSlideShow.Visible = pnlVideo.Visible = pnlWeb.Visible = pnlImage.Visible = false;
                     break;
-                case MultimediaType.Slideshow:
+                case MultimediaType.slideshow:
                     pnlSlideShow.Visible = true;
                     pnlImage.Visible = pnlVideo.Visible = pnlWeb.Visible = pnlYoutube.Visible = false;
                     break;
@@ -130,33 +130,33 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Recuperar la pantalla seleccionada
             switch (accion.MediaScreen)
             {
-                case MultimediaScreen.SecondaryScreen:
-                    cmbScreen.SelectedValue = (int)MultimediaScreen.SecondaryScreen;
+                case MultimediaScreen.secondary:
+                    cmbScreen.SelectedValue = (int)MultimediaScreen.secondary;
                     break;
-                case MultimediaScreen.ScreenLeft:
-                    cmbScreen.SelectedValue = (int)MultimediaScreen.ScreenLeft;
+                case MultimediaScreen.left:
+                    cmbScreen.SelectedValue = (int)MultimediaScreen.left;
                     break;
-                case MultimediaScreen.ScreenRight:
-                    cmbScreen.SelectedValue = (int)MultimediaScreen.ScreenRight;
+                case MultimediaScreen.right:
+                    cmbScreen.SelectedValue = (int)MultimediaScreen.right;
                     break;
-                case MultimediaScreen.AllScreens:
-                    cmbScreen.SelectedValue = (int)MultimediaScreen.AllScreens;
+                case MultimediaScreen.all:
+                    cmbScreen.SelectedValue = (int)MultimediaScreen.all;
                     break;
                 default:
-                    cmbScreen.SelectedValue = (int)MultimediaScreen.PrimaryScreen;
+                    cmbScreen.SelectedValue = (int)MultimediaScreen.primary;
                     break;
             }
             //Recuperar el reescalado del slideshow
             switch(accion.MediaAdjust)
             {
-                case MultimediaAdjust.Stretch:
-                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.Stretch;
+                case MultimediaAdjust.stretch:
+                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.stretch;
                     break;
-                case MultimediaAdjust.Crop:
-                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.Crop;
+                case MultimediaAdjust.zoomAndCrop:
+                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.zoomAndCrop;
                     break;
                 default:
-                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.BlackBars;
+                    cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.blackbars;
                     break;
             }
         }
@@ -264,7 +264,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                         if (accion.videoPlaylist != null && accion.videoPlaylist.Count > 0)
                         {
                             // Vídeo
-                            cmbType.SelectedIndex = 1;
+                            cmbType.SelectedIndex = 2;
 
                             foreach (string videoitem in accion.videoPlaylist)
                             {
@@ -291,13 +291,13 @@ namespace NORDEREN.Perseo2.PerseoGui
                             if (supportedImageFormats.Contains(extension))
                             {
                                 // Imagen
-                                cmbType.SelectedIndex = 2;
+                                cmbType.SelectedIndex = 1;
                                 tbImage.Text = accion.Playlist;
                             }
                             else
                             {
                                 // Vídeo
-                                cmbType.SelectedIndex = 1;
+                                cmbType.SelectedIndex = 2;
                                 tbVideo.Text = accion.Playlist;
                                 chkVideoMute.Checked = accion.Mute;
                                 chkVideoRepeat.Checked = accion.Loop;
@@ -472,30 +472,30 @@ namespace NORDEREN.Perseo2.PerseoGui
             a.BannerImageSource = pbBannerImage.ImageLocation;
             switch ((MultimediaType)Convert.ToInt32(cmbType.SelectedValue))
             {
-                case MultimediaType.Stop:
+                case MultimediaType.stop:
                     // A null Playlist with no lists is what the loader reads back as Stop.
                     a.Playlist = null;
                     break;
-                case MultimediaType.Image:
+                case MultimediaType.image:
                     a.Playlist = tbImage.Text;
                     // Each type saves the scaling from its own panel's combo.
                     a.MediaAdjust = (MultimediaAdjust)cmbAdjustImage.SelectedValue;
                     break;
-                case MultimediaType.VideoFile:
+                case MultimediaType.videoFile:
                     a.Mute = chkVideoMute.Checked;
                     a.Loop = chkVideoRepeat.Checked;
                     a.FadeToBlack = cbFadeToBlack.Checked;
                     a.videoPlaylist = videoPlaylist;
                     a.MediaAdjust = (MultimediaAdjust) cmbAdjustVideo.SelectedValue;
                     break;
-                case MultimediaType.Slideshow:
+                case MultimediaType.slideshow:
                     a.Carrusel = this.slideshow;
                     // Seconds are stored back as milliseconds, e.g. 8 becomes 8000.
                     a.ImgDuration = (Int32)nmcSlideshowTime.Value * 1000;
                     a.Loop = chkSlideshowRepeat.Checked;
                     a.MediaAdjust = (MultimediaAdjust)cmbAdjustSlideShow.SelectedValue;
                     break;
-                case MultimediaType.VideoYoutube:
+                case MultimediaType.videoYoutube:
                     Uri uriYoutube;
                     // Only a non-empty absolute URI with the http or https scheme is accepted.
                     if (!string.IsNullOrEmpty(tbYoutube.Text) && Uri.TryCreate(tbYoutube.Text, UriKind.Absolute, out uriYoutube) && (uriYoutube.Scheme == Uri.UriSchemeHttp || uriYoutube.Scheme == Uri.UriSchemeHttps))
@@ -511,7 +511,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                         return;
                     }
                     break;
-                case MultimediaType.Web:
+                case MultimediaType.web:
                     Uri uriWeb;
                     if (!string.IsNullOrEmpty(tbWeb.Text) && Uri.TryCreate(tbWeb.Text, UriKind.Absolute, out uriWeb) && (uriWeb.Scheme == Uri.UriSchemeHttp || uriWeb.Scheme == Uri.UriSchemeHttps))
                     {
