@@ -151,6 +151,35 @@ namespace Perseo.Tests
             Assert.Equal(2500, Usuario.Load(NORDEREN.Perseo2.libperseo.Perseo.FILE_USER).Interval);
         }
 
+        /// <summary>A controller whose serial matches no product: an unknown licence, one screen.</summary>
+        private class UnknownController : NORDEREN.CentralDeviceV2.CDv0
+        {
+            public override int GetVersion() => 2;
+            public override string GetSerial() => "ZZ0001";
+        }
+
+        [Fact]
+        public void ASecondScreenBeyondTheLicenceIsRefused()
+        {
+            var perseo = NORDEREN.Perseo2.libperseo.Perseo.Instance;
+            License licence = perseo.License;
+            perseo.License = new License(new UnknownController());
+            try
+            {
+                Run(new FormOpciones(), f =>
+                {
+                    var screens = Get<ComboBox>(f, "comboBoxAvailable");
+                    CloseMessageBox();
+                    screens.SelectedItem = "2";
+                    Assert.Equal("1", screens.SelectedItem);
+                    Press(f, "buttonOK");
+                });
+            }
+            finally { perseo.License = licence; }
+            Settings.Reload();
+            Assert.Equal(1, Settings["MaxScreens"]);
+        }
+
         [Fact]
         public void GeneralVoiceCommandsAreSavedOnOK()
         {
