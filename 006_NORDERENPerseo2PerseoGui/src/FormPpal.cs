@@ -161,9 +161,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 
             if (ofd.ShowDialog() == DialogResult.OK) {
                 Settings.Default.LastDirExp = Path.GetDirectoryName(ofd.FileName);
-                if (MessageBox.Show(Resources.MsgBoxImportar, Resources.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Information) != DialogResult.Yes) {
-                    return;
-                }
+                // "No" keeps the configuration, and the inputs are resumed below as after "Yes".
+                if (MessageBox.Show(Resources.MsgBoxImportar, Resources.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes) {
                 
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -178,6 +177,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 catch (Exception ex) {
                     Logger.GetInstance().Error(ex.ToString());
                     MessageBox.Show(Resources.MsgBoxErrorImportar, Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 }
             }
 
@@ -282,6 +282,9 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void FormPpal_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Application.Exit below raises this event again for this form (under Mono without
+            // end): the closing is under way already.
+            if (e.CloseReason == CloseReason.ApplicationExitCall) return;
             // The window is hidden first, then user actions, screens and network listeners are
             // stopped.
             this.Hide();
