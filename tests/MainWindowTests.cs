@@ -202,7 +202,6 @@ namespace Perseo.Tests
             Assert.False(w.Ui(() => w.Find<SplitContainer>("splitContainer").Panel2Collapsed));
             Assert.Contains("v" + Program.Version, w.Ui(() => w.Form.MainMenuStrip.Parent.Controls.OfType<StatusStrip>().First().Items[0].Text));
             Assert.True(w.Ui(() => w.Find<Panel>("panelNoCD").Visible));
-            Assert.True(w.Ui(() => w.Find<Panel>("panelRegistroDeUso").Visible));
             Assert.False(w.Ui(() => w.Find<Panel>("panelMaxScreens").Visible));
         }
 
@@ -244,6 +243,307 @@ namespace Perseo.Tests
             Assert.Equal(w.Outside.Id, Settings.Default.lastCategory);
             Choose(App.Instance.User.Categorias[0].Name);
             Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
+        }
+        [Fact]
+        public void OffStopsTheRunningCell()
+        {
+            int mark = w.Mark;
+            w.Click(4);
+            w.Ui(() => w.Find<System.Windows.Forms.Button>("buttonOff").PerformClick());
+            Assert.False(w.Said("late", mark, 2500));
+        }
+
+        [Fact]
+        public void VolumeButtonsLeaveTheProgramRunning()
+        {
+            string logs = Path.Combine(Sandbox.AppData, "Logs");
+            int reports = Directory.GetFiles(logs, "error-*").Length;
+            w.Ui(() => w.Find<System.Windows.Forms.Button>("buttonVolUp").PerformClick());
+            w.Ui(() => w.Find<System.Windows.Forms.Button>("buttonVolDown").PerformClick());
+            Assert.Equal(reports, Directory.GetFiles(logs, "error-*").Length);
+            Assert.True(w.Ui(() => w.Form.Visible));
+        }
+
+        [Fact]
+        public void SwitchesPressAButtonAndStepThroughThem()
+        {
+            int mark = w.Mark;
+            w.Press(() => w.Form.input.InputPressed(0));
+            Assert.True(w.Said("hi", mark));
+            mark = w.Mark;
+            w.Press(() => w.Form.input.InputPressed(8));
+            Assert.True(w.Said("hi", mark));
+            w.Press(() => w.Form.input.InputPressed(8));
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 1));
+        }
+
+        [Fact]
+        public void ScanningHighlightsInTurnAndTheSwitchRunsTheHighlightedButton()
+        {
+            using (var client = new TcpClient("127.0.0.1", 55556))
+            {
+                Thread.Sleep(300);
+                App.Instance.User.Interval = 1500;
+                w.Press(() => w.Form.input.InputPressed(6));
+                var buffer = new byte[4];
+                client.GetStream().ReadTimeout = 5000;
+                Assert.Equal(4, client.GetStream().Read(buffer, 0, 4));
+                Assert.Equal("hola", Encoding.ASCII.GetString(buffer));
+            }
+            Assert.True(w.Ui(() => w.Button(0).Highlighted));
+            Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Button(2).Highlighted)));
+            Assert.False(w.Ui(() => w.Button(0).Highlighted));
+            int mark = w.Mark;
+            w.Press(() => w.Form.input.InputPressed(6));
+            Assert.True(w.Said("two", mark));
+        }
+
+        [Fact]
+        public void ScanningStopsAfterThreeRoundsWithoutAPress()
+        {
+            w.Tab = 1;
+            App.Instance.User.Interval = 200;
+            w.Press(() => w.Form.input.InputPressed(6));
+            Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Button(1).Highlighted)));
+            Thread.Sleep(1600);
+            Assert.False(w.Ui(() => w.Button(0).Highlighted || w.Button(1).Highlighted));
+        }
+
+        private static void Udp(string message)
+        {
+            using (var client = new UdpClient())
+            {
+                byte[] data = Encoding.ASCII.GetBytes(message);
+                client.Send(data, data.Length, "127.0.0.1", 55555);
+            }
+        }
+
+        [Fact]
+        public void EachUdpMessageKindReachesItsJob()
+        {
+            int mark = w.Mark;
+            w.Press(() => Udp("{\"scene\":0,\"button\":0}"));
+            Assert.True(w.Said("hi", mark));
+            Udp("{\"jump\":1}");
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 1));
+            Udp("{\"jumpID\":\"" + w.Garden.Id + "\"}");
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 2));
+            Udp("{\"jumpCategory\":\"" + w.Outside.Id + "\"}");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.SequenceEqual(new[] { "Garden" })));
+            Udp("{\"jumpCategory\":\"DEF\"}");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
+            mark = w.Mark;
+            w.Press(() => Udp("{\"text\":\"hello there\"}"));
+            Assert.True(w.Said("hi", mark));
+        }
+
+        [Fact]
+        public void HttpServesTheFilesOfTheUserFolder()
+        {
+            using (var web = new WebClient())
+            {
+                Assert.Contains("<Name>Kitchen</Name>", web.DownloadString("http://127.0.0.1:55555/" + App.CFG_FILE));
+                var missing = Assert.Throws<WebException>(() => web.DownloadString("http://127.0.0.1:55555/nothing.txt"));
+                Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)missing.Response).StatusCode);
+            }
+        }
+
+        private void Card(ulong id)
+        {
+            var image = new byte[1024];
+            for (int sector = 0; sector < 16; sector++)
+                for (int i = 0; i < 6; i++) image[(sector * 4 + 3) * 16 + i] = 0xFF;
+            BitConverter.GetBytes(id).CopyTo(image, 16);
+            w.Press(() => File.WriteAllBytes(w.Card, image));
+            Thread.Sleep(1500);
+            File.Delete(w.Card);
+            Thread.Sleep(500);
+        }
+
+        [Fact]
+        public void CardsPressSwitchesJumpToTheirSceneAndRunTheirCell()
+        {
+            int mark = w.Mark;
+            Card(4);
+            Assert.True(w.Said("hi", mark));
+            Card(w.Kitchen.Rfid);
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 1));
+            mark = w.Mark;
+            Card(3003);
+            Assert.True(w.Said("garden", mark));
+        }
+
+        [Fact]
+        public void ASceneCardOutsideTheCategoryShowsTheDefaultCategory()
+        {
+            w.Ui(() => w.Form.JumpCategory(w.Outside.Id));
+            Card(w.Kitchen.Rfid);
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3 && w.Tab == 1));
+            Assert.Equal("DEF", Settings.Default.lastCategory);
+        }
+
+        [Fact]
+        public void TextRunsGeneralThenShownSceneThenJumpThenCellPhrases()
+        {
+            int mark = w.Mark;
+            w.Press(() => w.Form.RunText("kitchen"));
+            Assert.True(w.Said("two", mark));
+            Assert.Equal(0, w.Tab);
+            w.Tab = 2;
+            w.Press(() => w.Form.RunText("kitchen"));
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 1));
+            mark = w.Mark;
+            w.Press(() => w.Form.RunText("hello there"));
+            Assert.True(w.Said("hi", mark));
+            w.Tab = 0;
+            w.Click(4);
+            w.Ui(() => w.Form.RunText(Settings.Default.SpeechCommandParar));
+            Assert.False(w.Said("late", mark, 2500));
+        }
+
+        [Fact]
+        public void AnUnknownOrEmptyCategoryFallsBackToEveryScene()
+        {
+            w.Ui(() => w.Form.JumpCategory("gone"));
+            Assert.Equal(3, w.TabNames.Length);
+            Assert.Equal("DEF", Settings.Default.lastCategory);
+            Form message = w.MessageBox(() => w.Form.JumpCategory(w.Empty.Id));
+            Assert.Contains("Empty category", MainWindow.Text(message));
+            w.Answer(message, "OK");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
+        }
+
+        [Fact]
+        public void SaveAsAndOpenReplaceTheConfigurationOnlyAfterYes()
+        {
+            string saved = Path.Combine(Sandbox.Root, "saved.bjx");
+            w.Choose(() => w.Menu("saveAsToolStripMenuItem").PerformClick(), saved, "Save");
+            Assert.True(Sandbox.WaitFor(() => File.Exists(saved)));
+            using (var zip = Ionic.Zip.ZipFile.Read(saved)) Assert.Contains(zip.EntryFileNames, n => n.EndsWith(App.CFG_FILE));
+
+            string other = Path.Combine(Sandbox.Root, "other.bjx");
+            using (var zip = new Ionic.Zip.ZipFile())
+            {
+                string xml = File.ReadAllText(App.FILE_USER).Replace("<Name>Garden</Name>", "<Name>Patio</Name>");
+                zip.AddEntry(App.CFG_FILE, xml);
+                zip.Save(other);
+            }
+            Action open = () => w.Menu("openToolStripMenuItem").PerformClick();
+            w.Choose(open, other, "Open");
+            Form question = w.MessageBox(() => { });
+            w.Answer(question, "No");
+            Assert.Equal("Garden", w.TabNames[2]);
+            int mark = w.Mark;
+            w.Press(() => w.Form.input.InputPressed(0));
+            Assert.True(w.Said("hi", mark));
+
+            w.Choose(open, other, "Open");
+            w.Answer(w.MessageBox(() => { }), "Yes");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.LastOrDefault() == "Patio"));
+            w.Choose(open, saved, "Open");
+            w.Answer(w.MessageBox(() => { }), "Yes");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.LastOrDefault() == "Garden"));
+        }
+
+        [Fact]
+        public void NavigationBarHidesAndShows()
+        {
+            ToolStripMenuItem bar = w.Menu("barraDeNavegaciónToolStripMenuItem");
+            w.Ui(() => bar.PerformClick());
+            Assert.True(w.Ui(() => w.Find<SplitContainer>("splitContainer").Panel2Collapsed));
+            Assert.False(Settings.Default.NavigationBar);
+            w.Ui(() => bar.PerformClick());
+            Assert.False(w.Ui(() => w.Find<SplitContainer>("splitContainer").Panel2Collapsed));
+            Assert.True(Settings.Default.NavigationBar);
+        }
+
+        [Fact]
+        public void WhatsNewAndAboutShowTheVersionAndTheMissingMedia()
+        {
+            Form news = w.Opens(() => w.Menu("whatsNewInVELDAREX17ToolStripMenuItem1").PerformClick(), f => f is FormNovedades);
+            w.Answer(news, "OK");
+
+            Form about = w.Opens(() => w.Menu("acercaDeToolStripMenuItem").PerformClick(), f => f is FormAcerca);
+            Assert.Contains(Program.Version, w.Ui(() => about.Controls.Find("labelVersion", true)[0].Text));
+            var check = w.Ui(() => (LinkLabel)about.Controls.Find("llCheck", true)[0]);
+            Form list = w.MessageBox(() => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(check, new object[] { new LinkLabelLinkClickedEventArgs(check.Links[0]) }));
+            Assert.Contains("missing.mp3", MainWindow.Text(list));
+            w.Answer(list, "OK");
+            w.Answer(about, "OK");
+        }
+
+        [Fact]
+        public void TheUpdateCheckFindsNoUpdateAndTheButtonLaunchesTheUpdater()
+        {
+            Assert.Contains("Update: check for VELDAREX", w.Output.ToString());
+            var update = w.Ui(() => w.Form.MainMenuStrip.Parent.Controls.OfType<StatusStrip>().First().Items.OfType<ToolStripSplitButton>().First());
+            Assert.False(w.Ui(() => update.Visible));
+            int mark = w.Mark;
+            w.Ui(() => update.PerformButtonClick());
+            Assert.Contains("Update: launch updater", w.Output.ToString().Substring(mark));
+        }
+
+        /// <summary>The request a button press sends to the usage server, caught by a proxy.</summary>
+        private string UsageRequest(int registroDeUso)
+        {
+            Settings.Default.registroDeUso = registroDeUso;
+            Form options = w.Opens(() => w.Menu("opcionesToolStripMenuItem").PerformClick(), f => f.GetType().Name == "FormOpciones");
+            w.Ui(() => options.Close());
+            Assert.True(Sandbox.WaitFor(() => w.Ui(() => !Application.OpenForms.Cast<Form>().Contains(options))));
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            IWebProxy old = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)proxy.LocalEndpoint).Port);
+            try
+            {
+                w.Click(2);
+                var accept = proxy.AcceptTcpClientAsync();
+                if (!accept.Wait(3000)) return null;
+                using (var client = accept.Result)
+                    return new StreamReader(client.GetStream()).ReadLine();
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = old;
+                proxy.Stop();
+            }
+        }
+
+        [Fact]
+        public void UsageIsLoggedOnlyWhenOptedIn()
+        {
+            Assert.True(w.Ui(() => w.Find<Panel>("panelRegistroDeUso").Visible));
+            try
+            {
+                string request = UsageRequest(1);
+                Assert.Contains("msgtype=Scene", request);
+                Assert.Contains("msg=%3b1%3bHome%3b", request);
+                Assert.False(w.Ui(() => w.Find<Panel>("panelRegistroDeUso").Visible));
+                Assert.Null(UsageRequest(0));
+            }
+            finally
+            {
+                Settings.Default.registroDeUso = -1;
+            }
+        }
+
+        [Fact]
+        public void AnErrorIsLoggedAndItsReportSaved()
+        {
+            string logs = Path.Combine(Sandbox.AppData, "Logs");
+            var before = Directory.GetFiles(logs, "error-*");
+            w.Ui(() => Program.ShowError(new InvalidOperationException("broken on purpose")));
+            string report = Directory.GetFiles(logs, "error-*").Except(before).Single();
+            Assert.Contains("broken on purpose", File.ReadAllText(report));
+            using (var reader = new StreamReader(new FileStream(Path.Combine(logs, "log.txt"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                Assert.Contains("broken on purpose", reader.ReadToEnd());
+        }
+
+        [Fact]
+        public void EnglishIsAlwaysAmongTheLanguages()
+        {
+            Assert.Equal("English", Lang.Availaible["en"]);
         }
     }
 }

@@ -517,7 +517,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.cardManager = new CardManager(this);
             this.cardManager.Start();
 
-
+            // The general commands are taken from the settings here, so their defaults must be
+            // in place already on the first start.
+            setDefaultGeneralCommands();
             StartSpeechReco();
 
         }

@@ -33,8 +33,8 @@ namespace NORDEREN.Perseo2.PerseoGui
         public AddTab AddTabPage;
         private System.ComponentModel.Container components = null;
 
-        private static int currentDPI = (int)(Registry.GetValue(
-             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
+        private static int currentDPI = (int)Registry.GetValue(
+             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 96);
         /// <summary>
         /// This is the ratio to 96 DPI. For example, 144 DPI gives 1.5.
         /// </summary>
@@ -107,8 +107,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                         // The dragged tab takes the target's index and the target takes the
                         // dragged tab's old index. The two tabs swap, and the other tabs keep
                         // their places.
-                        this.TabPages[targetIndex] = dragTab;
-                        this.TabPages[dragIndex] = targetTab;
+                        // Removed and inserted, as Mono's indexer setter loses a page.
+                        this.TabPages.Remove(dragTab);
+                        this.TabPages.Insert(targetIndex, dragTab);
+                        this.TabPages.Remove(targetTab);
+                        this.TabPages.Insert(dragIndex, targetTab);
                         this.SelectedTab = dragTab;
                         this.ResumeLayout();
                     }
@@ -244,7 +247,9 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // The "+" tab keeps its text unpadded.
                 if (Name != "+")
                 {
-                    Graphics g = this.CreateGraphics();
+                    // The screen's DC: the page's own window may not exist yet (under Mono a page
+                    // whose window is made before it has a parent is never painted).
+                    Graphics g = Graphics.FromHwnd(IntPtr.Zero);
                     int len = (int)g.MeasureString(value, font).Width;
                     if(len < minW)
                     {
@@ -261,8 +266,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 }        
             } }
 
-        private static int currentDPI = (int)(Registry.GetValue(
-             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
+        private static int currentDPI = (int)Registry.GetValue(
+             @"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 96);
         /// <summary>
         /// This is the inverse of the control's scale. For example, 144 DPI gives about 0.667, so
         /// the 8.25 pt font becomes about 5.5 pt and minW becomes 25.
