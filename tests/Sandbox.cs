@@ -21,7 +21,13 @@ namespace Perseo.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // As in the program, the entry assembly is the executable beside the program's files.
+            if (System.Reflection.Assembly.GetEntryAssembly() == null)
+                AppDomain.CurrentDomain.ExecuteAssembly(typeof(Sandbox).Assembly.Location);
         }
+
+        /// <summary>The test run's executable, run once in the test domain by the static constructor.</summary>
+        public static void Main() { }
 
         public static string AppData => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORDEREN Adaptaciones", "NORDEREN Control VELDAREX");
 

@@ -348,8 +348,8 @@ namespace NORDEREN.Perseo2.libMM
 
             fs.buttonClose.Visible = false;
 
-            fs.AdjustPictureControl(adjust);
             fs.LoadImage(filename);
+            fs.AdjustPictureControl(adjust);
             fs.pictureBox.Visible = true;
 
             BannerAndCard(fs, bannerText, bannerImageSource);
@@ -1429,7 +1429,7 @@ namespace NORDEREN.Perseo2.libMM
         private void LabelCard_TextChanged(object sender, EventArgs e)
         {
             var oL = sender as Label;
-            var size = NewFontSize(labelCard.CreateGraphics(), oL.Size, oL.Font, oL.Text);
+            var size = NewFontSize(Graphics.FromHwnd(IntPtr.Zero), oL.Size, oL.Font, oL.Text);
             // Minimum sizes keep a long text readable: 15 points for the banner and 10 for the
             // card.
             if (oL == labelBanner && size < 15)

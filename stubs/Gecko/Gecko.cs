@@ -32,9 +32,6 @@ namespace Gecko
 
         public event EventHandler<DomMouseEventArgs> DomClick;
 
-        /// <summary>The last URL sent to the view.</summary>
-        public string Url { get; private set; }
-
         public GeckoWebBrowser()
         {
             BackColor = Color.Black;
@@ -44,7 +41,6 @@ namespace Gecko
         public void Navigate(string url)
         {
             Console.WriteLine($"GeckoWebBrowser: navigate {url}");
-            Url = url;
             Text = url;
             Invalidate();
         }
