@@ -73,7 +73,7 @@ namespace Vlc.DotNet.Forms
                 // The picture can only be shown once the window is on screen.
                 for (var i = 0; i < 500 && !(FindForm()?.IsHandleCreated ?? true); i++)
                     Thread.Sleep(10);
-                if (current != run) return;
+                if (current != run || IsDisposed) return;
                 State = MediaStates.Playing;
                 if (Length > 0)
                     endTimer = new System.Threading.Timer(t => { if (current == run) State = MediaStates.Ended; }, null, Length, Timeout.Infinite);
