@@ -20,6 +20,8 @@ namespace Perseo.Tests
             Environment.SetEnvironmentVariable("HOME", Root);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
+            // The stand-in v2 controller is connected and prints what reaches it (libperseo picks it at start).
+            Environment.SetEnvironmentVariable("CDV2_STANDIN", Path.Combine(Root, "cdv2-ir.txt"));
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
         }
 
