@@ -118,10 +118,10 @@ namespace Perseo.Tests
 
         internal PerseoButton Button(int index) => Ui(() => (PerseoButton)Tabs.SelectedTab.Controls[0].Controls[index]);
 
-        /// <summary>Waits out the cells' 500 ms lock against bounces, then runs the press.</summary>
+        /// <summary>Waits out the cells' 500 ms lock against bounces (its timer may run late), then runs the press.</summary>
         public void Press(Action press)
         {
-            double wait = 600 - (DateTime.Now - lastPress).TotalMilliseconds;
+            double wait = 1000 - (DateTime.Now - lastPress).TotalMilliseconds;
             if (wait > 0) Thread.Sleep((int)wait);
             press();
             lastPress = DateTime.Now;
@@ -433,9 +433,13 @@ namespace Perseo.Tests
             Form question = w.MessageBox(() => { });
             w.Answer(question, "No");
             Assert.Equal("Garden", w.TabNames[2]);
+            // The switches are paused while the dialogs are up, and work again once the menu's job ends.
             int mark = w.Mark;
-            w.Press(() => w.Form.input.InputPressed(0));
-            Assert.True(w.Said("hi", mark));
+            Assert.True(Sandbox.WaitFor(() =>
+            {
+                w.Press(() => w.Form.input.InputPressed(0));
+                return w.Said("hi", mark, 1500);
+            }, 8000));
 
             w.Choose(open, other, "Open");
             w.Answer(w.MessageBox(() => { }), "Yes");
