@@ -58,6 +58,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.listBoxCategories.IntegralHeight = false;
             this.listBoxCategories.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.listBoxCategories.DoubleClick += new EventHandler(this.buttonOK_Click);
+            // The default category is named as in the main window's menu.
+            this.listBoxCategories.Format += (s, e) => { if (((Categoria)e.ListItem).isDefault()) e.Value = Resources.categoryDefaultValue; };
             this.buttonOK.Text = "OK";
             this.buttonOK.Location = new Point(156, 262);
             this.buttonOK.Size = new Size(75, 27);
