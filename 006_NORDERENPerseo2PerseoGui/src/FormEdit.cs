@@ -403,14 +403,15 @@ namespace NORDEREN.Perseo2.PerseoGui
             //Remove esta escena de su categoria si es que pertenece a alguna
             perseo.User.Categorias.ForEach(cat => { if (cat.Escenas.Contains(escenaID)) cat.Escenas.Remove(escenaID); });
 
-            // JUMP actions targeting this scene are dropped before any list shrinks.
-            CleanJumps(i);
             if (tabControl.TabPages[i].Name != "+")
             {
                 j = int.Parse(tabControl.TabPages[i].Name);
             }
 
             if (j == -1) return false;
+            // JUMP actions targeting this scene, by its place in perseo.User.Escenas, are dropped
+            // before any list shrinks.
+            CleanJumps(j);
             // Tab names must keep matching positions in perseo.User.Escenas after RemoveAt(j).
             // Later panels drop by one, and the deleted one becomes "KO", which ReorderEscenas
             // skips. Deleting j = 2 of five turns names 0..4 into 0, 1, KO, 2, 3.
@@ -450,7 +451,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             updatePanelBoton();
         }
         /// <summary>
-        /// Removes every JUMP action whose JumpCell equals i, across all scenes.
+        /// Removes every JUMP action whose JumpCell equals i, across all scenes, and moves the
+        /// jumps to later scenes one back, as those scenes will be.
         /// </summary>
         private void CleanJumps(int i)
         {
@@ -470,6 +472,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                                 // k is still checked.
                                 k--;
                             }
+                            else if (accion.Familia() == "JUMP" && accion.JumpCell > i) accion.JumpCell--;
                         }
                     }
                 }
@@ -2191,10 +2194,9 @@ namespace NORDEREN.Perseo2.PerseoGui
         #endregion
 
         /// <summary>
-        /// GetValue returns the 0 default when the value name is absent, and null when the key is
-        /// (outside Windows), which counts as the standard 96.
+        /// GetValue returns the standard 96 when the value is absent, as it is outside Windows.
         /// </summary>
-        private static int currentDPI = (int)(Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 0) ?? 96);
+        private static int currentDPI = (int)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Control Panel\Desktop\WindowMetrics", "AppliedDPI", 96);
         private Panel panelScroll;
         private SplitContainer splitContainer;
         private Label label1;

@@ -43,6 +43,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             catch (Exception ex)
             {
                 Logger.GetInstance().Error(ex.ToString());
+                waveIn = null;
                 writer?.Dispose();
                 File.Delete(FileName);
                 MessageBox.Show(ex.Message, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);

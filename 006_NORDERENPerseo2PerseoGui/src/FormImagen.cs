@@ -121,8 +121,8 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             this.imageListIconos = new ImageList { ImageSize = new Size(48, 48), ColorDepth = ColorDepth.Depth32Bit };
             this.listViewIconos = new ListView { Location = new Point(12, 12), Size = new Size(420, 260), LargeImageList = this.imageListIconos, MultiSelect = false, HideSelection = false };
-            this.buttonColorIcono = new Button { Location = new Point(442, 12), Size = new Size(130, 25), Text = "Icon colour...", FlatStyle = FlatStyle.Flat };
-            this.buttonColorFondo = new Button { Location = new Point(442, 43), Size = new Size(130, 25), Text = "Background...", FlatStyle = FlatStyle.Flat };
+            this.buttonColorIcono = new Button { Location = new Point(522, 12), Size = new Size(50, 25), FlatStyle = FlatStyle.Flat };
+            this.buttonColorFondo = new Button { Location = new Point(522, 43), Size = new Size(50, 25), FlatStyle = FlatStyle.Flat };
             this.buttonImagen = new Button { Location = new Point(442, 84), Size = new Size(130, 25), Text = "Image file..." };
             this.buttonNinguno = new Button { Location = new Point(442, 115), Size = new Size(130, 25), Text = "No icon or image" };
             this.labelImagen = new Label { Location = new Point(12, 285), Size = new Size(400, 20) };
@@ -135,7 +135,10 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.buttonImagen.Click += new EventHandler(this.buttonImagen_Click);
             this.buttonNinguno.Click += new EventHandler(this.buttonNinguno_Click);
             this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
-            this.Controls.AddRange(new Control[] { this.listViewIconos, this.buttonColorIcono, this.buttonColorFondo, this.buttonImagen, this.buttonNinguno, this.labelImagen, this.buttonOK, this.buttonCancel });
+            this.Controls.AddRange(new Control[] {
+                new Label { Location = new Point(442, 17), AutoSize = true, Text = "Icon colour:" },
+                new Label { Location = new Point(442, 48), AutoSize = true, Text = "Background:" },
+                this.listViewIconos, this.buttonColorIcono, this.buttonColorFondo, this.buttonImagen, this.buttonNinguno, this.labelImagen, this.buttonOK, this.buttonCancel });
             this.CancelButton = this.buttonCancel;
             this.ClientSize = new Size(584, 319);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

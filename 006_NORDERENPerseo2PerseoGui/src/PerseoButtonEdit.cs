@@ -151,7 +151,9 @@ namespace NORDEREN.Perseo2.PerseoGui
                 ResizeContent();
             }
 
-            using (Graphics graph = e.Graphics)
+            // The paint event's Graphics belongs to the caller, who disposes it (under Mono it
+            // goes on to paint other controls), so it is not disposed here.
+            Graphics graph = e.Graphics;
             {
                 // Hidden cells also hide the inner button; the dashed box with a cross keeps their
                 // place visible in the editor.
