@@ -14,9 +14,22 @@ using NORDEREN.Perseo2.PerseoGui;
 using NORDEREN.Perseo2.PerseoGui.Properties;
 using App = NORDEREN.Perseo2.libperseo.Perseo;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("Perseo.Tests.MainWindowLast", "Perseo.Tests")]
 
 namespace Perseo.Tests
 {
+    /// <summary>
+    /// Runs the main window's tests after the others: under Mono, File > Exit (Application.Exit)
+    /// stops the message loops and timers of every WinForms thread in the process.
+    /// </summary>
+    public class MainWindowLast : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
+            collections.OrderBy(c => c.DisplayName.EndsWith("." + nameof(MainWindowTests)));
+    }
+
     /// <summary>
     /// The main window as Program.Main runs it, on its own UI thread, over a user of three scenes:
     /// Home (3x2, its fourth cell two columns wide), Kitchen (2x1) and Garden (1x1, alone in the
@@ -47,7 +60,7 @@ namespace Perseo.Tests
             using (var bitmap = new Bitmap(40, 30)) bitmap.Save(picture);
             Home = new Escena("Home", 3, 2, new List<Celda> {
                 Cell("Hi", Speak("hi")), Cell("Go kitchen", new Accion("jump", Accion.CODE_JUMP, 0) { JumpCell = 1 }),
-                Cell("Two", Speak("two")), Cell("Three", Speak("three")), Cell("Later", new Accion("wait", Accion.CODE_WAIT, 1500), Speak("late")),
+                Cell("Two", Speak("two")), Cell("Three", Speak("three")), Cell("Later", new Accion("wait", Accion.CODE_WAIT, 2500), Speak("late")),
                 Cell("Five", Speak("five"), new Accion("sound", Accion.CODE_SOUND, 0) { Playlist = "/nowhere/missing.mp3" }) });
             Home.Celdas[0].ComandosVoz.Add("hello there");
             Home.Celdas[2].ComandosVoz.Add("kitchen");
@@ -70,13 +83,19 @@ namespace Perseo.Tests
             user.Save(App.FILE_USER);
             App.Instance.Reload();
 
+            ForgetScreens();
             var shown = new ManualResetEvent(false);
             Exception failed = null;
             ui = new Thread(() =>
             {
                 try
                 {
+                    // Mono posts every WinForms synchronization context to the process's first UI
+                    // thread, which may be another test's: this one keeps none, so the window's
+                    // awaits (the TCP clients' accept) go on on the pool.
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
                     Form = new FormPpal();
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
                 catch (Exception ex)
                 {
@@ -92,6 +111,13 @@ namespace Perseo.Tests
             Assert.True(shown.WaitOne(30000));
             Assert.Null(failed);
         }
+
+        /// <summary>
+        /// Screens left on another test's UI thread are forgotten, not closed, as that thread may
+        /// pump no messages: the program makes them once, on its one UI thread.
+        /// </summary>
+        private static void ForgetScreens() =>
+            typeof(NORDEREN.Perseo2.libMM.Media).GetField("isInitialised", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
         private static Celda Cell(string name, params Accion[] acciones) => new Celda { Name = name, Acciones = acciones.ToList() };
 
@@ -250,7 +276,7 @@ namespace Perseo.Tests
             int mark = w.Mark;
             w.Click(4);
             w.Ui(() => w.Find<System.Windows.Forms.Button>("buttonOff").PerformClick());
-            Assert.False(w.Said("late", mark, 2500));
+            Assert.False(w.Said("late", mark, 3000));
         }
 
         [Fact]
@@ -282,7 +308,7 @@ namespace Perseo.Tests
         {
             using (var client = new TcpClient("127.0.0.1", 55556))
             {
-                Thread.Sleep(300);
+                Assert.True(Sandbox.WaitFor(() => NORDEREN.Perseo2.PerseoGui.src.ScanningTCPController.getClients().Count > 0, 10000));
                 App.Instance.User.Interval = 1500;
                 w.Press(() => w.Form.input.InputPressed(6));
                 var buffer = new byte[4];
@@ -371,6 +397,11 @@ namespace Perseo.Tests
             mark = w.Mark;
             Card(3003);
             Assert.True(w.Said("garden", mark));
+            w.Tab = 0;
+            mark = w.Mark;
+            w.Click(4);
+            Card(1);
+            Assert.False(w.Said("late", mark, 1500));
         }
 
         [Fact]
@@ -398,7 +429,7 @@ namespace Perseo.Tests
             w.Tab = 0;
             w.Click(4);
             w.Ui(() => w.Form.RunText(Settings.Default.SpeechCommandParar));
-            Assert.False(w.Said("late", mark, 2500));
+            Assert.False(w.Said("late", mark, 3000));
         }
 
         [Fact]
@@ -488,8 +519,12 @@ namespace Perseo.Tests
             Assert.Contains("Update: launch updater", w.Output.ToString().Substring(mark));
         }
 
-        /// <summary>The request a button press sends to the usage server, caught by a proxy.</summary>
-        private string UsageRequest(int registroDeUso)
+        /// <summary>
+        /// The request that button presses send to the usage server, caught by a proxy. The
+        /// request is sent on its own thread by a WebClient disposed at once, so under Mono one may
+        /// be lost: the button is pressed up to the given times.
+        /// </summary>
+        private string UsageRequest(int registroDeUso, int presses)
         {
             Settings.Default.registroDeUso = registroDeUso;
             Form options = w.Opens(() => w.Menu("opcionesToolStripMenuItem").PerformClick(), f => f.GetType().Name == "FormOpciones");
@@ -501,9 +536,13 @@ namespace Perseo.Tests
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)proxy.LocalEndpoint).Port);
             try
             {
-                w.Click(2);
                 var accept = proxy.AcceptTcpClientAsync();
-                if (!accept.Wait(3000)) return null;
+                for (int i = 0; i < presses && !accept.IsCompleted; i++)
+                {
+                    w.Click(2);
+                    accept.Wait(3000);
+                }
+                if (!accept.IsCompleted) return null;
                 using (var client = accept.Result)
                     return new StreamReader(client.GetStream()).ReadLine();
             }
@@ -520,11 +559,11 @@ namespace Perseo.Tests
             Assert.True(w.Ui(() => w.Find<Panel>("panelRegistroDeUso").Visible));
             try
             {
-                string request = UsageRequest(1);
+                string request = UsageRequest(1, 3);
                 Assert.Contains("msgtype=Scene", request);
                 Assert.Contains("msg=%3b1%3bHome%3b", request);
                 Assert.False(w.Ui(() => w.Find<Panel>("panelRegistroDeUso").Visible));
-                Assert.Null(UsageRequest(0));
+                Assert.Null(UsageRequest(0, 1));
             }
             finally
             {
