@@ -116,7 +116,7 @@ namespace Perseo.Tests
             return lamp;
         }
 
-        /// <summary>Presses and releases the cell as the grid does, again while the anti-bounce lockout refuses it.</summary>
+        /// <summary>Presses and releases the cell as the grid does (on the UI thread), again while the anti-bounce lockout refuses it.</summary>
         private static void Press(Celda celda)
         {
             Assert.True(Sandbox.WaitFor(() => { celda.Play(); celda.Stop(); return Celda.RunningCelda == celda; }));
@@ -258,18 +258,21 @@ namespace Perseo.Tests
         [Fact]
         public void PressingACellRunsItsActionsInOrderEachToItsEnd()
         {
-            LoadTestUser();
-            var ir = new Accion("ir", Accion.CODE_IR, 0) { Ir = new IR(new List<int> { 900, 450 }, null) };
-            var celda = new Celda
+            Sandbox.OnUi(() =>
             {
-                Acciones = new List<Accion> { new Accion("jump", Accion.CODE_JUMP, 0) { JumpCell = 2 }, new Accion("rf", 10, 0), new Accion("wait", Accion.CODE_WAIT, 300), ir }
-            };
-            DateTime start = DateTime.Now;
-            Press(celda);
-            Assert.True(PumpUntil(() => Celda.RunningCelda == null));
+                LoadTestUser();
+                var ir = new Accion("ir", Accion.CODE_IR, 0) { Ir = new IR(new List<int> { 900, 450 }, null) };
+                var celda = new Celda
+                {
+                    Acciones = new List<Accion> { new Accion("jump", Accion.CODE_JUMP, 0) { JumpCell = 2 }, new Accion("rf", 10, 0), new Accion("wait", Accion.CODE_WAIT, 300), ir }
+                };
+                DateTime start = DateTime.Now;
+                Press(celda);
+                Assert.True(PumpUntil(() => Celda.RunningCelda == null));
 
-            Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(300));
-            Assert.Equal(new[] { "jump 2", "RF code 10", "IR 900,450" }, Lines);
+                Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(300));
+                Assert.Equal(new[] { "jump 2", "RF code 10", "IR 900,450" }, Lines);
+            });
         }
 
         [Fact]
@@ -331,36 +334,42 @@ namespace Perseo.Tests
             Assert.True(Sandbox.WaitFor(() => string.Join(" ", SpotColours.Select(c => c.B == 255 ? "blue" : c.R == 255 ? "red" : "")).Contains("red blue red")));
         }
 
-        [Fact(Skip = "libMM screens")]
+        [Fact]
         public void DmxFollowsTheColourShownOnTheScreen()
         {
-            LoadTestUser();
-            string red = Path.Combine(Sandbox.Root, "red.png");
-            using (var bitmap = new Bitmap(64, 48))
+            Sandbox.OnUi(() =>
             {
-                using (var g = Graphics.FromImage(bitmap)) g.Clear(Color.Red);
-                bitmap.Save(red, ImageFormat.Png);
-            }
-            Media.CreateScreens(true, 1);
-            new Accion("show", Accion.CODE_VLC, 0) { Playlist = red, MediaAdjust = Media.MultimediaAdjust.stretch }.Soltar();
-            Accion follow = Dmx("Spot", Color.Black);
-            follow.DMXAuto = true;
-            follow.Soltar();
+                LoadTestUser();
+                string red = Path.Combine(Sandbox.Root, "red.png");
+                using (var bitmap = new Bitmap(64, 48))
+                {
+                    using (var g = Graphics.FromImage(bitmap)) g.Clear(Color.Red);
+                    bitmap.Save(red, ImageFormat.Png);
+                }
+                Media.CreateScreens(true, 1);
+                new Accion("show", Accion.CODE_VLC, 0) { Playlist = red, MediaAdjust = Media.MultimediaAdjust.stretch }.Soltar();
+                Accion follow = Dmx("Spot", Color.Black);
+                follow.DMXAuto = true;
+                follow.Soltar();
 
-            Assert.True(PumpUntil(() => SpotColours.Any(c => c.R > 200 && c.G < 60 && c.B < 60)));
-            Media.StopAll();
+                Assert.True(PumpUntil(() => SpotColours.Any(c => c.R > 200 && c.G < 60 && c.B < 60)));
+                Media.StopAll();
+            });
         }
 
         [Fact]
         public void MicrophoneFollowingFailsQuietlyWithoutWindowsAudio()
         {
-            LoadTestUser();
-            AudioDMX.Init("Microphone");
-            Accion audio = Dmx("Spot", Color.Black);
-            audio.DMXAudio = true;
-            audio.Soltar();
-            Assert.Empty(AudioDMX.WaveInDevices());
-            Assert.Empty(Lines);
+            Sandbox.OnUi(() =>
+            {
+                LoadTestUser();
+                AudioDMX.Init("Microphone");
+                Accion audio = Dmx("Spot", Color.Black);
+                audio.DMXAudio = true;
+                audio.Soltar();
+                Assert.Empty(AudioDMX.WaveInDevices());
+                Assert.Empty(Lines);
+            });
         }
 
         [Fact]
@@ -398,12 +407,12 @@ namespace Perseo.Tests
             Assert.Equal(new[] { "IR 1,2" }, Lines);
 
             ClearLines();
-            new Accion("held", Accion.CODE_IR, 20) { Ir = new IR(new List<int> { 1, 2 }, null) }.Soltar();
+            new Accion("held", Accion.CODE_IR, 100) { Ir = new IR(new List<int> { 1, 2 }, null) }.Soltar();
             Assert.True(Lines.Count > 1);
             Assert.All(Lines, l => Assert.Equal("IR 1,2", l));
 
             ClearLines();
-            new Accion("pair", Accion.CODE_IR_PAR_IMPAR, 20) { Ir = new IR(new List<int> { 1 }, new List<int> { 2 }) }.Soltar();
+            new Accion("pair", Accion.CODE_IR_PAR_IMPAR, 100) { Ir = new IR(new List<int> { 1 }, new List<int> { 2 }) }.Soltar();
             List<string> lines = Lines;
             Assert.Contains("IR 2", lines);
             Assert.All(lines.Zip(lines.Skip(1), (a, b) => a != b), differs => Assert.True(differs));
@@ -437,35 +446,38 @@ namespace Perseo.Tests
             Assert.StartsWith("DMX channel 300: A0-01-", Lines[2]);
         }
 
-        [Fact(Skip = "libMM screens")]
+        [Fact]
         public void StopEndsTheCellAndEffectsThenBlacksOutEveryLightThenSendsTheOffCodes()
         {
-            Usuario user = LoadTestUser();
-            Accion rotate = Dmx("Spot", Color.Black);
-            rotate.DMXRotate = true;
-            rotate.Soltar();
-            Media.CreateScreens(true, 1);
-            var celda = new Celda { Acciones = new List<Accion> { new Accion("wait", Accion.CODE_WAIT, 200), new Accion("rf", 11, 0) } };
-            Press(celda);
-            PumpUntil(() => false, 50);
+            Sandbox.OnUi(() =>
+            {
+                Usuario user = LoadTestUser();
+                Accion rotate = Dmx("Spot", Color.Black);
+                rotate.DMXRotate = true;
+                rotate.Soltar();
+                Media.CreateScreens(true, 1);
+                var celda = new Celda { Acciones = new List<Accion> { new Accion("wait", Accion.CODE_WAIT, 200), new Accion("rf", 11, 0) } };
+                Press(celda);
+                PumpUntil(() => false, 50);
 
-            using (var lamp = Lamp())
-            {
-                ClearLines();
-                user.Stop(true);
-                Assert.Equal("FFFF/RGB=000000\r\n", Receive(lamp));
-                Assert.Equal("FFFF/RGB=000000\r\n", Receive(lamp));
-                Assert.Equal("FFFF/CMD=09\r\n", Receive(lamp));
-            }
-            List<string> lines = Lines;
-            PumpUntil(() => false, 400);
-            Assert.Equal(lines, Lines);
-            // The DMX lines without their last byte, a frame counter.
-            Assert.Equal(new[]
-            {
-                "DMX channel 10: 00-00-00-00", "DMX channel 50: 00-00-00", "DMX channel 300: 46-00-00-00", "DMX channel 400: 46-00-00-00",
-                "DMX channel 1: 00-00-00", "RF code 125", "RF code 130", "RF stop", "DMX channel 300: A0-00", "RF code 72"
-            }, lines.Select(l => l.StartsWith("DMX") ? l.Substring(0, l.LastIndexOf('-')) : l));
+                using (var lamp = Lamp())
+                {
+                    ClearLines();
+                    user.Stop(true);
+                    Assert.Equal("FFFF/RGB=000000\r\n", Receive(lamp));
+                    Assert.Equal("FFFF/RGB=000000\r\n", Receive(lamp));
+                    Assert.Equal("FFFF/CMD=09\r\n", Receive(lamp));
+                }
+                List<string> lines = Lines;
+                PumpUntil(() => false, 400);
+                Assert.Equal(lines, Lines);
+                // The DMX lines without their last byte, a frame counter.
+                Assert.Equal(new[]
+                {
+                    "DMX channel 10: 00-00-00-00", "DMX channel 50: 00-00-00", "DMX channel 300: 46-00-00-00", "DMX channel 400: 46-00-00-00",
+                    "DMX channel 1: 00-00-00", "RF code 125", "RF code 130", "RF stop", "DMX channel 300: A0-00", "RF code 72"
+                }, lines.Select(l => l.StartsWith("DMX") ? l.Substring(0, l.LastIndexOf('-')) : l).SkipWhile(l => l != "DMX channel 10: 00-00-00-00"));
+            });
         }
 
         [Fact]

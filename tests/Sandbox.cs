@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,11 +26,42 @@ namespace Perseo.Tests
             // The stand-in v2 controller is connected and prints what reaches it (libperseo picks it at start).
             Environment.SetEnvironmentVariable("CDV2_STANDIN", Path.Combine(Root, "cdv2-ir.txt"));
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            var thread = new Thread(() => { foreach (var action in ui.GetConsumingEnumerable()) action(); }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            // As in the program, the entry assembly is the executable beside the program's files.
+            if (System.Reflection.Assembly.GetEntryAssembly() == null)
+                AppDomain.CurrentDomain.ExecuteAssembly(typeof(Sandbox).Assembly.Location);
         }
+
+        /// <summary>The test run's executable, run once in the test domain by the static constructor.</summary>
+        public static void Main() { }
 
         public static string AppData => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "NORDEREN Adaptaciones", "NORDEREN Control VELDAREX");
 
         public static void Init() { }
+
+        private static readonly BlockingCollection<Action> ui = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// Runs a test's body on the test run's one UI thread, which owns every window and UI timer
+        /// (Mono's X11 driver serves a window only on its own thread), and hands back its failure.
+        /// </summary>
+        public static void OnUi(Action body)
+        {
+            ExceptionDispatchInfo error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                ui.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            error?.Throw();
+        }
 
         /// <summary>Waits until the condition holds, for at most the given time.</summary>
         public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
