@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -353,6 +354,22 @@ namespace Perseo.Tests
                 follow.Soltar();
 
                 Assert.True(PumpUntil(() => SpotColours.Any(c => c.R > 200 && c.G < 60 && c.B < 60)));
+                Media.StopAll();
+            });
+        }
+
+        [Fact]
+        public void MultimediaAndSoundActionsReachTheScreenAndTheAudioEngine()
+        {
+            string bell = Path.Combine(Sandbox.Root, "bell.wav");
+            using (var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i sine=duration=0.3 \"" + bell + "\"") { UseShellExecute = false })) ffmpeg.WaitForExit();
+            Sandbox.OnUi(() =>
+            {
+                Media.CreateScreens(true, 1);
+                new Accion("web", Accion.CODE_VLC, 0) { Playlist = "http://example.org/" }.Soltar();
+                new Accion("bell", Accion.CODE_SOUND, 0) { Playlist = bell }.Soltar();
+
+                Assert.True(PumpUntil(() => AllLines.Contains("GeckoWebBrowser: navigate http://example.org/") && AllLines.Any(l => l.StartsWith("MediaPlayer: play " + bell))));
                 Media.StopAll();
             });
         }
