@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using NORDEREN.Perseo2.libMM;
 using Xunit;
 using static NORDEREN.Perseo2.libMM.Media;
+using static Perseo.Tests.Sandbox;
 
 namespace Perseo.Tests
 {
@@ -22,7 +23,6 @@ namespace Perseo.Tests
     /// </summary>
     public class LibMMTests : IDisposable
     {
-        private static readonly BlockingCollection<Action> ui = new BlockingCollection<Action>();
         private static readonly string dir = Path.Combine(Sandbox.Root, "media");
         private static readonly string Red = Path.Combine(dir, "red.png"), Blue = Path.Combine(dir, "blue.png");
         private static readonly string Short = Path.Combine(dir, "short.mp4"), Mid = Path.Combine(dir, "mid.mp4"), Long = Path.Combine(dir, "long.mp4");
@@ -34,9 +34,6 @@ namespace Perseo.Tests
 
         static LibMMTests()
         {
-            var thread = new Thread(() => { foreach (var action in ui.GetConsumingEnumerable()) action(); }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
             Directory.CreateDirectory(dir);
             using (var bitmap = new Bitmap(40, 20)) { Graphics.FromImage(bitmap).Clear(Color.Red); bitmap.Save(Red, ImageFormat.Png); }
             using (var bitmap = new Bitmap(20, 40)) { Graphics.FromImage(bitmap).Clear(Color.Blue); bitmap.Save(Blue, ImageFormat.Png); }
@@ -60,23 +57,6 @@ namespace Perseo.Tests
         }
 
         public void Dispose() => Console.SetOut(console);
-
-        /// <summary>Runs the test's body on the UI thread and hands back its failure.</summary>
-        private static void OnUi(Action body)
-        {
-            ExceptionDispatchInfo error = null;
-            using (var done = new ManualResetEventSlim())
-            {
-                ui.Add(() =>
-                {
-                    try { body(); }
-                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
-                    done.Set();
-                });
-                done.Wait();
-            }
-            error?.Throw();
-        }
 
         /// <summary>Runs the UI thread's messages and timers until the condition holds.</summary>
         private static bool Pump(Func<bool> condition, int milliseconds = 5000) =>
