@@ -164,17 +164,6 @@ namespace Perseo.Tests
             Call(f, "FormEdit_KeyUp", f, new KeyEventArgs(Keys.None));
         }
 
-        /// <summary>Lets the modal loop run (timers, the cell's actions) until done, for at most 5 s.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
         private string Printed(int mark) => output.ToString().Substring(mark);
 
         /// <summary>Opens the editor on the action as FormAcciones does, runs act, presses OK and gives the saved action.</summary>
@@ -190,7 +179,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void EditorOpensOnTheStoredCategoryAndTheFilterShowsAnother()
+        public void EditorOpensOnTheStoredCategoryAndTheFilterShowsAnother() => Sandbox.OnUi(() =>
         {
             Escena a = Scene("A"), b = Scene("B"), c = Scene("C");
             Categoria ac = Category("AC", a, c);
@@ -205,10 +194,10 @@ namespace Perseo.Tests
                 Assert.Equal(new[] { "0", "1", "2", "+" }, TabNames(f));
                 Press(f, "buttonCancelar");
             });
-        }
+        });
 
         [Fact]
-        public void SceneNameRowsColumnsAndVoiceCommandsAreSavedBySave()
+        public void SceneNameRowsColumnsAndVoiceCommandsAreSavedBySave() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A", 3, 2) });
             Assert.Equal(DialogResult.OK, Run(new FormEdit(), f =>
@@ -233,10 +222,10 @@ namespace Perseo.Tests
             Assert.Equal("Hall", saved.Name);
             Assert.Equal((3, 2, 6), (saved.Filas, saved.Columnas, saved.Celdas.Count));
             Assert.Equal(new[] { "hall", "go to the hall" }, saved.ComandosVoz);
-        }
+        });
 
         [Fact]
-        public void RemovingAColumnOrRowTrimsTheMergedCellsThatCrossTheEdge()
+        public void RemovingAColumnOrRowTrimsTheMergedCellsThatCrossTheEdge() => Sandbox.OnUi(() =>
         {
             Escena a = Scene("A", 3, 3);
             a.Celdas[4].Name = "big";
@@ -251,10 +240,10 @@ namespace Perseo.Tests
             Escena saved = Saved.Escenas[0];
             Assert.Equal(4, saved.Celdas.Count);
             Assert.Equal(("big", 1, 1), (saved.Celdas[3].Name, saved.Celdas[3].Anchura, saved.Celdas[3].Altura));
-        }
+        });
 
         [Fact]
-        public void SceneCategoriesAndCategoryManagementKeepBothSidesLinked()
+        public void SceneCategoriesAndCategoryManagementKeepBothSidesLinked() => Sandbox.OnUi(() =>
         {
             Escena a = Scene("A"), b = Scene("B");
             Categoria red = Category("Red"), blue = Category("Blue", b);
@@ -295,10 +284,10 @@ namespace Perseo.Tests
             Assert.Empty(saved.Categorias[2].Escenas);
             Assert.Equal(new[] { blue.Id }, saved.Escenas[0].Categorias);
             Assert.Equal(new[] { blue.Id }, saved.Escenas[1].Categorias);
-        }
+        });
 
         [Fact]
-        public void DeletingASceneDropsItsJumpsItsCategoryLinksAndAnEmptiedCategory()
+        public void DeletingASceneDropsItsJumpsItsCategoryLinksAndAnEmptiedCategory() => Sandbox.OnUi(() =>
         {
             Escena a = Scene("A", 2, 1, Cell(Jump(1), Jump(2))), b = Scene("B"), c = Scene("C", 1, 1, Cell(Jump(0)));
             Categoria solo = Category("Solo", b), pair = Category("Pair", b, c);
@@ -318,10 +307,10 @@ namespace Perseo.Tests
             Assert.Equal(new[] { 1 }, saved.Escenas[0].Celdas[0].Acciones.Select(x => x.JumpCell));
             Assert.Equal(new[] { "Pair" }, saved.Categorias.Skip(1).Select(x => x.Name));
             Assert.Equal(new[] { c.Id }, saved.Categorias[1].Escenas);
-        }
+        });
 
         [Fact]
-        public void ScenesAreAddedNewCopiedAndFromMediaFilesAndReorderedByDragging()
+        public void ScenesAreAddedNewCopiedAndFromMediaFilesAndReorderedByDragging() => Sandbox.OnUi(() =>
         {
             string video = Path.Combine(Sandbox.Root, "media", "sea.mp4");
             Directory.CreateDirectory(Path.GetDirectoryName(video));
@@ -364,10 +353,10 @@ namespace Perseo.Tests
                 Color middle = thumbnail.GetPixel(thumbnail.Width / 2, thumbnail.Height / 2);
                 Assert.True(middle.B > 200 && middle.R < 60, "the thumbnail is the video's blue frame");
             }
-        }
+        });
 
         [Fact]
-        public void CellNameFlatHiddenIconMergeSplitAndVoiceCommandsAreSaved()
+        public void CellNameFlatHiddenIconMergeSplitAndVoiceCommandsAreSaved() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A", 3, 2) });
             Run(new FormEdit(), f =>
@@ -414,10 +403,10 @@ namespace Perseo.Tests
                 Press(f, "buttonGuardar");
             });
             Assert.Equal((1, 1), (Saved.Escenas[0].Celdas[1].Anchura, Saved.Escenas[0].Celdas[1].Altura));
-        }
+        });
 
         [Fact]
-        public void ActionsAreAddedByTypeEditedMovedRemovedAndTested()
+        public void ActionsAreAddedByTypeEditedMovedRemovedAndTested() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A", 1, 1, Cell(new Accion("hello", Accion.CODE_SPEECH, 0) { Text2Speech = "hello" })) });
             Media.CreateScreens(true, 1);
@@ -449,7 +438,7 @@ namespace Perseo.Tests
                     Press(a, "buttonDown");
                     int mark = output.ToString().Length;
                     Press(a, "buttonTest");
-                    Pump(() => output.ToString().Substring(mark).Contains("says \"hello\""));
+                    Sandbox.WaitFor(() => output.ToString().Substring(mark).Contains("says \"hello\""));
                     Assert.Contains("says \"hello\"", output.ToString().Substring(mark));
                     Press(a, "buttonStop");
                     Assert.Contains("RF code 125", output.ToString().Substring(mark));
@@ -463,10 +452,10 @@ namespace Perseo.Tests
             List<Accion> saved = Saved.Escenas[0].Celdas[0].Acciones;
             Assert.Equal(new[] { "WAIT", "SPEECH", "DEVICE", "IR", "DMX", "VLC", "SOUND", "JUMP", "SPEECH" }, saved.Select(x => x.Familia()));
             Assert.Equal(500, saved[0].Duration);
-        }
+        });
 
         [Fact]
-        public void JumpEditorOpensOnTheStoredSceneAndSavesTheChosenOne()
+        public void JumpEditorOpensOnTheStoredSceneAndSavesTheChosenOne() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A"), Scene("B"), Scene("") });
             Accion jump = Edit(new FormEditAccionJump(), Jump(2), e =>
@@ -477,10 +466,10 @@ namespace Perseo.Tests
                 scenes.SelectedIndex = 1;
             });
             Assert.Equal((Accion.CODE_JUMP, 1), (jump.Code, jump.JumpCell));
-        }
+        });
 
         [Fact]
-        public void DmxEditorSavesTheFixedColourThatSoltarSendsAndTheTwoColours()
+        public void DmxEditorSavesTheFixedColourThatSoltarSendsAndTheTwoColours() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
             Accion colour = Edit(new FormEditAccionDMX(), new Accion("dmx", Accion.CODE_DMX, 0), e =>
@@ -510,10 +499,10 @@ namespace Perseo.Tests
             Assert.True(two.DMXIntermittency);
             Assert.Equal((Color.Black.ToArgb(), Color.Blue.ToArgb()), (two.TransColor1.Color.ToArgb(), two.TransColor2.Color.ToArgb()));
             Assert.Equal((1000m, 300m, 200m, 0m), (two.TimeWaitColor1, two.TimeWaitColor2, two.TimeTransColor1, two.TimeTransColor2));
-        }
+        });
 
         [Fact]
-        public void MultimediaEditorReopensStoredMediaOnTheirOwnPanelsAndSavesThemUnchanged()
+        public void MultimediaEditorReopensStoredMediaOnTheirOwnPanelsAndSavesThemUnchanged() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
             var image = new Accion("image", Accion.CODE_VLC, 0) { Playlist = "/media/sea.png", MediaAdjust = Media.MultimediaAdjust.stretch, MediaScreen = Media.MultimediaScreen.secondary };
@@ -564,10 +553,10 @@ namespace Perseo.Tests
                 Get<TextBox>(e, "txtBanner").Text = "Welcome";
             });
             Assert.Equal(("http://localhost/page", "Welcome"), (saved.Playlist, saved.BannerText));
-        }
+        });
 
         [Fact]
-        public void SoundEditorOrdersThePlaylistThatSoltarPlaysAndRecordingNeedsAMicrophone()
+        public void SoundEditorOrdersThePlaylistThatSoltarPlaysAndRecordingNeedsAMicrophone() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
             string[] files = new[] { "one", "two", "old" }.Select(n => Path.Combine(Sandbox.Root, n + ".wav")).ToArray();
@@ -596,12 +585,12 @@ namespace Perseo.Tests
             Assert.Equal((false, true, null), (saved.Loop, saved.KeepOtherSoundsAlive, saved.Playlist));
             int mark = output.ToString().Length;
             saved.Soltar();
-            Pump(() => Printed(mark).Contains("MediaPlayer: play"));
+            Sandbox.WaitFor(() => Printed(mark).Contains("MediaPlayer: play"));
             Assert.Contains("MediaPlayer: play " + files[2], Printed(mark));
-        }
+        });
 
         [Fact]
-        public void SpeechEditorStartsFromTheCellNameAndSoltarSaysTheText()
+        public void SpeechEditorStartsFromTheCellNameAndSoltarSaysTheText() => Sandbox.OnUi(() =>
         {
             Accion saved = Edit(new FormEditAccionSpeech("Kitchen"), new Accion("speech", Accion.CODE_SPEECH, 0), e =>
             {
@@ -612,10 +601,10 @@ namespace Perseo.Tests
             int mark = output.ToString().Length;
             saved.Soltar();
             Assert.Contains("says \"Dinner is ready\"", Printed(mark));
-        }
+        });
 
         [Fact]
-        public void IrEditorRecordsAndTestsThroughTheControllerAndSoltarSendsTheCode()
+        public void IrEditorRecordsAndTestsThroughTheControllerAndSoltarSendsTheCode() => Sandbox.OnUi(() =>
         {
             string codeFile = Environment.GetEnvironmentVariable("CDV2_STANDIN");
             File.WriteAllText(codeFile, "900,450,900");
@@ -623,7 +612,7 @@ namespace Perseo.Tests
             {
                 Press(e, "buttonGrabar");
                 Assert.False(Get<Button>(e, "buttonOK").Enabled);
-                Pump(() => Get<Button>(e, "buttonProbar").Enabled);
+                Sandbox.WaitFor(() => Get<Button>(e, "buttonProbar").Enabled);
                 int mark = output.ToString().Length;
                 Press(e, "buttonProbar");
                 Assert.Contains("IR 900,450,900", Printed(mark));
@@ -644,16 +633,16 @@ namespace Perseo.Tests
                     Assert.True(Get<Button>(e, "buttonProbar").Enabled);
                     Func<string> error = Answer("OK");
                     Press(e, "buttonGrabar");
-                    Pump(() => error() != null);
+                    Sandbox.WaitFor(() => error() != null);
                     Assert.Equal(Resources.MsgBoxErrorGrabarIR, error());
                     Press(e, "buttonCancelRec");
                 });
             }
             finally { Environment.SetEnvironmentVariable("CDV2_STANDIN", codeFile); }
-        }
+        });
 
         [Fact]
-        public void WaitRfDeviceAndRecognitionEditorsSaveWhatSoltarRuns()
+        public void WaitRfDeviceAndRecognitionEditorsSaveWhatSoltarRuns() => Sandbox.OnUi(() =>
         {
             Usuario user = Usuario.Default();
             user.RfDevices = new List<Device> { new Device { Name = "TV", Extra = "ON", Code = 30 }, new Device { Name = "TV", Extra = "OFF", Code = 31 } };
@@ -699,10 +688,10 @@ namespace Perseo.Tests
                 Get<ComboBox>(e, "cbMode").SelectedIndex = 2;
             });
             Assert.Equal(("SPEECHRECOGNITION", 2), (recognition.Familia(), recognition.RecognitionMode));
-        }
+        });
 
         [Fact]
-        public void ProximityWritesTheSceneOrCellCardAndSaysWhenThereIsNoReader()
+        public void ProximityWritesTheSceneOrCellCardAndSaysWhenThereIsNoReader() => Sandbox.OnUi(() =>
         {
             string card = Path.Combine(Sandbox.Root, "editor-card.bin");
             Escena a = Scene("A");
@@ -722,17 +711,17 @@ namespace Perseo.Tests
                     Func<string> written = Answer("OK");
                     When<FormProximity>(p => File.WriteAllBytes(card, image));
                     Press(f, "buttonProximityScene");
-                    Pump(() => written() != null);
+                    Sandbox.WaitFor(() => written() != null);
                     Assert.Equal(Resources.MsgProximityWritten, written());
                     Assert.Equal(a.Rfid, BitConverter.ToUInt64(File.ReadAllBytes(card), 16));
                     Press(f, "buttonCancelar");
                 });
             }
             finally { Environment.SetEnvironmentVariable("PCSC_STANDIN_CARD", null); }
-        }
+        });
 
         [Fact]
-        public void ApplyWritesTheUserFileAndCancelDropsTheLaterEdits()
+        public void ApplyWritesTheUserFileAndCancelDropsTheLaterEdits() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
             Assert.Equal(DialogResult.Cancel, Run(new FormEdit(), f =>
@@ -746,6 +735,6 @@ namespace Perseo.Tests
             Assert.Equal("Applied", Saved.Escenas[0].Name);
             App.Instance.Reload();
             Assert.Equal("Applied", User.Escenas[0].Name);
-        }
+        });
     }
 }

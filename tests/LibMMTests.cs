@@ -1,14 +1,11 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using NORDEREN.Perseo2.libMM;
 using Xunit;
@@ -57,10 +54,6 @@ namespace Perseo.Tests
         }
 
         public void Dispose() => Console.SetOut(console);
-
-        /// <summary>Runs the UI thread's messages and timers until the condition holds.</summary>
-        private static bool Pump(Func<bool> condition, int milliseconds = 5000) =>
-            Sandbox.WaitFor(() => { Application.DoEvents(); return condition(); }, milliseconds);
 
         private static FormScreen[] Shown => Application.OpenForms.OfType<FormScreen>().Where(f => f.Visible).ToArray();
 
@@ -161,11 +154,11 @@ namespace Perseo.Tests
                 var box = Part<PictureBox>(Assert.Single(Shown));
                 Color Centre() => box.Image == null ? Color.Empty : ((Bitmap)box.Image).GetPixel(box.Image.Width / 2, box.Image.Height / 2);
 
-                Assert.True(Pump(() => Centre().ToArgb() == Color.Red.ToArgb()));
-                Assert.True(Pump(() => Centre().R > 0 && Centre().B > 0));
+                Assert.True(WaitFor(() => Centre().ToArgb() == Color.Red.ToArgb()));
+                Assert.True(WaitFor(() => Centre().R > 0 && Centre().B > 0));
                 Assert.True(DateTime.Now - start > TimeSpan.FromMilliseconds(250));
-                Assert.True(Pump(() => Centre().ToArgb() == Color.Blue.ToArgb()));
-                Pump(() => false, 500);
+                Assert.True(WaitFor(() => Centre().ToArgb() == Color.Blue.ToArgb()));
+                WaitFor(() => false, 500);
                 Assert.Equal(Color.Blue.ToArgb(), Centre().ToArgb());
             });
         }
@@ -177,14 +170,14 @@ namespace Perseo.Tests
             {
                 CreateScreens(true, 1);
                 PlayAdjusted(primary, Short, true, true, false, 0, false, null, null);
-                Assert.True(Pump(() => output.Starting("VlcControl: play " + Short).Length >= 2));
+                Assert.True(WaitFor(() => output.Starting("VlcControl: play " + Short).Length >= 2));
                 Assert.NotEmpty(output.Starting("VlcControl: mute on"));
                 Assert.NotEmpty(output.Starting("VlcControl: aspect ratio 4:3"));
 
                 PlayAdjusted(primary, Short, false, false, false, 0, true, null, null);
                 var player = Part<Vlc.DotNet.Forms.VlcControl>(Assert.Single(Shown));
-                Assert.True(Pump(() => player.Visible));
-                Assert.True(Pump(() => !player.Visible));
+                Assert.True(WaitFor(() => player.Visible));
+                Assert.True(WaitFor(() => !player.Visible));
             });
         }
 
@@ -195,7 +188,7 @@ namespace Perseo.Tests
             {
                 CreateScreens(true, 1);
                 VideoPlaylistStart(primary, new List<string> { Short, Mid }, false, true, false, 2, false, null, null);
-                Assert.True(Pump(() => output.Starting("VlcControl: play ").Length >= 3, 8000));
+                Assert.True(WaitFor(() => output.Starting("VlcControl: play ").Length >= 3, 8000));
                 var plays = output.Starting("VlcControl: play ");
                 Assert.StartsWith("VlcControl: play " + Short, plays[0].line);
                 Assert.StartsWith("VlcControl: play " + Mid, plays[1].line);
@@ -214,10 +207,10 @@ namespace Perseo.Tests
                 CreateScreens(true, 1);
                 Web(primary, "https://example.org/page", false, false, null, null);
                 var view = Part<Gecko.GeckoWebBrowser>(Assert.Single(Shown));
-                Assert.True(Pump(() => output.Starting("GeckoWebBrowser: navigate https://example.org/page").Length == 1 && view.Visible));
+                Assert.True(WaitFor(() => output.Starting("GeckoWebBrowser: navigate https://example.org/page").Length == 1 && view.Visible));
 
                 Web(primary, "https://www.youtube.com/watch?v=zzzzzzzzzzz", false, true, null, null);
-                Assert.True(Pump(() => output.Starting("GeckoWebBrowser: navigate https://www.youtube.com/embed/zzzzzzzzzzz?&loop=1&playlist=zzzzzzzzzzz").Length == 1));
+                Assert.True(WaitFor(() => output.Starting("GeckoWebBrowser: navigate https://www.youtube.com/embed/zzzzzzzzzzz?&loop=1&playlist=zzzzzzzzzzz").Length == 1));
             });
         }
 
@@ -277,7 +270,7 @@ namespace Perseo.Tests
             OnUi(() =>
             {
                 Sound(SoundA, true, false);
-                Assert.True(Pump(() => output.Starting($"MediaPlayer: play {SoundA} from 1 ms").Length >= 1));
+                Assert.True(WaitFor(() => output.Starting($"MediaPlayer: play {SoundA} from 1 ms").Length >= 1));
                 Sound(SoundB, false, true);
                 Assert.Single(output.Starting("MediaPlayer: open " + SoundB));
                 Assert.Empty(output.Starting("MediaPlayer: stop " + SoundA));
@@ -285,7 +278,7 @@ namespace Perseo.Tests
                 Sound("", false, false);
                 Assert.Single(output.Starting("MediaPlayer: stop " + SoundA));
                 int plays = output.Starting("MediaPlayer: play " + SoundA).Length;
-                Pump(() => false, 500);
+                WaitFor(() => false, 500);
                 Assert.Equal(plays, output.Starting("MediaPlayer: play " + SoundA).Length);
             });
         }
@@ -297,7 +290,7 @@ namespace Perseo.Tests
             {
                 var list = new List<string> { SoundA, SoundB };
                 AudioPlaylistStart(list, true, true);
-                Assert.True(Pump(() => output.Starting("MediaPlayer: open ").Length >= 3));
+                Assert.True(WaitFor(() => output.Starting("MediaPlayer: open ").Length >= 3));
                 var opens = output.Starting("MediaPlayer: open ");
                 Assert.StartsWith("MediaPlayer: open " + SoundA, opens[0].line);
                 Assert.StartsWith("MediaPlayer: open " + SoundB, opens[1].line);
@@ -306,7 +299,7 @@ namespace Perseo.Tests
 
                 AudioPlaylistStart(list, true, true);
                 int count = output.Starting("MediaPlayer: open ").Length;
-                Pump(() => false, 700);
+                WaitFor(() => false, 700);
                 Assert.Equal(count, output.Starting("MediaPlayer: open ").Length);
             });
         }

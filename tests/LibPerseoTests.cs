@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Windows.Forms;
 using NORDEREN.CentralDeviceV2;
 using NORDEREN.Perseo2.libMM;
 using NORDEREN.Perseo2.libperseo;
@@ -121,11 +120,6 @@ namespace Perseo.Tests
         private static void Press(Celda celda)
         {
             Assert.True(Sandbox.WaitFor(() => { celda.Play(); celda.Stop(); return Celda.RunningCelda == celda; }));
-        }
-
-        private static bool PumpUntil(Func<bool> condition, int milliseconds = 5000)
-        {
-            return Sandbox.WaitFor(() => { Application.DoEvents(); return condition(); }, milliseconds);
         }
 
         [Fact]
@@ -269,7 +263,7 @@ namespace Perseo.Tests
                 };
                 DateTime start = DateTime.Now;
                 Press(celda);
-                Assert.True(PumpUntil(() => Celda.RunningCelda == null));
+                Assert.True(Sandbox.WaitFor(() => Celda.RunningCelda == null));
 
                 Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(300));
                 Assert.Equal(new[] { "jump 2", "RF code 10", "IR 900,450" }, Lines);
@@ -353,7 +347,7 @@ namespace Perseo.Tests
                 follow.DMXAuto = true;
                 follow.Soltar();
 
-                Assert.True(PumpUntil(() => SpotColours.Any(c => c.R > 200 && c.G < 60 && c.B < 60)));
+                Assert.True(Sandbox.WaitFor(() => SpotColours.Any(c => c.R > 200 && c.G < 60 && c.B < 60)));
                 Media.StopAll();
             });
         }
@@ -369,7 +363,7 @@ namespace Perseo.Tests
                 new Accion("web", Accion.CODE_VLC, 0) { Playlist = "http://example.org/" }.Soltar();
                 new Accion("bell", Accion.CODE_SOUND, 0) { Playlist = bell }.Soltar();
 
-                Assert.True(PumpUntil(() => AllLines.Contains("GeckoWebBrowser: navigate http://example.org/") && AllLines.Any(l => l.StartsWith("MediaPlayer: play " + bell))));
+                Assert.True(Sandbox.WaitFor(() => AllLines.Contains("GeckoWebBrowser: navigate http://example.org/") && AllLines.Any(l => l.StartsWith("MediaPlayer: play " + bell))));
                 Media.StopAll();
             });
         }
@@ -475,7 +469,7 @@ namespace Perseo.Tests
                 Media.CreateScreens(true, 1);
                 var celda = new Celda { Acciones = new List<Accion> { new Accion("wait", Accion.CODE_WAIT, 200), new Accion("rf", 11, 0) } };
                 Press(celda);
-                PumpUntil(() => false, 50);
+                Sandbox.WaitFor(() => false, 50);
 
                 using (var lamp = Lamp())
                 {
@@ -486,7 +480,7 @@ namespace Perseo.Tests
                     Assert.Equal("FFFF/CMD=09\r\n", Receive(lamp));
                 }
                 List<string> lines = Lines;
-                PumpUntil(() => false, 400);
+                Sandbox.WaitFor(() => false, 400);
                 Assert.Equal(lines, Lines);
                 // The DMX lines without their last byte, a frame counter.
                 Assert.Equal(new[]

@@ -20,10 +20,7 @@ using Xunit.Abstractions;
 
 namespace Perseo.Tests
 {
-    /// <summary>
-    /// Runs the main window's tests after the others: under Mono, File > Exit (Application.Exit)
-    /// stops the message loops and timers of every WinForms thread in the process.
-    /// </summary>
+    /// <summary>Runs the main window's tests after the others: File > Exit (Application.Exit) ends the UI thread's message loop.</summary>
     public class MainWindowLast : ITestCollectionOrderer
     {
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) =>
@@ -31,7 +28,7 @@ namespace Perseo.Tests
     }
 
     /// <summary>
-    /// The main window as Program.Main runs it, on its own UI thread, over a user of three scenes:
+    /// The main window as Program.Main runs it, on the UI thread, over a user of three scenes:
     /// Home (3x2, its fourth cell two columns wide), Kitchen (2x1) and Garden (1x1, alone in the
     /// category Outside). Its ports open once per process, so MainWindowTests share it; File > Exit
     /// closes it at the end.
@@ -43,7 +40,6 @@ namespace Perseo.Tests
         public readonly string Card = Path.Combine(Sandbox.Root, "main-card.bin");
         public readonly Escena Home, Kitchen, Garden;
         public readonly Categoria Outside, Empty;
-        private readonly Thread ui;
         private DateTime lastPress;
 
         public MainWindow()
@@ -54,6 +50,7 @@ namespace Perseo.Tests
             Settings.Default.is1_7New = false;
             Settings.Default.ScanningEnabled = true;
             Settings.Default.lastCategory = "";
+            Settings.Default.registroDeUso = -1;
 
             Usuario user = Usuario.Default();
             string picture = Path.Combine(Sandbox.Root, "picture.png");
@@ -83,41 +80,15 @@ namespace Perseo.Tests
             user.Save(App.FILE_USER);
             App.Instance.Reload();
 
-            ForgetScreens();
             var shown = new ManualResetEvent(false);
-            Exception failed = null;
-            ui = new Thread(() =>
+            Sandbox.OnUi(() =>
             {
-                try
-                {
-                    // Mono posts every WinForms synchronization context to the process's first UI
-                    // thread, which may be another test's: this one keeps none, so the window's
-                    // awaits (the TCP clients' accept) go on on the pool.
-                    WindowsFormsSynchronizationContext.AutoInstall = false;
-                    Form = new FormPpal();
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
-                }
-                catch (Exception ex)
-                {
-                    failed = ex;
-                    shown.Set();
-                    return;
-                }
+                Form = new FormPpal();
                 Form.Shown += (s, e) => shown.Set();
-                Application.Run(Form);
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+                Form.Show();
+            });
             Assert.True(shown.WaitOne(30000));
-            Assert.Null(failed);
         }
-
-        /// <summary>
-        /// Screens left on another test's UI thread are forgotten, not closed, as that thread may
-        /// pump no messages: the program makes them once, on its one UI thread.
-        /// </summary>
-        private static void ForgetScreens() =>
-            typeof(NORDEREN.Perseo2.libMM.Media).GetField("isInitialised", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
         private static Celda Cell(string name, params Accion[] acciones) => new Celda { Name = name, Acciones = acciones.ToList() };
 
@@ -198,7 +169,7 @@ namespace Perseo.Tests
             Settings.Default.LastTab = -1;
             Tab = 1;
             Ui(() => Menu("salirToolStripMenuItem").PerformClick());
-            Assert.True(ui.Join(10000));
+            Assert.True(Sandbox.UiThread.Join(10000));
             Assert.Equal(1, Settings.Default.LastTab);
             Assert.True(Settings.Default.NavigationBarWidth > 0);
             Environment.SetEnvironmentVariable("PCSC_STANDIN_CARD", null);

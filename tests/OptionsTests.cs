@@ -83,7 +83,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void UsageLogLanguageAndTheDefaultVoiceAreSavedOnOK()
+        public void UsageLogLanguageAndTheDefaultVoiceAreSavedOnOK() => Sandbox.OnUi(() =>
         {
             Settings["registroDeUso"] = -1;
             Settings["TTSVoice"] = "";
@@ -100,10 +100,10 @@ namespace Perseo.Tests
             Assert.Equal(1, Settings["registroDeUso"]);
             Assert.Equal("en", Lang.Current);
             Assert.Equal(firstVoice, Settings["TTSVoice"]);
-        }
+        });
 
         [Fact]
-        public void RemoteConfigurationShowsEachIPv4AddressAsAQRCode()
+        public void RemoteConfigurationShowsEachIPv4AddressAsAQRCode() => Sandbox.OnUi(() =>
         {
             var expected = NetworkInterface.GetAllNetworkInterfaces()
                 .Where(n => (n.NetworkInterfaceType == NetworkInterfaceType.Ethernet || n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211) && n.OperationalStatus == OperationalStatus.Up)
@@ -122,10 +122,10 @@ namespace Perseo.Tests
                     Assert.Equal(shown[i].Split('-')[0].Trim(), qr.Text);
                 }
             }
-        }
+        });
 
         [Fact]
-        public void ScreensVoiceSpeechAndScanningAreSavedOnOK()
+        public void ScreensVoiceSpeechAndScanningAreSavedOnOK() => Sandbox.OnUi(() =>
         {
             string voice = null;
             Run(new FormOpciones(), f =>
@@ -149,7 +149,7 @@ namespace Perseo.Tests
             Assert.Equal(55, Settings["SpeechRecognizerThreshold"]);
             Assert.Equal(true, Settings["ScanningEnabled"]);
             Assert.Equal(2500, Usuario.Load(NORDEREN.Perseo2.libperseo.Perseo.FILE_USER).Interval);
-        }
+        });
 
         /// <summary>A controller whose serial matches no product: an unknown licence, one screen.</summary>
         private class UnknownController : NORDEREN.CentralDeviceV2.CDv0
@@ -159,7 +159,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void ASecondScreenBeyondTheLicenceIsRefused()
+        public void ASecondScreenBeyondTheLicenceIsRefused() => Sandbox.OnUi(() =>
         {
             var perseo = NORDEREN.Perseo2.libperseo.Perseo.Instance;
             License licence = perseo.License;
@@ -178,10 +178,10 @@ namespace Perseo.Tests
             finally { perseo.License = licence; }
             Settings.Reload();
             Assert.Equal(1, Settings["MaxScreens"]);
-        }
+        });
 
         [Fact]
-        public void GeneralVoiceCommandsAreSavedOnOK()
+        public void GeneralVoiceCommandsAreSavedOnOK() => Sandbox.OnUi(() =>
         {
             Run(new FormOpciones(), f =>
             {
@@ -197,10 +197,10 @@ namespace Perseo.Tests
             Settings.Reload();
             Assert.Equal("louder", Settings["SpeechCommandSubir"]);
             Assert.Equal("", Settings["SpeechCommandDuerme"]);
-        }
+        });
 
         [Fact]
-        public void CancelKeepsTheOldValues()
+        public void CancelKeepsTheOldValues() => Sandbox.OnUi(() =>
         {
             int interval = User.Interval;
             Settings["ScanningEnabled"] = false;
@@ -214,10 +214,10 @@ namespace Perseo.Tests
             Settings.Reload();
             Assert.Equal(interval, User.Interval);
             Assert.Equal(false, Settings["ScanningEnabled"]);
-        }
+        });
 
         [Fact]
-        public void DmxDevicesAreAddedEditedAndRemovedThenSavedWithTheUser()
+        public void DmxDevicesAreAddedEditedAndRemovedThenSavedWithTheUser() => Sandbox.OnUi(() =>
         {
             User.DmxDevices = new List<Device> { new Device { Name = "Old", Code = 20, Extra = new List<string> { "R", "G", "B" } } };
             Run(new FormOpciones(), f =>
@@ -255,10 +255,10 @@ namespace Perseo.Tests
             Assert.Equal("Spot", spot.Name);
             Assert.Equal(10, spot.Code);
             Assert.Equal(new[] { "R", "G", "B", "255", "-1" }, (List<string>)spot.Extra);
-        }
+        });
 
         [Fact]
-        public void RfDevicesRefuseADuplicateAndAreSavedWithTheUser()
+        public void RfDevicesRefuseADuplicateAndAreSavedWithTheUser() => Sandbox.OnUi(() =>
         {
             User.RfDevices = new List<Device> { new Device { Name = "TV", Extra = "OFF", Code = 20 } };
             Run(new FormOpciones(), f =>
@@ -284,10 +284,10 @@ namespace Perseo.Tests
             });
             var saved = Usuario.Load(NORDEREN.Perseo2.libperseo.Perseo.FILE_USER).RfDevices;
             Assert.Equal(new[] { "Fan ON 140", "TV OFF 20" }, saved.Select(d => d.Name + " " + d.Extra + " " + d.Code));
-        }
+        });
 
         [Fact]
-        public void LumineaDeviceIsAddedWithItsFamilyDevicesAndSaved()
+        public void LumineaDeviceIsAddedWithItsFamilyDevicesAndSaved() => Sandbox.OnUi(() =>
         {
             User.LumineaDevices = new List<LumineaDevice>();
             Run(new FormOpciones(), f =>
@@ -311,7 +311,7 @@ namespace Perseo.Tests
             Assert.Equal(LumineaDevice.ConfigMode.WIFI, tube.configMode);
             Assert.Equal(new[] { "127.0.0.1" }, (List<string>)tube.getLightingDevice().Extra);
             Assert.Equal(5, tube.getFamilyEffectsDevices().Count);
-        }
+        });
 
         /// <summary>A .bjx package whose user holds the given scenes, all in one category "Pack".</summary>
         private static string Package(string name, params string[] scenes)
@@ -340,7 +340,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void ImportAddsTheChosenScenesToARenamedNewCategoryAndAnExistingOne()
+        public void ImportAddsTheChosenScenesToARenamedNewCategoryAndAnExistingOne() => Sandbox.OnUi(() =>
         {
             var existing = new Categoria("Existing");
             var old = Escena.Default();
@@ -381,10 +381,10 @@ namespace Perseo.Tests
             Assert.Equal(newIds, imported.Escenas);
             Assert.Equal(new[] { old.Id }.Concat(newIds), kept.Escenas);
             Assert.All(saved.Escenas.Skip(1), e => Assert.Equal(new[] { imported.Id, existingId }, e.Categorias));
-        }
+        });
 
         [Fact]
-        public void ImportKeepsTheNewSuffixWhenTheNameIsTaken()
+        public void ImportKeepsTheNewSuffixWhenTheNameIsTaken() => Sandbox.OnUi(() =>
         {
             User.Escenas = new List<Escena> { Escena.Default() };
             User.Categorias = new List<Categoria> { Categoria.Default(), new Categoria("Pack2") };
@@ -395,6 +395,6 @@ namespace Perseo.Tests
                 Press(f, "buttonOK");
             });
             Assert.Contains(User.Categorias, c => c.Name.StartsWith("Pack2 (") && c.Escenas.Count == 1);
-        }
+        });
     }
 }

@@ -1,8 +1,8 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,9 +26,22 @@ namespace Perseo.Tests
             // The stand-in v2 controller is connected and prints what reaches it (libperseo picks it at start).
             Environment.SetEnvironmentVariable("CDV2_STANDIN", Path.Combine(Root, "cdv2-ir.txt"));
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
-            var thread = new Thread(() => { foreach (var action in ui.GetConsumingEnumerable()) action(); }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            using (var ready = new ManualResetEventSlim())
+            {
+                Control control = null;
+                UiThread = new Thread(() =>
+                {
+                    // The process's first control: WinForms' synchronization context posts to this thread.
+                    control = new Control();
+                    control.CreateControl();
+                    ready.Set();
+                    Application.Run();
+                }) { IsBackground = true };
+                UiThread.SetApartmentState(ApartmentState.STA);
+                UiThread.Start();
+                ready.Wait();
+                ui = control;
+            }
             // As in the program, the entry assembly is the executable beside the program's files.
             if (System.Reflection.Assembly.GetEntryAssembly() == null)
                 AppDomain.CurrentDomain.ExecuteAssembly(typeof(Sandbox).Assembly.Location);
@@ -41,36 +54,35 @@ namespace Perseo.Tests
 
         public static void Init() { }
 
-        private static readonly BlockingCollection<Action> ui = new BlockingCollection<Action>();
-
         /// <summary>
-        /// Runs a test's body on the test run's one UI thread, which owns every window and UI timer
-        /// (Mono's X11 driver serves a window only on its own thread), and hands back its failure.
+        /// The test run's one UI thread, as the program has one: its message loop serves every window
+        /// and UI timer between and during the tests (Mono's X11 driver serves a window only on its
+        /// own thread). File > Exit ends it (Application.Exit), so the main window's tests run last.
         /// </summary>
+        public static readonly Thread UiThread;
+        private static Control ui;
+
+        /// <summary>Runs a test's body on the UI thread, and hands back its failure.</summary>
         public static void OnUi(Action body)
         {
             ExceptionDispatchInfo error = null;
-            using (var done = new ManualResetEventSlim())
+            ui.Invoke(new Action(() =>
             {
-                ui.Add(() =>
-                {
-                    try { body(); }
-                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
-                    done.Set();
-                });
-                done.Wait();
-            }
+                try { body(); }
+                catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+            }));
             error?.Throw();
         }
 
-        /// <summary>Waits until the condition holds, for at most the given time.</summary>
+        /// <summary>Waits until the condition holds, for at most the given time; on the UI thread its messages and timers run meanwhile.</summary>
         public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             while (!condition())
             {
                 if (DateTime.Now > end) return false;
-                System.Threading.Thread.Sleep(20);
+                if (Thread.CurrentThread == UiThread) Application.DoEvents();
+                Thread.Sleep(20);
             }
             return true;
         }
