@@ -12,6 +12,7 @@ using NORDEREN.Perseo2.PerseoGui.Properties;
 using NORDEREN.Perseo2.PerseoGui.src.gui;
 using App = NORDEREN.Perseo2.libperseo.Perseo;
 using Xunit;
+using static Perseo.Tests.Dialogs;
 
 namespace Perseo.Tests
 {
@@ -21,18 +22,8 @@ namespace Perseo.Tests
     /// </summary>
     public class EditorTests : IDisposable
     {
-        private static Exception failure;
         private readonly StringWriter output = new StringWriter();
         private readonly TextWriter console = Console.Out;
-
-        static EditorTests()
-        {
-            Application.ThreadException += (s, e) =>
-            {
-                failure = failure ?? e.Exception;
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            };
-        }
 
         public EditorTests()
         {
@@ -47,61 +38,10 @@ namespace Perseo.Tests
 
         private static Usuario Saved => Usuario.Load(App.FILE_USER);
 
-        private static T Get<T>(object o, string field) =>
-            (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-
-        private static object Call(object o, string method, params object[] args) =>
-            o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-
-        /// <summary>Presses a button as a user does: its tab brought to the front, and only if enabled.</summary>
-        private static void Press(Form form, string button)
-        {
-            var b = Get<Button>(form, button);
-            for (Control c = b; c != null; c = c.Parent)
-            {
-                if (c is TabPage page && !(page.Parent is PerseoTabControl)) ((TabControl)page.Parent).SelectedTab = page;
-            }
-            Assert.True(b.Enabled, button + " is disabled");
-            b.PerformClick();
-        }
-
-        /// <summary>Runs act on the next shown form that matches, from its own modal loop.</summary>
-        private static void When(Func<Form, bool> match, Action<Form> act)
-        {
-            var timer = new Timer { Interval = 50 };
-            DateTime end = DateTime.Now.AddSeconds(15);
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null && DateTime.Now < end) return;
-                timer.Dispose();
-                if (form == null) act = f => throw new TimeoutException("The awaited dialog did not show.");
-                try { act(form); }
-                catch (Exception ex)
-                {
-                    failure = failure ?? ex;
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-                }
-            };
-            timer.Start();
-        }
-
-        private static void When<T>(Action<T> act) where T : Form => When(f => f is T, f => act((T)f));
-
         private static void Select(ListView list, int index)
         {
             list.SelectedIndices.Clear();
             list.Items[index].Selected = true;
-        }
-
-        /// <summary>Shows the dialog modally while act drives it, and gives its result.</summary>
-        private static DialogResult Run<T>(T form, Action<T> act) where T : Form
-        {
-            failure = null;
-            When<T>(act);
-            DialogResult result = form.ShowDialog();
-            if (failure != null) throw new Exception("The dialog failed", failure);
-            return result;
         }
 
         private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));

@@ -12,6 +12,7 @@ using NORDEREN.Perseo2.libperseo;
 using NORDEREN.Perseo2.PerseoGui;
 using NORDEREN.Perseo2.PerseoGui.src.gui;
 using Xunit;
+using static Perseo.Tests.Dialogs;
 
 namespace Perseo.Tests
 {
@@ -21,58 +22,11 @@ namespace Perseo.Tests
     /// </summary>
     public class OptionsTests
     {
-        private static Exception failure;
         private static readonly ApplicationSettingsBase Settings = (ApplicationSettingsBase)typeof(FormOpciones).Assembly
             .GetType("NORDEREN.Perseo2.PerseoGui.Properties.Settings").GetProperty("Default").GetValue(null);
         private static Usuario User => NORDEREN.Perseo2.libperseo.Perseo.Instance.User;
 
         public OptionsTests() => Sandbox.Init();
-
-        private static T Get<T>(Form form, string field) =>
-            (T)form.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
-
-        /// <summary>Presses a button as a user does: its tab brought to the front, and only if enabled.</summary>
-        private static void Press(Form form, string button)
-        {
-            var b = Get<Button>(form, button);
-            for (Control c = b; c != null; c = c.Parent)
-            {
-                if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
-            }
-            Assert.True(b.Enabled, button + " is disabled");
-            b.PerformClick();
-        }
-
-        /// <summary>Runs act on the next shown form that matches, from its own modal loop.</summary>
-        private static void When(Func<Form, bool> match, Action<Form> act)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null) return;
-                timer.Dispose();
-                try { act(form); }
-                catch (Exception ex)
-                {
-                    failure = failure ?? ex;
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-                }
-            };
-            timer.Start();
-        }
-
-        private static void When<T>(Action<T> act) where T : Form => When(f => f is T, f => act((T)f));
-
-        /// <summary>Shows the dialog modally while act drives it, and gives its result.</summary>
-        private static DialogResult Run<T>(T form, Action<T> act) where T : Form
-        {
-            failure = null;
-            When<T>(act);
-            DialogResult result = form.ShowDialog();
-            if (failure != null) throw new Exception("The dialog failed", failure);
-            return result;
-        }
 
         private static void CloseMessageBox() => When(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
 
