@@ -468,6 +468,15 @@ namespace Perseo.Tests
             Assert.Equal(new[] { "/media/sea.mp4", "/media/river.mp4" }, saved.videoPlaylist);
             Assert.True(saved.Loop);
 
+            // A JPEG whose JFIF header gives no density (units 0, aspect 1:1), as ffmpeg and most libjpeg tools write it.
+            string jpeg = Path.Combine(Sandbox.Root, "no-density.jpg");
+            // The dialog opens on a folder with no pictures: Mono's file dialog may deadlock on closing while it draws thumbnails.
+            Settings.Default.LastDirImg = Directory.CreateDirectory(Path.Combine(Sandbox.Root, "no-pictures")).FullName;
+            using (var bitmap = new Bitmap(64, 48)) bitmap.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+            byte[] bytes = File.ReadAllBytes(jpeg);
+            Assert.Equal("JFIF", System.Text.Encoding.ASCII.GetString(bytes, 6, 4));
+            new byte[] { 0, 0, 1, 0, 1 }.CopyTo(bytes, 13);
+            File.WriteAllBytes(jpeg, bytes);
             var slides = new Accion("slides", Accion.CODE_VLC, 0) { Carrusel = new List<string> { "/a.png", "/b.png", "/c.png" }, ImgDuration = 4000 };
             saved = Edit(new FormEditAccionMultimedia(), slides, e =>
             {
@@ -478,12 +487,19 @@ namespace Perseo.Tests
                     Press(w, "buttonDown");
                     Select(list, 2);
                     Press(w, "buttonRemove");
+                    When(f => f.GetType().Name == "DialogForm", d =>
+                    {
+                        All(d).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = jpeg;
+                        All(d).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    });
+                    Press(w, "buttonAdd");
+                    Assert.Equal(3, list.Items.Count);
                     Press(w, "buttonOK");
                 });
                 Press(e, "btnSlideshowBrowse");
                 Get<NumericUpDown>(e, "nmcSlideshowTime").Value = 6;
             });
-            Assert.Equal(new[] { "/b.png", "/a.png" }, saved.Carrusel);
+            Assert.Equal(new[] { "/b.png", "/a.png", jpeg }, saved.Carrusel);
             Assert.Equal(6000, saved.ImgDuration);
 
             saved = Edit(new FormEditAccionMultimedia(), new Accion("web", Accion.CODE_VLC, 0), e =>

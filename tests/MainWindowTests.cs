@@ -36,7 +36,8 @@ namespace Perseo.Tests
     public sealed class MainWindow : IDisposable
     {
         public FormPpal Form { get; private set; }
-        public readonly StringWriter Output = new StringWriter();
+        private readonly StringWriter output = new StringWriter();
+        private readonly TextWriter console;
         public readonly string Card = Path.Combine(Sandbox.Root, "main-card.bin");
         public readonly Escena Home, Kitchen, Garden;
         public readonly Categoria Outside, Empty;
@@ -45,7 +46,7 @@ namespace Perseo.Tests
         public MainWindow()
         {
             Sandbox.Init();
-            Console.SetOut(TextWriter.Synchronized(Output));
+            Console.SetOut(console = TextWriter.Synchronized(output));
             Environment.SetEnvironmentVariable("PCSC_STANDIN_CARD", Card);
             Settings.Default.is1_7New = false;
             Settings.Default.ScanningEnabled = true;
@@ -64,6 +65,7 @@ namespace Perseo.Tests
             Home.Celdas[3].Anchura = 2;
             Home.Celdas[3].IdIcono = 3;
             Home.Celdas[5].PathImagen = picture;
+            Home.Celdas[2].PathImagen = "deleted-from-the-user-folder.png";
             Kitchen = new Escena("Kitchen", 2, 1, new List<Celda> { Cell("Kitchen", Speak("in the kitchen")), Cell("Back", new Accion("jump", Accion.CODE_JUMP, 0)) });
             Kitchen.ComandosVoz.Add("kitchen");
             Kitchen.Rfid = 2002;
@@ -126,11 +128,17 @@ namespace Perseo.Tests
 
         public void Click(int index) => Press(() => Ui(() => { Button(index).Down(); Button(index).Up(); }));
 
-        public int Mark => Output.ToString().Length;
+        /// <summary>What was printed so far, read under the writers' lock.</summary>
+        public string Output
+        {
+            get { lock (console) return output.ToString(); }
+        }
+
+        public int Mark => Output.Length;
 
         /// <summary>Whether the speech stand-in says the text after the mark, within the time.</summary>
         public bool Said(string text, int mark, int milliseconds = 4000) =>
-            Sandbox.WaitFor(() => Output.ToString().Substring(mark).Contains("says \"" + text + "\""), milliseconds);
+            Sandbox.WaitFor(() => Output.Substring(mark).Contains("says \"" + text + "\""), milliseconds);
 
         /// <summary>Starts what opens a modal dialog, and returns the dialog once it shows.</summary>
         public Form Opens(Action open, Func<Form, bool> which)
@@ -242,11 +250,13 @@ namespace Perseo.Tests
             Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
         }
         [Fact]
-        public void OffStopsTheRunningCell()
+        public void OffStopsTheRunningCellWhileACellShowsItsMissingImage()
         {
+            Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Button(2).Image != null)));
             int mark = w.Mark;
             w.Click(4);
-            w.Ui(() => w.Find<System.Windows.Forms.Button>("buttonOff").PerformClick());
+            IAsyncResult off = w.Form.BeginInvoke(new Action(() => w.Find<System.Windows.Forms.Button>("buttonOff").PerformClick()));
+            Assert.True(off.AsyncWaitHandle.WaitOne(3000));
             Assert.False(w.Said("late", mark, 3000));
         }
 
@@ -404,6 +414,21 @@ namespace Perseo.Tests
         }
 
         [Fact]
+        public void AfterEditCancelSceneCardsAndPhrasesStillWork()
+        {
+            TabPage home = w.Ui(() => w.Tabs.TabPages[0]);
+            Form edit = w.Opens(() => w.Menu("editarToolStripMenuItem").PerformClick(), f => f is FormEdit);
+            w.Ui(() => Dialogs.Press(edit, "buttonCancelar"));
+            // The tabs are built anew from the reloaded scenes, and the card reader restarts after them.
+            Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Tabs.TabPages[0]) != home));
+            Card(w.Kitchen.Rfid);
+            Assert.True(Sandbox.WaitFor(() => w.Tab == 1));
+            int mark = w.Mark;
+            w.Press(() => w.Form.RunText("hello there"));
+            Assert.True(w.Said("hi", mark));
+        }
+
+        [Fact]
         public void AnUnknownOrEmptyCategoryFallsBackToEveryScene()
         {
             w.Ui(() => w.Form.JumpCategory("gone"));
@@ -482,12 +507,12 @@ namespace Perseo.Tests
         [Fact]
         public void TheUpdateCheckFindsNoUpdateAndTheButtonLaunchesTheUpdater()
         {
-            Assert.Contains("Update: check for VELDAREX", w.Output.ToString());
+            Assert.Contains("Update: check for VELDAREX", w.Output);
             var update = w.Ui(() => w.Form.MainMenuStrip.Parent.Controls.OfType<StatusStrip>().First().Items.OfType<ToolStripSplitButton>().First());
             Assert.False(w.Ui(() => update.Visible));
             int mark = w.Mark;
             w.Ui(() => update.PerformButtonClick());
-            Assert.Contains("Update: launch updater", w.Output.ToString().Substring(mark));
+            Assert.Contains("Update: launch updater", w.Output.Substring(mark));
         }
 
         /// <summary>

@@ -276,7 +276,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             int width2 = (int)((float)width * num3);
             int height2 = (int)((float)height * num3);
             Bitmap bitmap = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            bitmap.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+            // A JPEG that gives no density reads as 0 dpi under Mono: the new bitmap keeps its own.
+            if (imgPhoto.HorizontalResolution > 0 && imgPhoto.VerticalResolution > 0)
+                bitmap.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(Color.White);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;

@@ -80,8 +80,17 @@ namespace NORDEREN.Perseo2.PerseoGui
                 Cursor.Current = Cursors.Default;
             }
             else {
-                //Reloading config
+                //Reloading config, and the tabs built from it, so they hold no dropped scene
+                int nTab = tabControl.SelectedIndex;
                 perseo.Reload();
+                LoadUser();
+                LoadCurrentCategory();
+                if (nTab < currentEscenas.Count)
+                    tabControl.SelectedIndex = nTab;
+                try {
+                    input.Refresh(tabControl);
+                }
+                catch (Exception) { }
             }
 
             input.Resume();

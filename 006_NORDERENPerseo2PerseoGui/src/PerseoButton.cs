@@ -215,9 +215,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 }
                 catch
                 {
-                    // Clearing the flag makes the next paint try loading again.
                     Image = DrawError();
-                    isImageLoaded = false;
                 }
             }
             ResumeLayout();

@@ -598,7 +598,9 @@ namespace NORDEREN.Perseo2.libMM
                     break;
                 }
             }
-            Screens[Media.MultimediaScreen.all].Show();
+            // Before the first Init (an error at start) there is no screen to show.
+            if (Screens.ContainsKey(Media.MultimediaScreen.all))
+                Screens[Media.MultimediaScreen.all].Show();
         }
 
         private static void ClearScreens(Media.MultimediaScreen screen)
