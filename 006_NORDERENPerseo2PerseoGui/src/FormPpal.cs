@@ -51,47 +51,38 @@ namespace NORDEREN.Perseo2.PerseoGui
             fEdit.nTab = tabControl.SelectedIndex;
             Escena aEscena = null;
             if (fEdit.ShowDialog() == DialogResult.OK) {
-                Cursor.Current = Cursors.WaitCursor;
-
-                //Reloading config
-                perseo.Reload();
-                
                 // Read again from settings so the rebuild uses the category that is stored now.
                 lastCategoryId = Settings.Default.lastCategory;
-
-                //Reloading GUI
-                LoadUser();
-                // LoadUser must come before this call, because this call takes pages from
-                // allPanels.
-                LoadCurrentCategory();
-                
-                if (fEdit.nTab>=0 && fEdit.nTab<this.currentEscenas.Count) {
-                    aEscena = this.currentEscenas[fEdit.nTab];
-                    this.tabControl.SelectedIndex = fEdit.nTab;
-                }
-
-                // A failure while refreshing input is ignored, and the input is resumed below
-                // anyway.
-                try {
-                    input.Refresh(tabControl);
-                }
-                catch (Exception) { }
-
-                Cursor.Current = Cursors.Default;
             }
             else {
-                //Reloading config, and the tabs built from it, so they hold no dropped scene
-                int nTab = tabControl.SelectedIndex;
-                perseo.Reload();
-                LoadUser();
-                LoadCurrentCategory();
-                if (nTab < currentEscenas.Count)
-                    tabControl.SelectedIndex = nTab;
-                try {
-                    input.Refresh(tabControl);
-                }
-                catch (Exception) { }
+                // Cancel drops the edits, yet the tabs are rebuilt from the reloaded scenes too, so
+                // none holds a dropped scene; the tab shown before stays selected.
+                fEdit.nTab = tabControl.SelectedIndex;
             }
+            Cursor.Current = Cursors.WaitCursor;
+
+            //Reloading config
+            perseo.Reload();
+
+            //Reloading GUI
+            LoadUser();
+            // LoadUser must come before this call, because this call takes pages from
+            // allPanels.
+            LoadCurrentCategory();
+            
+            if (fEdit.nTab>=0 && fEdit.nTab<this.currentEscenas.Count) {
+                aEscena = this.currentEscenas[fEdit.nTab];
+                this.tabControl.SelectedIndex = fEdit.nTab;
+            }
+
+            // A failure while refreshing input is ignored, and the input is resumed below
+            // anyway.
+            try {
+                input.Refresh(tabControl);
+            }
+            catch (Exception) { }
+
+            Cursor.Current = Cursors.Default;
 
             input.Resume();
             StartSpeechReco();
