@@ -525,7 +525,7 @@ namespace Perseo.Tests
                 Select(list, 2);
                 Press(e, "buttonUp");
                 Select(list, 0);
-                Call(Get<Button>(e, "buttonRemove"), "OnMouseCaptureChanged", EventArgs.Empty);
+                Press(e, "buttonRemove");
                 Get<CheckBox>(e, "cbStopOthersSound").Checked = true;
                 When<FormEditAudioRecord>(r =>
                 {

@@ -58,11 +58,13 @@ namespace Perseo.Tests
             return image;
         }
 
-        private ulong? ReadWithReader(byte[] image)
+        private const string FactoryKey = "FFFFFFFFFFFF";
+
+        private ulong? ReadWithReader(byte[] image, string key = FactoryKey)
         {
             File.Delete(card);
             ulong? read = null;
-            var reader = new MiFareCardReader();
+            var reader = new MiFareCardReader(key);
             reader.CardRead += value => read = value;
             Assert.True(reader.Start());
             File.WriteAllBytes(card, image);
@@ -77,13 +79,14 @@ namespace Perseo.Tests
         {
             Assert.True(MiFareCardReader.Connected);
             Assert.Equal(123456789UL, ReadWithReader(CardImage(0xFF, 123456789UL)));
+            Assert.Equal(42UL, ReadWithReader(CardImage(0x12, 42), "121212121212"));
         }
 
         [Fact]
         public void WriterStoresTheIdThatTheReaderReadsBack()
         {
             File.WriteAllBytes(card, CardImage(0xFF, 0));
-            Assert.True(new MiFareCardWriter().Write(987654321UL));
+            Assert.True(new MiFareCardWriter(FactoryKey).Write(987654321UL));
             byte[] image = File.ReadAllBytes(card);
             Assert.Equal(987654321UL, BitConverter.ToUInt64(image, 16));
             Assert.Equal(987654321UL, ReadWithReader(image));
@@ -96,8 +99,10 @@ namespace Perseo.Tests
 
             Assert.Null(ReadWithReader(CardImage(0x12, 55)));
             File.WriteAllBytes(card, CardImage(0x12, 55));
-            Assert.False(new MiFareCardWriter().Write(1));
+            Assert.False(new MiFareCardWriter(FactoryKey).Write(1));
             Assert.Equal(55UL, BitConverter.ToUInt64(File.ReadAllBytes(card), 16));
+            Assert.True(new MiFareCardWriter("121212121212").Write(1));
+            Assert.Equal(1UL, BitConverter.ToUInt64(File.ReadAllBytes(card), 16));
         }
 
         [Fact]
@@ -105,8 +110,8 @@ namespace Perseo.Tests
         {
             Environment.SetEnvironmentVariable("PCSC_STANDIN_CARD", null);
             Assert.False(MiFareCardReader.Connected);
-            Assert.False(new MiFareCardReader().Start());
-            Assert.False(new MiFareCardWriter().Write(1));
+            Assert.False(new MiFareCardReader(FactoryKey).Start());
+            Assert.False(new MiFareCardWriter(FactoryKey).Write(1));
         }
     }
 
@@ -121,6 +126,7 @@ namespace Perseo.Tests
             Bj254.Instance.Rf(5);
             Bj254.Instance.RfStop();
             Bj254.Instance.IrPlay(new System.Collections.Generic.List<int> { 10, 20, 30 });
+            Assert.True(System.Threading.Tasks.Task.Run(() => Bj254.Instance.UserWrite(3)).Wait(5000));
             DmxPro.RGB(1, new byte[] { 255, 128, 0 });
             DmxPro.ReOpen();
         }

@@ -18,8 +18,10 @@ namespace NORDEREN.libMiFare
 
         public event CardReadEvent CardRead;
 
-        public MiFareCardReader()
+        /// <param name="key">The cards' key A, as 12 hex digits.</param>
+        public MiFareCardReader(string key)
         {
+            this.key = MifareCard.ParseKey(key);
             timer.Elapsed += Timer_Elapsed;
         }
 
@@ -55,7 +57,8 @@ namespace NORDEREN.libMiFare
 
         public void Stop()
         {
-            timer.Stop();
+            // Under the tick's lock, so a tick under way cannot start the monitor again.
+            lock (timer) timer.Stop();
             DestroyMonitor();
         }
 
@@ -65,7 +68,7 @@ namespace NORDEREN.libMiFare
             {
                 if (monitor == null)
                 {
-                    Start();
+                    lock (timer) if (timer.Enabled) Start();
                     return;
                 }
             }
@@ -117,14 +120,17 @@ namespace NORDEREN.libMiFare
                     isoReader.Disconnect(SCardReaderDisposition.Leave);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
         }
 
         private byte[] ReadUidFromCard(IsoReader reader)
         {
             var card = new MifareCard(reader);
 
-            card.LoadKey(KeyStructure.VolatileMemory, 0x00, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
+            card.LoadKey(KeyStructure.VolatileMemory, 0x00, key);
             card.Authenticate(MSB, LSB, KeyType.KeyA, 0x00);
 
             return card.ReadBinary(MSB, LSB, BYTES_TO_READ);
@@ -185,6 +191,7 @@ namespace NORDEREN.libMiFare
             }
         }
 
+        private readonly byte[] key;
         private readonly System.Timers.Timer timer = new System.Timers.Timer(5000);
         private ISCardContext readerContext;
         private ISCardMonitor monitor;

@@ -9,8 +9,12 @@ namespace NORDEREN.libMiFare
         private const byte MSB = 0;
         private const byte LSB = 1;
 
-        public MiFareCardWriter()
+        private readonly byte[] key;
+
+        /// <param name="key">The card's key A, as 12 hex digits.</param>
+        public MiFareCardWriter(string key)
         {
+            this.key = MifareCard.ParseKey(key);
         }
 
         public bool Write(ulong value) => Write(BitConverter.GetBytes(value));
@@ -27,7 +31,7 @@ namespace NORDEREN.libMiFare
                     using (var isoReader = new IsoReader(context, readers[0], SCardShareMode.Shared, SCardProtocol.Any, false))
                     {
                         var card = new MifareCard(isoReader);
-                        card.LoadKey(KeyStructure.VolatileMemory, 0x00, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
+                        card.LoadKey(KeyStructure.VolatileMemory, 0x00, key);
                         card.Authenticate(MSB, LSB, KeyType.KeyA, 0x00);
 
                         var bytes = new byte[16];

@@ -13,6 +13,14 @@ namespace NORDEREN.libMiFare
             _isoReader = isoReader ?? throw new ArgumentNullException(nameof(isoReader));
         }
 
+        /// <summary>A 6-byte key from its 12 hex digits.</summary>
+        public static byte[] ParseKey(string hex)
+        {
+            var key = new byte[6];
+            for (int i = 0; i < key.Length; i++) key[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            return key;
+        }
+
         public bool LoadKey(KeyStructure keyStructure, byte keyNumber, byte[] key)
         {
             var command = new CommandApdu(IsoCase.Case3Short, SCardProtocol.Any)

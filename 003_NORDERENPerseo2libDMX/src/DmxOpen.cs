@@ -49,7 +49,7 @@ namespace NORDEREN.Perseo2.libDMX
 
         [DllImport("FTD2XX.DLL", ExactSpelling = true, CharSet = CharSet.Ansi,
              SetLastError = true)]
-        private static extern int FT_Write(int lngHandle, string lpszBuffer, int lngBufferSize, ref int lngBytesWritten);
+        private static extern int FT_Write(int lngHandle, byte[] lpBuffer, int lngBufferSize, ref int lngBytesWritten);
 
         [DllImport("FTD2XX.DLL", ExactSpelling = true, CharSet = CharSet.Ansi,
              SetLastError = true)]
@@ -135,10 +135,10 @@ namespace NORDEREN.Perseo2.libDMX
         public static byte[] buffer = new byte[3 + 1];
 
         /// <summary>
-        /// String copy of buffer that the writer thread sends. setDmxValue rebuilds it after every
-        /// channel change.
+        /// Copy of buffer that the writer thread sends, byte for byte. setDmxValue replaces it with
+        /// a new copy after every channel change.
         /// </summary>
-        private static string lpszBuffer = "\0@@\0";
+        private static byte[] frame = new byte[3 + 1];
 
         private static bool init = false;
         private static bool done = false;
@@ -192,6 +192,9 @@ namespace NORDEREN.Perseo2.libDMX
             if (init == true)
                 return "Ok";
 
+            // A handle left open by an earlier attempt that failed after opening is closed first.
+            if (handle != 0) { FT_Close(handle); handle = 0; }
+
             // Opens the first device whose description is "OPENDMX". Every later step needs this
             // handle.
             if (FT_OpenEx("OPENDMX", FT_OPEN_BY_DESCRIPTION, ref handle) != FT_OK)
@@ -237,7 +240,7 @@ namespace NORDEREN.Perseo2.libDMX
                 return "OPEN DMX USB: Failed to purge RX buffer!";
             }
             // Zeroes the start code and the three colour channels before the thread starts, so the
-            // first frame sends all zeros and lpszBuffer matches buffer.
+            // first frame sends all zeros and frame matches buffer.
             setDmxValue(0, 0);
             setDmxValue(RED, 0);
             setDmxValue(GREEN, 0);
@@ -255,17 +258,15 @@ namespace NORDEREN.Perseo2.libDMX
         }
 
         /// <summary>
-        /// channel must be 0..3, otherwise an IndexOutOfRangeException is thrown. Each byte becomes
-        /// one char with the same code, so the string length always equals buffer.Length.
+        /// channel must be 0..3, otherwise an IndexOutOfRangeException is thrown. The new copy
+        /// replaces frame in one step, so the writer thread never sends a half-built frame.
         /// </summary>
         private static void setDmxValue(int channel, byte value)
         {
             buffer[channel] = value;
 
-            // Write array into string
-            lpszBuffer = "";
-            for (int i = 0; i < buffer.Length; i++)
-                lpszBuffer += ((char)buffer[i]).ToString();
+            // Copy the array into the frame
+            frame = (byte[])buffer.Clone();
         }
 
         private static void writeDataThread()
@@ -278,7 +279,7 @@ namespace NORDEREN.Perseo2.libDMX
                 FT_SetBreakOn(handle);
                 FT_SetBreakOff(handle);
                 // Write results are ignored, so the loop keeps going even if the device fails.
-                FT_Write(handle, lpszBuffer, buffer.Length, ref NumBytesWritten);
+                FT_Write(handle, frame, buffer.Length, ref NumBytesWritten);
                 // About 50 refreshes per second at most, plus the time the write takes.
                 Thread.Sleep(20);
             }

@@ -27,6 +27,7 @@ namespace NORDEREN.Perseo2.libbj254
         public const byte USER_WRITE=0x07;
         public const byte USER_READ=0x08;
         public const byte VERSION_READ=0x0B;
+        private const int USER_WRITE_TIMEOUT = 1000;
         public const int IR_0 = 0x01;
         public const int IR_1 = 0x00;
         private bool isGrabando;
@@ -211,13 +212,14 @@ namespace NORDEREN.Perseo2.libbj254
         #region USER
 
         /// <summary>
-        /// Unlike Version, it neither opens the device nor clears stale input first. A leftover
-        /// byte would be returned as the user number.
+        /// Unlike Version, it does not open the device, but it clears stale input first, so a
+        /// leftover byte (such as an Rf hold's acknowledgement) is not returned as the user number.
         /// </summary>
         public byte UserRead()
         {
             byte[] data = new byte[] { IR_OR_USER, USER_READ };
             
+            USB.CleanReadBuffer();
             USB.Write(data, data.Length);
             USB.Read(data, 1);
 
@@ -226,17 +228,20 @@ namespace NORDEREN.Perseo2.libbj254
 
         /// <summary>
         /// The user byte is sent twice, as the protocol frame expects. The loop then busy-waits
-        /// with no timeout for the one-byte reply, which is read into data and discarded.
+        /// up to USER_WRITE_TIMEOUT ms for the one-byte reply, which is read into data and
+        /// discarded; with no reply (no device) it gives up.
         /// </summary>
         public void UserWrite(byte user)
         {
             byte[] data = new byte[] { IR_OR_USER, USER_WRITE, user, user };
             
             USB.Write(data, data.Length);
+            DateTime limit = DateTime.Now.AddMilliseconds(USER_WRITE_TIMEOUT);
             do
             {
-            } while (USB.GetReadBufferStatus() == 0);
-            USB.Read(data, 1);
+            } while (USB.GetReadBufferStatus() == 0 && DateTime.Now < limit);
+            if (USB.GetReadBufferStatus() != 0)
+                USB.Read(data, 1);
         }
 
 

@@ -42,6 +42,8 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             scanningManager = new ScanningManager();
             this.tabControl = tabControl;
+            // As on a change of tab, the step sequence restarts at the first button.
+            next = 0;
             this.tabControl.SelectedIndexChanged -= tabControl_SelectedIndexChanged;//to avoid duplicate handlers
             this.tabControl.SelectedIndexChanged += tabControl_SelectedIndexChanged;
             // With no tab selected the scanning list stays empty. Every child must be a

@@ -48,7 +48,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // nothing.
             try
             {
-                CardReader = new NORDEREN.libMiFare.MiFareCardReader();
+                CardReader = new NORDEREN.libMiFare.MiFareCardReader(Properties.Settings.Default.CardKey);
                 CardReader.CardRead += CardReader_CardRead;
             }
             catch

@@ -80,6 +80,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 				Path.DirectorySeparatorChar.ToString(),
 				"Logs"
 			}));
+			Directory.CreateDirectory(directoryName);
 			Process.Start(new ProcessStartInfo
 			{
 				FileName = directoryName,

@@ -328,7 +328,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 		/// </summary>
 		private void buttonColor6_Click(object? sender, EventArgs e)
         {
-			FormEditAccionDMXTwoColors form = new FormEditAccionDMXTwoColors(TransColor1, TransColor2, TimeWaitColor1, TimeWaitColor2, TimeTransColor1, TimeTransColor2);
+			using FormEditAccionDMXTwoColors form = new FormEditAccionDMXTwoColors(TransColor1, TransColor2, TimeWaitColor1, TimeWaitColor2, TimeTransColor1, TimeTransColor2);
             if (form.ShowDialog() == DialogResult.OK)
             {
                 TimeWaitColor1 = form.TimeWaitColor1;

@@ -108,7 +108,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void buttonGrabarSonido_Click(object sender, EventArgs e)
         {
-            FormEditAudioRecord formRecord = new FormEditAudioRecord();
+            using FormEditAudioRecord formRecord = new FormEditAudioRecord();
             // A cancelled recording, or one whose file is missing, adds nothing.
             if (formRecord.ShowDialog() == DialogResult.OK && File.Exists(formRecord.FileName))
             {
@@ -364,7 +364,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             resources.ApplyResources(this.buttonRemove, "buttonRemove");
             this.buttonRemove.Name = "buttonRemove";
             this.buttonRemove.UseVisualStyleBackColor = true;
-            this.buttonRemove.MouseCaptureChanged += new System.EventHandler(this.buttonRemove_Click);
+            this.buttonRemove.Click += new System.EventHandler(this.buttonRemove_Click);
             // 
             // buttonExaminarSonido
             // 

@@ -91,7 +91,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Falls back to My Pictures when the saved folder is missing, empty or null.
             dir = Directory.Exists(dir) ? dir : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
 
-            OpenFileDialog dialogo = new OpenFileDialog
+            using OpenFileDialog dialogo = new OpenFileDialog
             {
                 Title = Resources.FiltroMultimediaMsg,
                 Filter = Resources.FiltroMultimedia + " |*.jpg;*.jpeg;*.gif;*.png;*.bmp;*.avi;*.mp4;*.mpg;*.wmv;*.mov;*.mkv;*.wav;*.mp3;*.mpa;*.wma",

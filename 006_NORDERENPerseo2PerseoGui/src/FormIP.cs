@@ -49,6 +49,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			{
 				'-'
 			})[0].Trim();
+			this.pictureBoxQR.Image?.Dispose();
 			this.pictureBoxQR.Image = FormIP.GetQRImage(text);
 		}
 

@@ -65,7 +65,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void bAdd_Click(object sender, EventArgs e)
         {
-            FormEditLumineaDevice dlg = new FormEditLumineaDevice();
+            using FormEditLumineaDevice dlg = new FormEditLumineaDevice();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 Devices.Add(dlg.newLuminea);
@@ -75,7 +75,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void bEdit_Click(object sender, EventArgs e)
         {
-            FormEditLumineaDevice _fld = new FormEditLumineaDevice();
+            using FormEditLumineaDevice _fld = new FormEditLumineaDevice();
             LumineaDevice _device = Devices[lvLuminea.SelectedIndices[0]];
             // The dialog gets the very object held in Devices, so its edits land in the list
             // before OK is checked.

@@ -84,7 +84,7 @@ namespace NORDEREN.Perseo2.PerseoGui
     /// </summary>
     private void WriteCard(ulong value)
     {
-      MiFareCardWriter lector = new MiFareCardWriter();
+      MiFareCardWriter lector = new MiFareCardWriter(Properties.Settings.Default.CardKey);
       if (lector.Write(value))
       {
         Invoke((Action)(() =>
@@ -111,7 +111,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
       try
       {
-        cardReader = new MiFareCardReader();
+        cardReader = new MiFareCardReader(Properties.Settings.Default.CardKey);
         cardReader.CardRead += CardManager_CardRead;
         if (!cardReader.Start())
         {

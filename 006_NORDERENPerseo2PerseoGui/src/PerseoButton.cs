@@ -177,6 +177,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
 
             SuspendLayout();
+            // The picture it had is freed once replaced below, unless it is the shared error image.
+            Image old = Image;
             // The 1x1 placeholder keeps Image non-null, so later resizes still rebuild the picture
             // when space returns.
             if (iTextHeight >= ClientSize.Height)
@@ -218,6 +220,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                     Image = DrawError();
                 }
             }
+            if (old != imageError && old != Image) old.Dispose();
             ResumeLayout();
         }
 
@@ -247,7 +250,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 
             // Dibujar cualquier adorno.
             if (Estado == EstadosBoton.Seleccionado)
-                pevent.Graphics.DrawRectangle(new Pen(Brushes.Red, 50), 1, 1, this.ClientSize.Width - 2, this.ClientSize.Height - 2);
+                using (Pen pen = new Pen(Brushes.Red, 50))
+                    pevent.Graphics.DrawRectangle(pen, 1, 1, this.ClientSize.Width - 2, this.ClientSize.Height - 2);
         }
 
         private void LoadImage()

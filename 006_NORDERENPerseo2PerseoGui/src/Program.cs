@@ -326,7 +326,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             catch (SocketException)
             {
-                // Ignore
+                // The port is taken: not listening, so a later Start tries again.
+                listening = false;
             }
 
             if (listener != null)
@@ -350,10 +351,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 }
                 finally
                 {
-                    if (listener != null)
-                    {
-                        listener.Close();
-                    }
+                    // Read once, as Stop may clear the field meanwhile.
+                    listener?.Close();
                 }
             }
         }

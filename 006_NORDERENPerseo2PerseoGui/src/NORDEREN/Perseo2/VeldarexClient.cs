@@ -11,7 +11,7 @@ namespace NORDEREN.Perseo2
         /// numbers, e.g. scene 2, button 5 gives { "scene":"2", "button":"5" }.
         /// </summary>
         const string JSON = "{{ \"scene\":\"{0}\", \"button\":\"{1}\" }}";
-        const string JSONCOMMAND = "{{ \"text\":\"{0}\"}}";
+        const string JSONCOMMAND = "{{ \"text\":{0}}}";
 
         private readonly IPEndPoint endpoint;
         Socket client;
@@ -36,7 +36,7 @@ namespace NORDEREN.Perseo2
         }
         public void sendCommand(string txt)
         {
-            var msg = string.Format(JSONCOMMAND, txt);
+            var msg = string.Format(JSONCOMMAND, Newtonsoft.Json.JsonConvert.ToString(txt));
             // ASCII encoding turns any non-ASCII character in the text into '?'.
             byte[] d = Encoding.ASCII.GetBytes(msg);
             client.SendTo(d, this.endpoint);
