@@ -271,16 +271,19 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void DmxColourGoesToTheControllerAndToNetworkLampsOverUdp()
+        public void DmxColourGoesToTheControllerUpToTheLastAddressAndToNetworkLampsOverUdp()
         {
-            LoadTestUser();
+            LoadTestUser().DmxDevices.Add(new Device { Name = "Top", Code = 510, Extra = new List<string> { "R", "G", "B" } });
             using (var lamp = Lamp())
             {
                 Dmx("Spot", Color.FromArgb(200, 100, 0)).Soltar();
+                Dmx("Top", Color.FromArgb(0, 255, 0)).Soltar();
                 Dmx("Lamp", Color.FromArgb(200, 100, 0)).Soltar();
                 Assert.Equal("FFFF/RGB=C86400\r\n", Receive(lamp));
             }
-            Assert.StartsWith("DMX channel 10: 64-C8-64-00-", Lines.Single());
+            Assert.Equal(2, Lines.Count);
+            Assert.StartsWith("DMX channel 10: 64-C8-64-00-", Lines[0]);
+            Assert.StartsWith("DMX channel 510: 00-FF-00-", Lines[1]);
         }
 
         [Fact]
@@ -310,7 +313,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void DmxRotationFadesTowardsRedAndIntermittencyAlternatesTwoColours()
+        public void DmxRotationFadesTowardsRedIntermittencyAlternatesTwoColoursAndAStoppedRotationOfAllLightsStopsFading()
         {
             LoadTestUser();
             Dmx("Spot", Color.Black).Soltar();
@@ -324,9 +327,21 @@ namespace Perseo.Tests
             blink.TransColor1 = Color.FromArgb(255, 0, 0);
             blink.TransColor2 = Color.FromArgb(0, 0, 255);
             blink.TimeWaitColor1 = blink.TimeWaitColor2 = 100;
+            // A negative transition time sets each colour at once.
+            blink.TimeTransColor1 = blink.TimeTransColor2 = -1;
             ClearLines();
             blink.Soltar();
             Assert.True(Sandbox.WaitFor(() => string.Join(" ", SpotColours.Select(c => c.B == 255 ? "blue" : c.R == 255 ? "red" : "")).Contains("red blue red")));
+
+            // A rotation of all lights, stopped by the general light's colour, stops fading the Spot too.
+            new Accion("all", Accion.CODE_DMX, 0) { DMXChannel = 0, DMXRotate = true }.Soltar();
+            ClearLines();
+            Assert.True(Sandbox.WaitFor(() => SpotColours.Any()));
+            new Accion("general", Accion.CODE_DMX, 0) { DMXChannel = 1, ColorRGB = Color.Blue }.Soltar();
+            Sandbox.WaitFor(() => false, 100);
+            ClearLines();
+            Sandbox.WaitFor(() => false, 300);
+            Assert.Empty(SpotColours);
         }
 
         [Fact]

@@ -11,14 +11,14 @@ using NORDEREN.Perseo2.libperseo.Properties;
 namespace NORDEREN.Perseo2.libperseo
 {
     /// <summary>
-    /// Keeps a 512-byte mirror of the DMX universe and a colour per IP for network lamps. Writes to
-    /// the mirror happen under locker.
+    /// Keeps a mirror of the DMX universe, indexed by the 1-based address up to 512, and a colour
+    /// per IP for network lamps. Writes to the mirror happen under locker.
     /// </summary>
     public static class DMX
     {
 
         #region ATTRIBUTES
-        private static byte[] status = new byte[DMX_SIZE];
+        private static byte[] status = new byte[DMX_SIZE + 1];
         private static readonly Object locker = new Object();
         private static Dictionary<String, Color> IpColor = new Dictionary<String, Color>();
 

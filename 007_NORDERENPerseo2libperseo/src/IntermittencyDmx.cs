@@ -83,12 +83,12 @@ namespace NORDEREN.Perseo2.libperseo
 
         /// <summary>
         /// Fades to the first colour, then starts the timer only after that fade's time has passed,
-        /// so the hold time counts from the end of the fade.
+        /// so the hold time counts from the end of the fade; a negative fade time waits nothing.
         /// </summary>
         private async void Start()
         {
             TransDMX.TransitionTo(colors[0], channel, config, TransTime[0], id);
-            await Task.Delay(TransTime[0]);
+            await Task.Delay(Math.Max(0, TransTime[0]));
             // The timer may have been disposed and nulled by Stop during the delay.
             if (timerRotate != null) timerRotate.Start();
         }
@@ -120,8 +120,8 @@ namespace NORDEREN.Perseo2.libperseo
                 else TransDMX.TransitionTo(colors[index], channel, config, TransTime[index], id);
             }
             // Waits out the fade before restarting, so the next interval is the hold time of the
-            // colour just reached.
-            await Task.Delay(TransTime[index]);
+            // colour just reached; a colour set at once waits nothing.
+            await Task.Delay(Math.Max(0, TransTime[index]));
             // isTimerStopped is checked because Stop may have run while the delay was pending.
             if (!isTimerStopped && timerRotate != null)
             {

@@ -18,31 +18,37 @@ namespace NORDEREN.Perseo2.libperseo
         private Color end;
         private int channel;
         private string id;
+        /// <summary>
+        /// The id of the all-lights (channel 0) transition this device transition belongs to, so
+        /// stopping that id stops it too.
+        /// </summary>
+        private string group;
         private List<string> config;
         private int timeMs;
         private Timer timerTrans;
         private int totalSteps;
         private DateTime startTime;
 
-        public static void TransitionTo(Color end, int channel, List<string> config, int timeMs, string id)
+        public static void TransitionTo(Color end, int channel, List<string> config, int timeMs, string id, string group = null)
         {
             // A single static lock guards the dictionary and every transition's timer callbacks.
             lock (locker)
             {
                 // Channel 0 expands into one transition per DMX device, skipping those flagged
-                // noTodos, plus one per Luminea device, each keyed by its own id.
+                // noTodos, plus one per Luminea device, each keyed by its own id and grouped under
+                // this one's.
                 if (channel == 0)
                 {
                     foreach (Device dev in Perseo.Instance.User.DmxDevices)
                     {
                         if (!dev.noTodos)
                         {
-                            TransitionTo(end, dev.Code, (List<string>)dev.Extra, timeMs, dev.Code.ToString());
+                            TransitionTo(end, dev.Code, (List<string>)dev.Extra, timeMs, dev.Code.ToString(), id);
                         }
                     }
                     foreach (LumineaDevice dev in Perseo.Instance.User.LumineaDevices)
                     { 
-                        TransitionTo(end, dev.getLightingDevice().Code, (List<string>)dev.getLightingDevice().Extra, timeMs, dev.Id);
+                        TransitionTo(end, dev.getLightingDevice().Code, (List<string>)dev.getLightingDevice().Extra, timeMs, dev.Id, id);
                     }
                 }
                 else
@@ -53,7 +59,7 @@ namespace NORDEREN.Perseo2.libperseo
                     Color start = DMX.GetColor(channel, config);
                     // No transition when the light is already at the target colour.
                     if (start.Equals(end)) return;
-                    TransDMX rd = new TransDMX(start, end, channel, config, timeMs, id);
+                    TransDMX rd = new TransDMX(start, end, channel, config, timeMs, id) { group = group };
                     currentTransitions.Add(id, rd);
                     rd.Start();
                 }
@@ -64,6 +70,11 @@ namespace NORDEREN.Perseo2.libperseo
         {
             lock (locker)
             {
+                foreach (string key in currentTransitions.Where(t => t.Value.group == channel).Select(t => t.Key).ToList())
+                {
+                    currentTransitions[key].Dispose();
+                    currentTransitions.Remove(key);
+                }
                 if (currentTransitions.ContainsKey(channel))
                 {
                     currentTransitions[channel].Dispose();
