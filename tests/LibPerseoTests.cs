@@ -192,8 +192,14 @@ namespace Perseo.Tests
 </Usuario>";
 
         [Fact]
-        public void LoadMigratesAnOldFileToDmxDevicesWithIdsCategoriesAndRfidsAndSavesIt()
+        public void LoadMigratesAnOldFileToDmxDevicesWithIdsCategoriesAndRfidsAndSavesItOnlyAsTheUserFile()
         {
+            string copy = Path.Combine(Sandbox.Root, "old.usuario");
+            File.WriteAllText(copy, OldUserFile);
+            File.WriteAllText(PerseoCore.FILE_USER, "kept");
+            Assert.Equal("Spot", Usuario.Load(copy).DmxDevices[0].Name);
+            Assert.Equal("kept", File.ReadAllText(PerseoCore.FILE_USER));
+
             File.WriteAllText(PerseoCore.FILE_USER, OldUserFile);
             PerseoCore.Instance.Reload();
 
@@ -231,6 +237,8 @@ namespace Perseo.Tests
 
             string folder = Usuario.TempExtract(bjx);
             Assert.Equal("Exported", Usuario.Load(Path.Combine(folder, PerseoCore.CFG_FILE)).Escenas[0].Name);
+            // The archive is let go: nothing else holds it open.
+            File.Open(bjx, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
@@ -442,6 +450,21 @@ namespace Perseo.Tests
             List<string> lines = Lines;
             Assert.Contains("IR 2", lines);
             Assert.All(lines.Zip(lines.Skip(1), (a, b) => a != b), differs => Assert.True(differs));
+        }
+
+        [Fact]
+        public void IrLearningOnTheFirstControllerCallsBackOnlyTheLatestCaller()
+        {
+            // No NORDEREN-254 is attached: each learning runs until it is cancelled.
+            var calls = new List<string>();
+            foreach (string caller in new[] { "first", "second" })
+            {
+                CDv1.Instance.IrRecAsync(data => { lock (calls) calls.Add(caller); });
+                CDv1.Instance.IrRecCancelAsync();
+                Assert.True(Sandbox.WaitFor(() => { lock (calls) return calls.Contains(caller) && !CDv1.Instance.IsRecording; }));
+            }
+            Sandbox.WaitFor(() => false, 100);
+            Assert.Equal(new[] { "first", "second" }, calls);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace NORDEREN.Perseo2.libperseo
         public static CDv1 Instance { get { return cdv1; } }
         private static CDv1 cdv1;
         private Bj254 bj254 = Bj254.Instance;
+        private Bj254.IrRecCompletedEventHandler irRecHandler;
 
         static CDv1()
         {
@@ -72,9 +73,11 @@ namespace NORDEREN.Perseo2.libperseo
 
         public override void IrRecAsync(IrRecCompletedEventHandler irRecCompleted)
         {
-            // Each call adds another handler and none is removed, so earlier callbacks fire again
-            // on later recordings.
-            bj254.IrRecCompleted += (List<int> data) => irRecCompleted(data);
+            // The previous call's handler is removed first, so only this call's callback gets the
+            // recording.
+            bj254.IrRecCompleted -= irRecHandler;
+            irRecHandler = (List<int> data) => irRecCompleted(data);
+            bj254.IrRecCompleted += irRecHandler;
             bj254.IrRecAsync();
         }
 

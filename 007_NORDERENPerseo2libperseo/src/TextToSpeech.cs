@@ -23,7 +23,8 @@ namespace NORDEREN.Perseo2.libperseo
         /// </summary>
         public static void Speech(string text2speech)
         {
-            // The handler is added again on every call.
+            // Removed first, so the handler is added once however often this is called.
+            synthesizer.SpeakCompleted -= synthesizer_SpeakCompleted;
             synthesizer.SpeakCompleted += synthesizer_SpeakCompleted;
             if (!string.IsNullOrEmpty(Voice))
             {

@@ -87,12 +87,12 @@ namespace NORDEREN.Perseo2.libperseo
             using (StreamReader reader = new StreamReader(fileName))
                 usuario = (Usuario)serializer.Deserialize(reader);
             usuario = defaultSettingsAndIds(usuario);
-            // Older files that kept parallel Elementos/Canales lists are converted to DMX devices
-            // and saved at once in the new format.
+            // Older files that kept parallel Elementos/Canales lists are converted to DMX devices;
+            // the main user file is saved at once in the new format, imported copies are not.
             if (usuario.Elementos != null && usuario.Canales != null && usuario.Elementos.Count != 0 && usuario.Canales.Count != 0)
             {
                 usuario = ElementosCanalesToDmxDevices(usuario);
-                usuario.Save(Perseo.FILE_USER);
+                if (fileName == Perseo.FILE_USER) usuario.Save(Perseo.FILE_USER);
             }
 
             // Missing RFIDs are filled in and saved only for the main user file, not for imported
@@ -169,8 +169,8 @@ namespace NORDEREN.Perseo2.libperseo
 
             Directory.CreateDirectory(tempFolder);
 
-            Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(fileName);
-            ExtractWithinFolder(zip, tempFolder, Ionic.Zip.ExtractExistingFileAction.Throw);
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(fileName))
+                ExtractWithinFolder(zip, tempFolder, Ionic.Zip.ExtractExistingFileAction.Throw);
 
             return tempFolder;
         }
