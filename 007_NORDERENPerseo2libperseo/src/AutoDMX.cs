@@ -32,6 +32,7 @@ namespace NORDEREN.Perseo2.libperseo
         private static Color colourn_1 = Color.Black;
         private static Color yn_1 = Color.Black;
         private static Timer timer = null;
+        private static readonly object refreshing = new object();
         #endregion
         #region PROPERTIES
         public static int Channel
@@ -79,8 +80,8 @@ namespace NORDEREN.Perseo2.libperseo
         {
             try
             {
-                // Each tick runs on the thread pool, so slow captures can overlap. The shared
-                // fields are not locked.
+                // Each tick runs on the thread pool, so slow captures could overlap; refreshDMX
+                // skips a tick while the previous refresh still holds the shared fields.
                 ThreadPool.QueueUserWorkItem(o => { refreshDMX(); });
             }
             catch (Exception ex)
@@ -91,6 +92,7 @@ namespace NORDEREN.Perseo2.libperseo
 
         private static void refreshDMX()
         {
+            if (!Monitor.TryEnter(refreshing)) return;
             try
             {
                 Color colourn = Color.Black;
@@ -123,6 +125,10 @@ namespace NORDEREN.Perseo2.libperseo
             {
                 Logger.GetInstance().Error(ex.Message);
             }
+            finally
+            {
+                Monitor.Exit(refreshing);
+            }
         }
 
         private static Bitmap captureScren(Rectangle bounds)
@@ -137,6 +143,10 @@ namespace NORDEREN.Perseo2.libperseo
             {
                 // If the region is off-screen, the primary screen is used instead.
                 bounds = Screen.AllScreens[0].Bounds;
+            }
+            else
+            {
+                bounds = intersection;
             }
             // Only the central 75% is captured, skipping a 12.5% border on each side. For example,
             // 1920x1080 becomes 1440x810 starting at (240,135).

@@ -249,6 +249,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             Celda o = (Celda)MemberwiseClone();
             o.Acciones = (List<Accion>) Util.DeepClone(this.Acciones);
+            o.ComandosVoz = (List<string>) Util.DeepClone(this.ComandosVoz);
          
             return o;
         }

@@ -79,7 +79,7 @@ namespace NORDEREN.Perseo2.libperseo
                     UdpClient socket = new UdpClient();
                     IPEndPoint iep1 = new IPEndPoint(IPAddress.Parse(ip), 5555);
                     socket.Connect(iep1);
-                    socket.SendAsync(datos, datos.Length);
+                    socket.SendAsync(datos, datos.Length).ContinueWith(t => socket.Dispose());
                 }
                 // Only the first IP is recorded, so GetColor for this group returns that lamp's
                 // colour.

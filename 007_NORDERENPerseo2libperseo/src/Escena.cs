@@ -60,6 +60,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             Escena step = (Escena)MemberwiseClone();
             step.Celdas = (List<Celda>)Util.DeepClone(Celdas);
+            step.ComandosVoz = (List<string>)Util.DeepClone(ComandosVoz);
             step.Id = GetRandomID();
             step.Categorias = new List<string>();
             

@@ -176,7 +176,7 @@ namespace NORDEREN.Perseo2.libperseo
                         UdpClient client = new UdpClient();
                         IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip), 0x15b3);
                         client.Connect(endPoint);
-                        client.SendAsync(datagram, datagram.Length);
+                        client.SendAsync(datagram, datagram.Length).ContinueWith(t => client.Dispose());
                     }
                 }
             }

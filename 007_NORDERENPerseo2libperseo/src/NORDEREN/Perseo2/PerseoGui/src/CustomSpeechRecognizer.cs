@@ -67,6 +67,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src
             catch (InvalidOperationException exception)
             {
                 Console.WriteLine("SR: InvalidOperationException " + exception.Message);
+                engine.Dispose();
                 return;
             }
             engine.SpeechRecognized += new EventHandler<SpeechRecognizedEventArgs>(CustomSpeechRecognizer.sre_SpeechRecognized);
@@ -80,14 +81,18 @@ namespace NORDEREN.Perseo2.PerseoGui.src
             // sleep word; in mode sleep it holds only the wake word.
             engine.LoadGrammar(SleepingGramar(engine.RecognizerInfo.Culture));
             // When awake, listening starts from GrammarCompleted once the async user grammar has
-            // loaded. If there are no user phrases, nothing is loaded asynchronously and
-            // RecognizeAsync is never called for this engine.
+            // loaded. If there are no user phrases, nothing is loaded asynchronously, so listening
+            // starts here for the sleep word alone.
             if (!flag)
             {
                 Grammar g = UserGramar(engine.RecognizerInfo.Culture);
                 if (g != null)
                 {
                     engine.LoadGrammarAsync(g);
+                }
+                else
+                {
+                    engine.RecognizeAsync(RecognizeMode.Multiple);
                 }
             }
             else
@@ -268,7 +273,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src
         private static void sre_SpeechHypothesized(object sender, SpeechHypothesizedEventArgs e)
         {
             Logger logger = Logger.GetInstance();
-            string str = (e.Result == null) ? null : e.Result.ToString();
+            string str = (e.Result == null) ? null : e.Result.Text;
             logger.Info("SR: SpeechHypothesized " + str);
         }
 
