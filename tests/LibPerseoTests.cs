@@ -192,8 +192,14 @@ namespace Perseo.Tests
 </Usuario>";
 
         [Fact]
-        public void LoadMigratesAnOldFileToDmxDevicesWithIdsCategoriesAndRfidsAndSavesIt()
+        public void LoadMigratesAnOldFileToDmxDevicesWithIdsCategoriesAndRfidsAndSavesItOnlyAsTheUserFile()
         {
+            string copy = Path.Combine(Sandbox.Root, "old.usuario");
+            File.WriteAllText(copy, OldUserFile);
+            File.WriteAllText(PerseoCore.FILE_USER, "kept");
+            Assert.Equal("Spot", Usuario.Load(copy).DmxDevices[0].Name);
+            Assert.Equal("kept", File.ReadAllText(PerseoCore.FILE_USER));
+
             File.WriteAllText(PerseoCore.FILE_USER, OldUserFile);
             PerseoCore.Instance.Reload();
 
@@ -231,6 +237,8 @@ namespace Perseo.Tests
 
             string folder = Usuario.TempExtract(bjx);
             Assert.Equal("Exported", Usuario.Load(Path.Combine(folder, PerseoCore.CFG_FILE)).Escenas[0].Name);
+            // The archive is let go: nothing else holds it open.
+            File.Open(bjx, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
@@ -271,16 +279,19 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void DmxColourGoesToTheControllerAndToNetworkLampsOverUdp()
+        public void DmxColourGoesToTheControllerUpToTheLastAddressAndToNetworkLampsOverUdp()
         {
-            LoadTestUser();
+            LoadTestUser().DmxDevices.Add(new Device { Name = "Top", Code = 510, Extra = new List<string> { "R", "G", "B" } });
             using (var lamp = Lamp())
             {
                 Dmx("Spot", Color.FromArgb(200, 100, 0)).Soltar();
+                Dmx("Top", Color.FromArgb(0, 255, 0)).Soltar();
                 Dmx("Lamp", Color.FromArgb(200, 100, 0)).Soltar();
                 Assert.Equal("FFFF/RGB=C86400\r\n", Receive(lamp));
             }
-            Assert.StartsWith("DMX channel 10: 64-C8-64-00-", Lines.Single());
+            Assert.Equal(2, Lines.Count);
+            Assert.StartsWith("DMX channel 10: 64-C8-64-00-", Lines[0]);
+            Assert.StartsWith("DMX channel 510: 00-FF-00-", Lines[1]);
         }
 
         [Fact]
@@ -310,7 +321,7 @@ namespace Perseo.Tests
         }
 
         [Fact]
-        public void DmxRotationFadesTowardsRedAndIntermittencyAlternatesTwoColours()
+        public void DmxRotationFadesTowardsRedIntermittencyAlternatesTwoColoursAndAStoppedRotationOfAllLightsStopsFading()
         {
             LoadTestUser();
             Dmx("Spot", Color.Black).Soltar();
@@ -324,9 +335,21 @@ namespace Perseo.Tests
             blink.TransColor1 = Color.FromArgb(255, 0, 0);
             blink.TransColor2 = Color.FromArgb(0, 0, 255);
             blink.TimeWaitColor1 = blink.TimeWaitColor2 = 100;
+            // A negative transition time sets each colour at once.
+            blink.TimeTransColor1 = blink.TimeTransColor2 = -1;
             ClearLines();
             blink.Soltar();
             Assert.True(Sandbox.WaitFor(() => string.Join(" ", SpotColours.Select(c => c.B == 255 ? "blue" : c.R == 255 ? "red" : "")).Contains("red blue red")));
+
+            // A rotation of all lights, stopped by the general light's colour, stops fading the Spot too.
+            new Accion("all", Accion.CODE_DMX, 0) { DMXChannel = 0, DMXRotate = true }.Soltar();
+            ClearLines();
+            Assert.True(Sandbox.WaitFor(() => SpotColours.Any()));
+            new Accion("general", Accion.CODE_DMX, 0) { DMXChannel = 1, ColorRGB = Color.Blue }.Soltar();
+            Sandbox.WaitFor(() => false, 100);
+            ClearLines();
+            Sandbox.WaitFor(() => false, 300);
+            Assert.Empty(SpotColours);
         }
 
         [Fact]
@@ -427,6 +450,21 @@ namespace Perseo.Tests
             List<string> lines = Lines;
             Assert.Contains("IR 2", lines);
             Assert.All(lines.Zip(lines.Skip(1), (a, b) => a != b), differs => Assert.True(differs));
+        }
+
+        [Fact]
+        public void IrLearningOnTheFirstControllerCallsBackOnlyTheLatestCaller()
+        {
+            // No NORDEREN-254 is attached: each learning runs until it is cancelled.
+            var calls = new List<string>();
+            foreach (string caller in new[] { "first", "second" })
+            {
+                CDv1.Instance.IrRecAsync(data => { lock (calls) calls.Add(caller); });
+                CDv1.Instance.IrRecCancelAsync();
+                Assert.True(Sandbox.WaitFor(() => { lock (calls) return calls.Contains(caller) && !CDv1.Instance.IsRecording; }));
+            }
+            Sandbox.WaitFor(() => false, 100);
+            Assert.Equal(new[] { "first", "second" }, calls);
         }
 
         [Fact]
