@@ -285,7 +285,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src
         private static void sre_SpeechRecognitionRejected(object sender, SpeechRecognitionRejectedEventArgs e)
         {
             Logger logger = Logger.GetInstance();
-            string str = (e.Result == null) ? null : e.Result.ToString();
+            string str = (e.Result == null) ? null : e.Result.Text;
             logger.Info("SR: SpeecjReconitionRejected " + str);
         }
 
