@@ -591,7 +591,13 @@ namespace Perseo.Tests
                     Press(e, "buttonGrabar");
                     Sandbox.WaitFor(() => error() != null);
                     Assert.Equal(Resources.MsgBoxErrorGrabarIR, error());
-                    Press(e, "buttonCancelRec");
+                    Assert.True(Get<Button>(e, "buttonProbar").Enabled);
+                    // A failed recording of the pair's half gives back that mode's buttons and OK.
+                    Get<RadioButton>(e, "radioButtonParImparIR").Checked = true;
+                    error = Answer("OK");
+                    Press(e, "buttonGrabarPar");
+                    Sandbox.WaitFor(() => error() != null);
+                    Assert.Equal((true, true, false), (Get<Button>(e, "buttonGrabarPar").Enabled, Get<Button>(e, "buttonProbarPar").Enabled, Get<Button>(e, "buttonGrabar").Enabled));
                 });
             }
             finally { Environment.SetEnvironmentVariable("CDV2_STANDIN", codeFile); }

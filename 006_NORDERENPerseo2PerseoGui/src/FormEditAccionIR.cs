@@ -239,7 +239,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         private void Cancel(string que)
         {
             // The device is told to cancel only while it is recording. The buttons are reset
-            // either way.
+            // either way, the test buttons to whether their signal exists.
             if (cdv2.IsRecording)
             {
                 cdv2.IrRecCancelAsync();
@@ -248,20 +248,22 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
                 case "STANDARD":
                     buttonCancelRec.SendToBack();
-                    buttonProbar.Enabled = false;
+                    buttonProbar.Enabled = IRPar != null && IRPar.Count != 0;
                     buttonGrabar.Enabled = true;
                     buttonOK.Enabled = true;
                     break;
                 case "PAR":
                     buttonCancelRecPar.SendToBack();
-                    buttonProbarPar.Enabled = false;
+                    buttonProbarPar.Enabled = IRPar != null && IRPar.Count != 0;
+                    buttonProbarImpar.Enabled = IRImpar != null && IRImpar.Count != 0;
                     buttonGrabarPar.Enabled = true;
                     buttonGrabarImpar.Enabled = true;
                     buttonOK.Enabled = true;
                     break;
                 case "IMPAR":
                     buttonCancelRecImpar.SendToBack();
-                    buttonProbarImpar.Enabled = false;
+                    buttonProbarImpar.Enabled = IRImpar != null && IRImpar.Count != 0;
+                    buttonProbarPar.Enabled = IRPar != null && IRPar.Count != 0;
                     buttonGrabarImpar.Enabled = true;
                     buttonGrabarPar.Enabled = true;
                     buttonOK.Enabled = true;
@@ -270,14 +272,12 @@ namespace NORDEREN.Perseo2.PerseoGui
         }
         private void bj254_IrRecCompleted(List<int> matriz)
         {
-            // A null list means the recording failed. In that case no stored signal is replaced.
+            // A null list means the recording failed. In that case no stored signal is replaced,
+            // and the switch below restores the buttons of the mode that was recording.
             if(matriz == null)
             {
                 MessageBox.Show(Properties.Resources.MsgBoxErrorGrabarIR, Properties.Resources.AppName,
                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                elQue = null;
-                buttonGrabar.Enabled = true;
-                return;
             }
 
             // If elQue matches no case, for example null, the recorded list is dropped and no
@@ -290,8 +290,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                         // A standard signal is kept in IRPar. buttonProbar plays that list, and
                         // buttonOK saves it as the first list with a null second one.
                         IRPar = matriz;
-                        buttonProbar.Enabled = true;
                     }
+                    buttonProbar.Enabled = IRPar != null && IRPar.Count != 0;
                     buttonGrabar.Enabled = true;
                     buttonCancelRec.SendToBack();
                     buttonOK.Enabled = true;
@@ -300,8 +300,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     if (matriz != null && matriz.Count != 0)
                     {
                         IRPar = matriz;
-                        buttonProbarPar.Enabled = true;
                     }
+                    buttonProbarPar.Enabled = IRPar != null && IRPar.Count != 0;
                     if (IRImpar != null && IRImpar.Count != 0)
                     {
                         buttonProbarImpar.Enabled = true;
@@ -315,8 +315,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     if (matriz != null && matriz.Count != 0)
                     {
                         IRImpar = matriz;
-                        buttonProbarImpar.Enabled = true;
                     }
+                    buttonProbarImpar.Enabled = IRImpar != null && IRImpar.Count != 0;
                     if (IRPar != null && IRPar.Count != 0)
                     {
                         buttonProbarPar.Enabled = true;
