@@ -445,13 +445,14 @@ namespace Perseo.Tests
         public void MultimediaEditorReopensStoredMediaOnTheirOwnPanelsAndSavesThemUnchanged() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
-            var image = new Accion("image", Accion.CODE_VLC, 0) { Playlist = "/media/sea.png", MediaAdjust = Media.MultimediaAdjust.stretch, MediaScreen = Media.MultimediaScreen.secondary };
+            var image = new Accion("image", Accion.CODE_VLC, 0) { Playlist = "/media/sea.png", MediaAdjust = Media.MultimediaAdjust.stretch, MediaScreen = Media.MultimediaScreen.secondary, BannerImageSource = "/media/moved-banner.png" };
             Accion saved = Edit(new FormEditAccionMultimedia(), image, e =>
             {
                 Assert.True(Get<Panel>(e, "pnlImage").Visible);
                 Assert.Equal("/media/sea.png", Get<TextBox>(e, "tbImage").Text);
             });
             Assert.Equal(("/media/sea.png", Media.MultimediaAdjust.stretch, Media.MultimediaScreen.secondary), (saved.Playlist, saved.MediaAdjust, saved.MediaScreen));
+            Assert.Equal("/media/moved-banner.png", saved.BannerImageSource);
 
             var video = new Accion("video", Accion.CODE_VLC, 0) { Playlist = "/media/sea.mp4", Loop = true };
             saved = Edit(new FormEditAccionMultimedia(), video, e =>
@@ -467,6 +468,8 @@ namespace Perseo.Tests
             });
             Assert.Equal(new[] { "/media/sea.mp4", "/media/river.mp4" }, saved.videoPlaylist);
             Assert.True(saved.Loop);
+            saved = Edit(new FormEditAccionMultimedia(), saved, e => Assert.True(Get<Panel>(e, "pnlVideo").Visible));
+            Assert.Equal(new[] { "/media/sea.mp4", "/media/river.mp4" }, saved.videoPlaylist);
 
             // A JPEG whose JFIF header gives no density (units 0, aspect 1:1), as ffmpeg and most libjpeg tools write it.
             string jpeg = Path.Combine(Sandbox.Root, "no-density.jpg");

@@ -68,16 +68,16 @@ namespace NORDEREN.Perseo2.PerseoGui
             cmbAdjustImage.ValueMember = "Value";
             cmbAdjustVideo.ValueMember = "Value";
 
-            // The same array is bound to all three scaling combos, so their values always match
-            // the MultimediaAdjust members.
+            // The same entries are bound to all three scaling combos, so their values always match
+            // the MultimediaAdjust members; each combo gets its own copy, so its selection is its own.
             var sourceAdjust = new[] {
                 new { Text = Properties.Resources.AdjustBlackBars, Value = (int)MultimediaAdjust.blackbars },
                 new { Text = Properties.Resources.AdjustStretch, Value = (int)MultimediaAdjust.stretch },
                 new { Text = Properties.Resources.AdjustZoomCrop, Value = (int)MultimediaAdjust.zoomAndCrop }
             };
             cmbAdjustSlideShow.DataSource = sourceAdjust;
-            cmbAdjustImage.DataSource = sourceAdjust;
-            cmbAdjustVideo.DataSource = sourceAdjust;
+            cmbAdjustImage.DataSource = sourceAdjust.Clone();
+            cmbAdjustVideo.DataSource = sourceAdjust.Clone();
         }
 
         /// <summary>
@@ -159,6 +159,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     cmbAdjustSlideShow.SelectedValue = (int)MultimediaAdjust.blackbars;
                     break;
             }
+            // The image and video combos start from the same stored scaling.
+            cmbAdjustImage.SelectedValue = cmbAdjustVideo.SelectedValue = cmbAdjustSlideShow.SelectedValue;
         }
 
         /// <summary>
@@ -197,11 +199,12 @@ namespace NORDEREN.Perseo2.PerseoGui
             //Rellenamos los valores que tienen que ver con el banner
             txtBanner.Text = accion.BannerText;
             // ImageLocation keeps the file path, and buttonOK saves that path as
-            // BannerImageSource. Image is also loaded so the picture appears straight away.
+            // BannerImageSource. A copy of the image is also loaded so the picture appears straight
+            // away and the file is not kept open; a missing file shows no picture.
             pbBannerImage.ImageLocation = accion.BannerImageSource;
-            if (accion.BannerImageSource != null)
+            if (accion.BannerImageSource != null && File.Exists(accion.BannerImageSource))
             {
-                pbBannerImage.Image = Image.FromFile(accion.BannerImageSource);
+                using (Image banner = Image.FromFile(accion.BannerImageSource)) pbBannerImage.Image = new Bitmap(banner);
             }
 
             // Stop is chosen only when there is no playlist text and both lists are null or empty.
@@ -559,7 +562,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                this.pbBannerImage.Image = Image.FromFile(dialog.FileName);
+                using (Image banner = Image.FromFile(dialog.FileName)) this.pbBannerImage.Image = new Bitmap(banner);
                 // ImageLocation is the path that buttonOK saves as BannerImageSource.
                 this.pbBannerImage.ImageLocation = dialog.FileName;
                 Properties.Settings.Default.LastDirImg = Path.GetDirectoryName(dialog.FileName);
