@@ -46,7 +46,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             listView.OwnerDraw = true;
             listView.DrawColumnHeader += delegate (object sender, DrawListViewColumnHeaderEventArgs e)
             {
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control), e.Bounds);
+                e.Graphics.FillRectangle(SystemBrushes.Control, e.Bounds);
                 e.DrawText();
             };
             listView.DrawItem += delegate (object sender, DrawListViewItemEventArgs e)
@@ -72,7 +72,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
                 if (File.Exists(imagene))
                 {
-                    imageList.Images.Add(FixedSize(Image.FromFile(imagene), 128, 128));
+                    // The thumbnail is a new bitmap, so the file's image is disposed at once.
+                    using (Image image = Image.FromFile(imagene)) imageList.Images.Add(FixedSize(image, 128, 128));
                 }
                 else
                 {
@@ -203,7 +204,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             int imageIndex = imageList.Images.Count;
             if (File.Exists(filename))
             {
-                imageList.Images.Add(FixedSize(Image.FromFile(filename), 128, 128));
+                using (Image image = Image.FromFile(filename)) imageList.Images.Add(FixedSize(image, 128, 128));
             }
             else
             {
