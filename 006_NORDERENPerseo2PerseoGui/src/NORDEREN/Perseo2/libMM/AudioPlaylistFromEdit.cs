@@ -58,10 +58,11 @@ namespace NORDEREN.Perseo2.libMM
             // Stopped first so no tick fires while the next interval is being worked out.
             timerPlaylist.Stop();
             index++;
-            // Past the end, loop wraps to the first entry; otherwise Stop ends playback.
+            // Past the end, loop wraps to the first entry; otherwise, or with an empty list, Stop
+            // ends playback.
             if (index >= playList.Count)
             {
-                if (loop)
+                if (loop && playList.Count > 0)
                     index = 0;
                 else
                 {
