@@ -82,6 +82,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                     button.FlatAppearance.BorderSize = 2;
                 }
                 button.TextAlign = ContentAlignment.BottomCenter;
+                button.Image?.Dispose();
                 button.Image = null;
                 isImageLoaded = false;
             }
@@ -220,6 +221,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 catch{}
             }
 
+            // The image replaced below is disposed at the end.
+            Image old = button.Image;
             SuspendLayout();
             // A 1x1 placeholder keeps the image non-null, so later resizes can restore the
             // picture.
@@ -263,11 +266,14 @@ namespace NORDEREN.Perseo2.PerseoGui
                     isImageLoaded = false;
                 }
             }
+            if (button.Image != old)
+                old.Dispose();
             ResumeLayout();
         }
 
         private void LoadImage()
         {
+            button.Image?.Dispose();
             try
             {
                 // Con este tipo de creacion se puede redimensionar los bordes de la imagen sin generar borde gris.
@@ -311,6 +317,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         }
         private void LoadIcon()
         {
+            button.Image?.Dispose();
             try
             {
                 button.Image = new Bitmap(GetType().Assembly.GetManifestResourceStream("NORDEREN.Perseo2.PerseoGui.res.botones.b" + celda.IdIcono.ToString() + ".png"));
