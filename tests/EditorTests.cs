@@ -276,18 +276,25 @@ namespace Perseo.Tests
                 });
                 tabs.AddTabPage();
                 Assert.Equal(new[] { "0", "1", "2", "3", "4", "+" }, TabNames(f));
-                Call(f, "tabControl_DragEnter", null, null);
-                Rectangle target = tabs.GetTabRect(0);
-                Point over = tabs.PointToScreen(new Point(target.Left + 3, target.Top + target.Height / 2));
-                Call(tabs, "OnDragOver", new DragEventArgs(new DataObject(tabs.TabPages[1]), 0, over.X, over.Y, DragDropEffects.Move, DragDropEffects.None));
-                Call(f, "tabControl_DragDrop", null, null);
+                void Drag(object page, int target)
+                {
+                    Call(f, "tabControl_DragEnter", null, null);
+                    Rectangle r = tabs.GetTabRect(target);
+                    Point over = tabs.PointToScreen(new Point(r.Left + 3, r.Top + r.Height / 2));
+                    Call(tabs, "OnDragOver", new DragEventArgs(new DataObject(page), 0, over.X, over.Y, DragDropEffects.Move, DragDropEffects.None));
+                    Call(f, "tabControl_DragDrop", null, null);
+                }
+                Drag(Activator.CreateInstance(tabs.TabPages[0].GetType()), 0);
+                Drag(tabs.TabPages[1], 0);
+                // "A" over the left edge of "media", where the wider "B - Copy" before it lies when shifted to its right end.
+                Drag(tabs.TabPages[1], 4);
                 Press(f, "buttonGuardar");
             });
             Usuario saved = Saved;
-            Assert.Equal(new[] { "B", "A", "", "B - " + Resources.SceneCopy, "media" }, saved.Escenas.Select(e => e.Name));
-            Assert.Equal(0, saved.Escenas[1].Celdas[0].Acciones[0].JumpCell);
-            Celda fromFile = saved.Escenas[4].Celdas[0];
-            Assert.Equal((6, "sea", -200), (saved.Escenas[4].Celdas.Count, fromFile.Name, fromFile.Acciones[0].Code));
+            Assert.Equal(new[] { "B", "media", "", "B - " + Resources.SceneCopy, "A" }, saved.Escenas.Select(e => e.Name));
+            Assert.Equal(0, saved.Escenas[4].Celdas[0].Acciones[0].JumpCell);
+            Celda fromFile = saved.Escenas[1].Celdas[0];
+            Assert.Equal((6, "sea", -200), (saved.Escenas[1].Celdas.Count, fromFile.Name, fromFile.Acciones[0].Code));
             using (var thumbnail = new Bitmap(fromFile.GetFullPathImage()))
             {
                 Color middle = thumbnail.GetPixel(thumbnail.Width / 2, thumbnail.Height / 2);
@@ -327,6 +334,13 @@ namespace Perseo.Tests
                 ClickCell(f, 5, true);
                 Press(f, "buttonCombina");
                 Assert.False(CellButton(f, 5).Visible);
+                // The paint's Graphics stays usable by its owner after the cell has painted.
+                using (var bitmap = new Bitmap(10, 10))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    Call(CellButton(f, 0), "OnPaint", new PaintEventArgs(graphics, new Rectangle(0, 0, 10, 10)));
+                    graphics.Clear(Color.White);
+                }
                 Press(f, "buttonGuardar");
             });
             List<Celda> cells = Saved.Escenas[0].Celdas;

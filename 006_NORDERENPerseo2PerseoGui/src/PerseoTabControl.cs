@@ -93,7 +93,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             if (e.Data.GetDataPresent(typeof(PerseoTabPage)))
             {
                 PerseoTabPage dragTab = (PerseoTabPage)e.Data.GetData(typeof(PerseoTabPage));
-                TabPage targetTab = GetTabPageByTab(tabPos, dragTab);
+                // A page of another tab control has no place here to swap from, so it has no target.
+                TabPage targetTab = FindIndex(dragTab) < 0 ? null : GetTabPageByTab(tabPos, dragTab);
 
                 if (targetTab != null)
                 {
@@ -198,6 +199,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                     if (dragTabRect.X < r.X)
                     {
                         r.X += r.Width - dragTabRect.Width;
+                        r.Width = dragTabRect.Width;
                     }
                     else
                     {
