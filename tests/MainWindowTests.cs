@@ -297,9 +297,12 @@ namespace Perseo.Tests
                 Assert.Equal(4, client.GetStream().Read(buffer, 0, 4));
                 Assert.Equal("hola", Encoding.ASCII.GetString(buffer));
             }
+            bool offUi = false;
+            w.Ui(() => w.Button(2).Invalidated += (s, e) => offUi |= ((Control)s).InvokeRequired);
             Assert.True(w.Ui(() => w.Button(0).Highlighted));
             Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Button(2).Highlighted)));
             Assert.False(w.Ui(() => w.Button(0).Highlighted));
+            Assert.False(offUi, "the highlight moved off the UI thread");
             int mark = w.Mark;
             w.Press(() => w.Form.input.InputPressed(6));
             Assert.True(w.Said("two", mark));
@@ -314,6 +317,18 @@ namespace Perseo.Tests
             Assert.True(Sandbox.WaitFor(() => w.Ui(() => w.Button(1).Highlighted)));
             Thread.Sleep(1600);
             Assert.False(w.Ui(() => w.Button(0).Highlighted || w.Button(1).Highlighted));
+        }
+
+        [Fact]
+        public void TheScanSwitchReleasedAfterTheSceneChangedStopsNothing()
+        {
+            var access = Dialogs.Get<Access>(w.Form.input, "access");
+            int mark = w.Mark;
+            w.Tab = 1;
+            access.Press(6);
+            w.Tab = 0;
+            access.Release(6);
+            Assert.DoesNotContain("out of range", w.Output.Substring(mark));
         }
 
         private static void Udp(string message)

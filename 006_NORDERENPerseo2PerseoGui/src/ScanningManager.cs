@@ -10,7 +10,9 @@ namespace NORDEREN.Perseo2.PerseoGui
     {
         private static readonly int maxVueltasBarrido = 3;
 
-        private System.Timers.Timer timer = new System.Timers.Timer();
+        // A UI timer: its ticks run on the UI thread, as the switch handlers and the highlighted
+        // buttons do.
+        private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private EstadosBarrido estado;
         private int vueltaBarrido;
         private int celdaBarrido;
@@ -25,7 +27,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         public void Init()
         {
-            timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
+            timer.Tick += new EventHandler(timer_Elapsed);
         }
 
         public void Stop()
@@ -51,7 +53,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         }
 
 
-        private void timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void timer_Elapsed(object sender, EventArgs e)
         {
             ScanningNext();
         }
@@ -150,7 +152,10 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void ActionEnd()
         {
-            Elements[celdaAccion].Stop();
+            // A release with no action started (a repeated one, or one after the scan was
+            // stopped) stops nothing.
+            if (celdaAccion != -1)
+                Elements[celdaAccion].Stop();
             celdaAccion = -1;
         }
 
