@@ -276,18 +276,25 @@ namespace Perseo.Tests
                 });
                 tabs.AddTabPage();
                 Assert.Equal(new[] { "0", "1", "2", "3", "4", "+" }, TabNames(f));
-                Call(f, "tabControl_DragEnter", null, null);
-                Rectangle target = tabs.GetTabRect(0);
-                Point over = tabs.PointToScreen(new Point(target.Left + 3, target.Top + target.Height / 2));
-                Call(tabs, "OnDragOver", new DragEventArgs(new DataObject(tabs.TabPages[1]), 0, over.X, over.Y, DragDropEffects.Move, DragDropEffects.None));
-                Call(f, "tabControl_DragDrop", null, null);
+                void Drag(object page, int target)
+                {
+                    Call(f, "tabControl_DragEnter", null, null);
+                    Rectangle r = tabs.GetTabRect(target);
+                    Point over = tabs.PointToScreen(new Point(r.Left + 3, r.Top + r.Height / 2));
+                    Call(tabs, "OnDragOver", new DragEventArgs(new DataObject(page), 0, over.X, over.Y, DragDropEffects.Move, DragDropEffects.None));
+                    Call(f, "tabControl_DragDrop", null, null);
+                }
+                Drag(Activator.CreateInstance(tabs.TabPages[0].GetType()), 0);
+                Drag(tabs.TabPages[1], 0);
+                // "A" over the left edge of "media", where the wider "B - Copy" before it lies when shifted to its right end.
+                Drag(tabs.TabPages[1], 4);
                 Press(f, "buttonGuardar");
             });
             Usuario saved = Saved;
-            Assert.Equal(new[] { "B", "A", "", "B - " + Resources.SceneCopy, "media" }, saved.Escenas.Select(e => e.Name));
-            Assert.Equal(0, saved.Escenas[1].Celdas[0].Acciones[0].JumpCell);
-            Celda fromFile = saved.Escenas[4].Celdas[0];
-            Assert.Equal((6, "sea", -200), (saved.Escenas[4].Celdas.Count, fromFile.Name, fromFile.Acciones[0].Code));
+            Assert.Equal(new[] { "B", "media", "", "B - " + Resources.SceneCopy, "A" }, saved.Escenas.Select(e => e.Name));
+            Assert.Equal(0, saved.Escenas[4].Celdas[0].Acciones[0].JumpCell);
+            Celda fromFile = saved.Escenas[1].Celdas[0];
+            Assert.Equal((6, "sea", -200), (saved.Escenas[1].Celdas.Count, fromFile.Name, fromFile.Acciones[0].Code));
             using (var thumbnail = new Bitmap(fromFile.GetFullPathImage()))
             {
                 Color middle = thumbnail.GetPixel(thumbnail.Width / 2, thumbnail.Height / 2);
@@ -327,6 +334,13 @@ namespace Perseo.Tests
                 ClickCell(f, 5, true);
                 Press(f, "buttonCombina");
                 Assert.False(CellButton(f, 5).Visible);
+                // The paint's Graphics stays usable by its owner after the cell has painted.
+                using (var bitmap = new Bitmap(10, 10))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    Call(CellButton(f, 0), "OnPaint", new PaintEventArgs(graphics, new Rectangle(0, 0, 10, 10)));
+                    graphics.Clear(Color.White);
+                }
                 Press(f, "buttonGuardar");
             });
             List<Celda> cells = Saved.Escenas[0].Celdas;
@@ -445,13 +459,14 @@ namespace Perseo.Tests
         public void MultimediaEditorReopensStoredMediaOnTheirOwnPanelsAndSavesThemUnchanged() => Sandbox.OnUi(() =>
         {
             Install(new[] { Scene("A") });
-            var image = new Accion("image", Accion.CODE_VLC, 0) { Playlist = "/media/sea.png", MediaAdjust = Media.MultimediaAdjust.stretch, MediaScreen = Media.MultimediaScreen.secondary };
+            var image = new Accion("image", Accion.CODE_VLC, 0) { Playlist = "/media/sea.png", MediaAdjust = Media.MultimediaAdjust.stretch, MediaScreen = Media.MultimediaScreen.secondary, BannerImageSource = "/media/moved-banner.png" };
             Accion saved = Edit(new FormEditAccionMultimedia(), image, e =>
             {
                 Assert.True(Get<Panel>(e, "pnlImage").Visible);
                 Assert.Equal("/media/sea.png", Get<TextBox>(e, "tbImage").Text);
             });
             Assert.Equal(("/media/sea.png", Media.MultimediaAdjust.stretch, Media.MultimediaScreen.secondary), (saved.Playlist, saved.MediaAdjust, saved.MediaScreen));
+            Assert.Equal("/media/moved-banner.png", saved.BannerImageSource);
 
             var video = new Accion("video", Accion.CODE_VLC, 0) { Playlist = "/media/sea.mp4", Loop = true };
             saved = Edit(new FormEditAccionMultimedia(), video, e =>
@@ -467,6 +482,8 @@ namespace Perseo.Tests
             });
             Assert.Equal(new[] { "/media/sea.mp4", "/media/river.mp4" }, saved.videoPlaylist);
             Assert.True(saved.Loop);
+            saved = Edit(new FormEditAccionMultimedia(), saved, e => Assert.True(Get<Panel>(e, "pnlVideo").Visible));
+            Assert.Equal(new[] { "/media/sea.mp4", "/media/river.mp4" }, saved.videoPlaylist);
 
             // A JPEG whose JFIF header gives no density (units 0, aspect 1:1), as ffmpeg and most libjpeg tools write it.
             string jpeg = Path.Combine(Sandbox.Root, "no-density.jpg");
@@ -591,7 +608,13 @@ namespace Perseo.Tests
                     Press(e, "buttonGrabar");
                     Sandbox.WaitFor(() => error() != null);
                     Assert.Equal(Resources.MsgBoxErrorGrabarIR, error());
-                    Press(e, "buttonCancelRec");
+                    Assert.True(Get<Button>(e, "buttonProbar").Enabled);
+                    // A failed recording of the pair's half gives back that mode's buttons and OK.
+                    Get<RadioButton>(e, "radioButtonParImparIR").Checked = true;
+                    error = Answer("OK");
+                    Press(e, "buttonGrabarPar");
+                    Sandbox.WaitFor(() => error() != null);
+                    Assert.Equal((true, true, false), (Get<Button>(e, "buttonGrabarPar").Enabled, Get<Button>(e, "buttonProbarPar").Enabled, Get<Button>(e, "buttonGrabar").Enabled));
                 });
             }
             finally { Environment.SetEnvironmentVariable("CDV2_STANDIN", codeFile); }
