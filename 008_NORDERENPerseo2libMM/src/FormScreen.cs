@@ -143,10 +143,10 @@ namespace NORDEREN.Perseo2.libMM
 
             isPrimaryOnTheLeft = primaryOnTheLeft;
 
-            // Leftmost X across all monitors. Every monitor sharing it maps to left, and any other
-            // monitor maps to right.
+            // Leftmost X across the first two monitors, the ones that get a form. The first monitor
+            // at it maps to left, and the other one maps to right.
             var minLeft = Screen.AllScreens[0].Bounds.Left;
-            for (var i = 0; i < Screen.AllScreens.Length; i++)
+            for (var i = 0; i < Math.Min(2, Screen.AllScreens.Length); i++)
             {
                 if (Screen.AllScreens[i].Bounds.Left < minLeft)
                     minLeft = Screen.AllScreens[i].Bounds.Left;
@@ -160,10 +160,9 @@ namespace NORDEREN.Perseo2.libMM
 
                 fsFormScreen.Size = Screen.AllScreens[i].Bounds.Size;
                 fsFormScreen.Location = Screen.AllScreens[i].Bounds.Location;
-                if (Screen.AllScreens[i].Bounds.Left == minLeft)
+                if (Screen.AllScreens[i].Bounds.Left == minLeft && !Screens.ContainsKey(Media.MultimediaScreen.left))
                 {
-                    if (!Screens.ContainsKey(Media.MultimediaScreen.left))
-                        Screens.Add(Media.MultimediaScreen.left, fsFormScreen);
+                    Screens.Add(Media.MultimediaScreen.left, fsFormScreen);
                 }
                 else
                 {
