@@ -312,10 +312,12 @@ namespace Perseo.Tests
             using (var thumb = Image.FromFile(Path.Combine(dir, name)))
                 Assert.Equal(new Size(10, 5), thumb.Size);
 
-            string frame = Path.Combine(dir, "frame.bin");
-            Thumbnail.FromVideo(Long, frame);
-            using (var file = File.OpenRead(frame))
-                Assert.Equal(Thumbnail.FileType.Jpeg, Thumbnail.GetKnownFileType(file));
+            foreach (string frame in new[] { Path.Combine(dir, "frame.bin"), Path.Combine(dir, "frame.jpg") })
+            {
+                Thumbnail.FromVideo(Long, frame);
+                using (var file = File.OpenRead(frame))
+                    Assert.Equal(Thumbnail.FileType.Jpeg, Thumbnail.GetKnownFileType(file));
+            }
         }
     }
 }

@@ -84,6 +84,9 @@ namespace NORDEREN.Perseo2.libMM
             p.Start();
             // Dá 5 segundos para que remate o FFMpeg, en caso contrario corta o programa.
             p.WaitForExit(5000);
+            // A destination that already ends in .jpg is the file ffmpeg wrote, so it stays.
+            if (string.Equals(pathJpeg, destination, StringComparison.OrdinalIgnoreCase))
+                return;
             // Removes an existing destination file first, since File.Move does not overwrite.
             if (File.Exists(destination))
             {
