@@ -77,13 +77,15 @@ namespace NORDEREN.Perseo2.libMM
                 FileName = ffmpegExePath,
                 Arguments = ffmpegArgs
             };
-            System.Diagnostics.Process p = new System.Diagnostics.Process
+            using (System.Diagnostics.Process p = new System.Diagnostics.Process
             {
                 StartInfo = psi
-            };
-            p.Start();
-            // Dá 5 segundos para que remate o FFMpeg, en caso contrario corta o programa.
-            p.WaitForExit(5000);
+            })
+            {
+                p.Start();
+                // Dá 5 segundos para que remate o FFMpeg, en caso contrario corta o programa.
+                p.WaitForExit(5000);
+            }
             // A destination that already ends in .jpg is the file ffmpeg wrote, so it stays.
             if (string.Equals(pathJpeg, destination, StringComparison.OrdinalIgnoreCase))
                 return;
