@@ -298,6 +298,8 @@ namespace Perseo.Tests
                 Assert.True(opens[1].at - opens[0].at > TimeSpan.FromMilliseconds(250));
 
                 AudioPlaylistStart(list, true, true);
+                // An empty looping list plays nothing.
+                AudioPlaylistStart(new List<string>(), true, true);
                 int count = output.Starting("MediaPlayer: open ").Length;
                 WaitFor(() => false, 700);
                 Assert.Equal(count, output.Starting("MediaPlayer: open ").Length);

@@ -67,7 +67,7 @@ namespace NORDEREN.Perseo2.libMM
             index++;
             if (index == PlayList.Count) // ultimo playList
             {
-                if (loop)
+                if (loop && PlayList.Count > 0)
                     index = 0;  // reempieza playList
                 else
                 {
