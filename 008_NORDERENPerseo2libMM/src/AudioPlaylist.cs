@@ -35,7 +35,9 @@ namespace NORDEREN.Perseo2.libMM
             if (KeepOtherSoundsAlive && i!=-1)
             {
                 AudioPlayListSonando[i].TimerPlaylist.Stop();
-                Media.SoundStop(AudioPlayListSonando[i].PlayList[AudioPlayListSonando[i].index]);
+                // Before its first tick that list has played nothing yet (index -1).
+                if (AudioPlayListSonando[i].index >= 0)
+                    Media.SoundStop(AudioPlayListSonando[i].PlayList[AudioPlayListSonando[i].index]);
                 AudioPlayListSonando.RemoveAt(i);
             } 
             else
