@@ -187,7 +187,7 @@ namespace Perseo.Tests
             OnUi(() =>
             {
                 CreateScreens(true, 1);
-                VideoPlaylistStart(primary, new List<string> { Short, Mid }, false, true, false, 2, false, null, null);
+                VideoPlaylistStart(primary, new List<string> { Short, Mid, "" }, false, true, false, 2, false, null, null);
                 Assert.True(WaitFor(() => output.Starting("VlcControl: play ").Length >= 3, 8000));
                 var plays = output.Starting("VlcControl: play ");
                 Assert.StartsWith("VlcControl: play " + Short, plays[0].line);
@@ -196,6 +196,9 @@ namespace Perseo.Tests
                 Assert.True(plays[1].at - plays[0].at > TimeSpan.FromMilliseconds(500));
                 Assert.True(plays[2].at - plays[1].at > TimeSpan.FromMilliseconds(900));
                 StopAll();
+                // The empty entry left the screens' system-wide mutex free for other threads and programs.
+                using (var mutex = new System.Threading.Mutex(false, "{FDDD561A-A4D3-47b6-BDDC-7989E0F6EACB}"))
+                    Assert.True(System.Threading.Tasks.Task.Run(() => { bool free = mutex.WaitOne(0); if (free) mutex.ReleaseMutex(); return free; }).Result);
             });
         }
 

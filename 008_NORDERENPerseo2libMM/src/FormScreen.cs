@@ -996,7 +996,10 @@ namespace NORDEREN.Perseo2.libMM
                     try
                     {
                         if (string.IsNullOrEmpty(content))
+                        {
+                            mutex.ReleaseMutex();
                             return;
+                        }
 
                         mediaInput = new Uri(content);
 
