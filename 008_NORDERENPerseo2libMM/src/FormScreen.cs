@@ -258,8 +258,8 @@ namespace NORDEREN.Perseo2.libMM
             [DllImport("gdi32.dll")]
             public static extern IntPtr CreateDC(String lpszDriver, String lpszDevice, String lpszOutput, IntPtr lpInitData);
 
-            [DllImport("User32.dll")]
-            public static extern Int32 ReleaseDC(IntPtr hwnd, IntPtr dc);
+            [DllImport("gdi32.dll")]
+            public static extern bool DeleteDC(IntPtr hdc);
 
         }
 
@@ -277,7 +277,7 @@ namespace NORDEREN.Perseo2.libMM
                 // Screens not in the map fall back to defaultValue.
                 var hdc = Native.CreateDC(Screen.FromControl(Screens[mediaScreen]).DeviceName, "", "", IntPtr.Zero);
                 var height = Native.GetDeviceCaps(hdc, (int)Native.DeviceCap.DESKTOPVERTRES);
-                Native.ReleaseDC(IntPtr.Zero, hdc);
+                Native.DeleteDC(hdc);
                 return height;
             }
             catch
