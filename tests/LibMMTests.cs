@@ -152,7 +152,13 @@ namespace Perseo.Tests
                 var start = DateTime.Now;
                 SlideShowStart(primary, new List<string> { Red, Blue }, 300, false, 1, false, null, null);
                 var box = Part<PictureBox>(Assert.Single(Shown));
-                Color Centre() => box.Image == null ? Color.Empty : ((Bitmap)box.Image).GetPixel(box.Image.Width / 2, box.Image.Height / 2);
+                var shown = new HashSet<Image>();
+                Color Centre()
+                {
+                    if (box.Image == null) return Color.Empty;
+                    shown.Add(box.Image);
+                    return ((Bitmap)box.Image).GetPixel(box.Image.Width / 2, box.Image.Height / 2);
+                }
 
                 Assert.True(WaitFor(() => Centre().ToArgb() == Color.Red.ToArgb()));
                 Assert.True(WaitFor(() => Centre().R > 0 && Centre().B > 0));
@@ -160,6 +166,8 @@ namespace Perseo.Tests
                 Assert.True(WaitFor(() => Centre().ToArgb() == Color.Blue.ToArgb()));
                 WaitFor(() => false, 500);
                 Assert.Equal(Color.Blue.ToArgb(), Centre().ToArgb());
+                // Each frame the cross-fade replaced was disposed.
+                Assert.All(shown.Where(image => image != box.Image), image => Assert.Throws<ArgumentException>(() => image.Width));
             });
         }
 

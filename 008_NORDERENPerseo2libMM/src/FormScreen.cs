@@ -1129,7 +1129,12 @@ namespace NORDEREN.Perseo2.libMM
                 // Fraction of the blend done, rising from 0 toward 1. For example, 250 ms into a
                 // 1000 ms blend gives 0.25.
                 float opacity = (float)ts.TotalMilliseconds / blendTimeMs;
+                // The frame replaced is disposed at once, unless it is blendFrom itself (a file
+                // that failed to load).
+                var previous = pictureBox.Image;
                 pictureBox.Image = Blend(blendFrom, blendTo, opacity, pictureBox.Size);
+                if (previous != blendFrom)
+                    previous?.Dispose();
                 timerBlend.Start();
             }
             else
