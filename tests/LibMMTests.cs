@@ -152,7 +152,13 @@ namespace Perseo.Tests
                 var start = DateTime.Now;
                 SlideShowStart(primary, new List<string> { Red, Blue }, 300, false, 1, false, null, null);
                 var box = Part<PictureBox>(Assert.Single(Shown));
-                Color Centre() => box.Image == null ? Color.Empty : ((Bitmap)box.Image).GetPixel(box.Image.Width / 2, box.Image.Height / 2);
+                var shown = new HashSet<Image>();
+                Color Centre()
+                {
+                    if (box.Image == null) return Color.Empty;
+                    shown.Add(box.Image);
+                    return ((Bitmap)box.Image).GetPixel(box.Image.Width / 2, box.Image.Height / 2);
+                }
 
                 Assert.True(WaitFor(() => Centre().ToArgb() == Color.Red.ToArgb()));
                 Assert.True(WaitFor(() => Centre().R > 0 && Centre().B > 0));
@@ -160,6 +166,8 @@ namespace Perseo.Tests
                 Assert.True(WaitFor(() => Centre().ToArgb() == Color.Blue.ToArgb()));
                 WaitFor(() => false, 500);
                 Assert.Equal(Color.Blue.ToArgb(), Centre().ToArgb());
+                // Each frame the cross-fade replaced was disposed.
+                Assert.All(shown.Where(image => image != box.Image), image => Assert.Throws<ArgumentException>(() => image.Width));
             });
         }
 
@@ -187,7 +195,7 @@ namespace Perseo.Tests
             OnUi(() =>
             {
                 CreateScreens(true, 1);
-                VideoPlaylistStart(primary, new List<string> { Short, Mid }, false, true, false, 2, false, null, null);
+                VideoPlaylistStart(primary, new List<string> { Short, Mid, "" }, false, true, false, 2, false, null, null);
                 Assert.True(WaitFor(() => output.Starting("VlcControl: play ").Length >= 3, 8000));
                 var plays = output.Starting("VlcControl: play ");
                 Assert.StartsWith("VlcControl: play " + Short, plays[0].line);
@@ -196,6 +204,9 @@ namespace Perseo.Tests
                 Assert.True(plays[1].at - plays[0].at > TimeSpan.FromMilliseconds(500));
                 Assert.True(plays[2].at - plays[1].at > TimeSpan.FromMilliseconds(900));
                 StopAll();
+                // The empty entry left the screens' system-wide mutex free for other threads and programs.
+                using (var mutex = new System.Threading.Mutex(false, "{FDDD561A-A4D3-47b6-BDDC-7989E0F6EACB}"))
+                    Assert.True(System.Threading.Tasks.Task.Run(() => { bool free = mutex.WaitOne(0); if (free) mutex.ReleaseMutex(); return free; }).Result);
             });
         }
 
@@ -298,6 +309,8 @@ namespace Perseo.Tests
                 Assert.True(opens[1].at - opens[0].at > TimeSpan.FromMilliseconds(250));
 
                 AudioPlaylistStart(list, true, true);
+                // An empty looping list plays nothing.
+                AudioPlaylistStart(new List<string>(), true, true);
                 int count = output.Starting("MediaPlayer: open ").Length;
                 WaitFor(() => false, 700);
                 Assert.Equal(count, output.Starting("MediaPlayer: open ").Length);
@@ -312,10 +325,12 @@ namespace Perseo.Tests
             using (var thumb = Image.FromFile(Path.Combine(dir, name)))
                 Assert.Equal(new Size(10, 5), thumb.Size);
 
-            string frame = Path.Combine(dir, "frame.bin");
-            Thumbnail.FromVideo(Long, frame);
-            using (var file = File.OpenRead(frame))
-                Assert.Equal(Thumbnail.FileType.Jpeg, Thumbnail.GetKnownFileType(file));
+            foreach (string frame in new[] { Path.Combine(dir, "frame.bin"), Path.Combine(dir, "frame.jpg") })
+            {
+                Thumbnail.FromVideo(Long, frame);
+                using (var file = File.OpenRead(frame))
+                    Assert.Equal(Thumbnail.FileType.Jpeg, Thumbnail.GetKnownFileType(file));
+            }
         }
     }
 }

@@ -143,10 +143,10 @@ namespace NORDEREN.Perseo2.libMM
 
             isPrimaryOnTheLeft = primaryOnTheLeft;
 
-            // Leftmost X across all monitors. Every monitor sharing it maps to left, and any other
-            // monitor maps to right.
+            // Leftmost X across the first two monitors, the ones that get a form. The first monitor
+            // at it maps to left, and the other one maps to right.
             var minLeft = Screen.AllScreens[0].Bounds.Left;
-            for (var i = 0; i < Screen.AllScreens.Length; i++)
+            for (var i = 0; i < Math.Min(2, Screen.AllScreens.Length); i++)
             {
                 if (Screen.AllScreens[i].Bounds.Left < minLeft)
                     minLeft = Screen.AllScreens[i].Bounds.Left;
@@ -160,10 +160,9 @@ namespace NORDEREN.Perseo2.libMM
 
                 fsFormScreen.Size = Screen.AllScreens[i].Bounds.Size;
                 fsFormScreen.Location = Screen.AllScreens[i].Bounds.Location;
-                if (Screen.AllScreens[i].Bounds.Left == minLeft)
+                if (Screen.AllScreens[i].Bounds.Left == minLeft && !Screens.ContainsKey(Media.MultimediaScreen.left))
                 {
-                    if (!Screens.ContainsKey(Media.MultimediaScreen.left))
-                        Screens.Add(Media.MultimediaScreen.left, fsFormScreen);
+                    Screens.Add(Media.MultimediaScreen.left, fsFormScreen);
                 }
                 else
                 {
@@ -259,8 +258,8 @@ namespace NORDEREN.Perseo2.libMM
             [DllImport("gdi32.dll")]
             public static extern IntPtr CreateDC(String lpszDriver, String lpszDevice, String lpszOutput, IntPtr lpInitData);
 
-            [DllImport("User32.dll")]
-            public static extern Int32 ReleaseDC(IntPtr hwnd, IntPtr dc);
+            [DllImport("gdi32.dll")]
+            public static extern bool DeleteDC(IntPtr hdc);
 
         }
 
@@ -278,7 +277,7 @@ namespace NORDEREN.Perseo2.libMM
                 // Screens not in the map fall back to defaultValue.
                 var hdc = Native.CreateDC(Screen.FromControl(Screens[mediaScreen]).DeviceName, "", "", IntPtr.Zero);
                 var height = Native.GetDeviceCaps(hdc, (int)Native.DeviceCap.DESKTOPVERTRES);
-                Native.ReleaseDC(IntPtr.Zero, hdc);
+                Native.DeleteDC(hdc);
                 return height;
             }
             catch
@@ -997,7 +996,10 @@ namespace NORDEREN.Perseo2.libMM
                     try
                     {
                         if (string.IsNullOrEmpty(content))
+                        {
+                            mutex.ReleaseMutex();
                             return;
+                        }
 
                         mediaInput = new Uri(content);
 
@@ -1127,7 +1129,12 @@ namespace NORDEREN.Perseo2.libMM
                 // Fraction of the blend done, rising from 0 toward 1. For example, 250 ms into a
                 // 1000 ms blend gives 0.25.
                 float opacity = (float)ts.TotalMilliseconds / blendTimeMs;
+                // The frame replaced is disposed at once, unless it is blendFrom itself (a file
+                // that failed to load).
+                var previous = pictureBox.Image;
                 pictureBox.Image = Blend(blendFrom, blendTo, opacity, pictureBox.Size);
+                if (previous != blendFrom)
+                    previous?.Dispose();
                 timerBlend.Start();
             }
             else
