@@ -331,6 +331,8 @@ namespace Perseo.Tests
                 using (var file = File.OpenRead(frame))
                     Assert.Equal(Thumbnail.FileType.Jpeg, Thumbnail.GetKnownFileType(file));
             }
+            Thumbnail.FromVideo(Short, Path.Combine(dir, "none.bin"));
+            Assert.False(File.Exists(Path.Combine(dir, "none.bin")));
         }
     }
 }

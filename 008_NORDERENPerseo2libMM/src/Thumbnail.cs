@@ -60,8 +60,8 @@ namespace NORDEREN.Perseo2.libMM
         }
 
         /// <summary>
-        /// Takes the frame at 3 s, so shorter videos produce no image, and the move that follows
-        /// then throws.
+        /// Takes the frame at 3 s, so shorter videos produce no image, and then the destination is
+        /// left as it was.
         /// </summary>
         public static void FromVideo(string path, string destination)
         {
@@ -86,6 +86,8 @@ namespace NORDEREN.Perseo2.libMM
                 // Dá 5 segundos para que remate o FFMpeg, en caso contrario corta o programa.
                 p.WaitForExit(5000);
             }
+            if (!File.Exists(pathJpeg))
+                return;
             // A destination that already ends in .jpg is the file ffmpeg wrote, so it stays.
             if (string.Equals(pathJpeg, destination, StringComparison.OrdinalIgnoreCase))
                 return;
