@@ -1211,10 +1211,12 @@ namespace NORDEREN.Perseo2.libMM
                     
                     try
                     {
-                        // Returning here leaves the try block but still reaches ReleaseMutex,
-                        // because the return stays inside the lock and mutex scope.
+                        // Returning here skips the ReleaseMutex below, so the mutex is released first.
                         if (string.IsNullOrEmpty(content))
+                        {
+                            mutex.ReleaseMutex();
                             return;
+                        }
 
                         ShowBannerNoDevice = noCentralDevice;
 
