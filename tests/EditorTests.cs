@@ -123,15 +123,48 @@ namespace Perseo.Tests
         {
             Escena a = Scene("A"), b = Scene("B"), c = Scene("C");
             Categoria ac = Category("AC", a, c);
+            // The category still names a deleted scene.
+            ac.Escenas.Insert(0, "deleted");
             Install(new[] { a, b, c }, ac);
             Settings.Default.lastCategory = ac.Id;
+            Answer("OK");
             Run(new FormEdit(), f =>
             {
                 Assert.Equal(new[] { "0", "2", "+" }, TabNames(f));
+                Get<TabControl>(f, "tabControl").SelectedIndex = 1;
+                Assert.Equal("C", Get<TextBox>(f, "textBoxNombreEscena").Text);
                 var combo = Get<ComboBox>(f, "comboBoxCategorias");
                 Assert.Equal(ac.Id, ((Categoria)combo.SelectedItem).Id);
                 combo.SelectedIndex = 0;
                 Assert.Equal(new[] { "0", "1", "2", "+" }, TabNames(f));
+                Press(f, "buttonCancelar");
+            });
+        });
+
+        [Fact]
+        public void AnEmptyCategoryOrNoSceneAtAllOpensTheEditorOnEveryScene() => Sandbox.OnUi(() =>
+        {
+            Categoria empty = Category("Empty");
+            Install(new[] { Scene("A") }, empty);
+            Settings.Default.lastCategory = empty.Id;
+            Answer("OK");
+            Run(new FormEdit(), f =>
+            {
+                Assert.Equal(new[] { "0", "+" }, TabNames(f));
+                // The editor still lays out its content.
+                var split = Get<SplitContainer>(f, "splitContainer");
+                int width = split.Width;
+                f.Width += 40;
+                Assert.Equal(width + 40, split.Width);
+                Press(f, "buttonCancelar");
+            });
+            Settings.Default.lastCategory = "";
+            Install(new Escena[0]);
+            // A message box would be the empty default category tried again: the scene added then has no tab, and the editor fails.
+            When(f => f is FormEdit || f.GetType().Name == "MessageBoxForm", f => { if (!(f is FormEdit)) { User.Escenas.Add(Scene("")); f.Close(); } });
+            Run(new FormEdit(), f =>
+            {
+                Assert.Equal(new[] { "+" }, TabNames(f));
                 Press(f, "buttonCancelar");
             });
         });
@@ -250,6 +283,24 @@ namespace Perseo.Tests
         });
 
         [Fact]
+        public void DeletingTheOnlySceneOfTheShownCategoryDeletesThatSceneAndShowsEveryScene() => Sandbox.OnUi(() =>
+        {
+            Escena a = Scene("A"), b = Scene("B"), c = Scene("C");
+            Categoria solo = Category("Solo", b);
+            Install(new[] { a, b, c }, solo);
+            Settings.Default.lastCategory = solo.Id;
+            Run(new FormEdit(), f =>
+            {
+                Func<string> first = Answer("Yes");
+                When(x => x.GetType().Name == "MessageBoxForm" && first() != null, x => Answer("Yes"));
+                Call(Get<TabControl>(f, "tabControl"), "CloseTab", 0);
+                Assert.Equal(new[] { "0", "1", "+" }, TabNames(f));
+                Press(f, "buttonGuardar");
+            });
+            Assert.Equal(new[] { "A", "C" }, Saved.Escenas.Select(e => e.Name));
+        });
+
+        [Fact]
         public void ScenesAreAddedNewCopiedAndFromMediaFilesAndReorderedByDragging() => Sandbox.OnUi(() =>
         {
             string video = Path.Combine(Sandbox.Root, "media", "sea.mp4");
@@ -348,7 +399,8 @@ namespace Perseo.Tests
         [Fact]
         public void ActionsAreAddedByTypeEditedMovedRemovedAndTested() => Sandbox.OnUi(() =>
         {
-            Install(new[] { Scene("A", 1, 1, Cell(new Accion("hello", Accion.CODE_SPEECH, 0) { Text2Speech = "hello" })) });
+            // The cell's first action, of Code -100, is not listed, and stays first.
+            Install(new[] { Scene("A", 1, 1, Cell(new Accion("unlisted", -100, 0), new Accion("hello", Accion.CODE_SPEECH, 0) { Text2Speech = "hello" })) });
             Media.CreateScreens(true, 1);
             Run(new FormEdit(), f =>
             {
@@ -390,8 +442,9 @@ namespace Perseo.Tests
             });
             FormScreen.CloseAll();
             List<Accion> saved = Saved.Escenas[0].Celdas[0].Acciones;
-            Assert.Equal(new[] { "WAIT", "SPEECH", "DEVICE", "IR", "DMX", "VLC", "SOUND", "JUMP", "SPEECH" }, saved.Select(x => x.Familia()));
-            Assert.Equal(500, saved[0].Duration);
+            Assert.Equal(-100, saved[0].Code);
+            Assert.Equal(new[] { "WAIT", "SPEECH", "DEVICE", "IR", "DMX", "VLC", "SOUND", "JUMP", "SPEECH" }, saved.Skip(1).Select(x => x.Familia()));
+            Assert.Equal(500, saved[1].Duration);
         });
 
         [Fact]

@@ -124,7 +124,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
 			// Remove from Acciones first, while SelectedIndices[0] still points at the row;
 			// removing the list item first would change the selection before the second removal.
-			celda.Acciones.RemoveAt(listViewAcciones.SelectedIndices[0]);
+			celda.Acciones.RemoveAt(AccionIndex(listViewAcciones.SelectedIndices[0]));
 			listViewAcciones.Items.RemoveAt(listViewAcciones.SelectedIndices[0]);
 		}
 
@@ -137,16 +137,17 @@ namespace NORDEREN.Perseo2.PerseoGui
 				return;
 			listViewAcciones.EnsureVisible(listIdx-1); // Esto lo que hace es que el de arriba se vea por si acaso estaba fuera de la zona visible. Hace scroll si no se ve.
 			ListViewItem listTmp = listViewAcciones.Items[listIdx-1];
-			Accion accionTmp = celda.Acciones[listIdx-1];
+			int above = AccionIndex(listIdx-1), below = AccionIndex(listIdx);
+			Accion accionTmp = celda.Acciones[above];
 			// Swaps by taking the row above and reinserting it below. For example, with row 3
 			// selected, row 2 is removed (the selection shifts to 2) and reinserted at 3, so the
 			// moved item ends up at 2.
 			listViewAcciones.Items.RemoveAt(listIdx-1);
-			// Acciones gets the same remove and insert as the list view, so row index i and
-			// Acciones[i] stay the same action.
-			celda.Acciones.RemoveAt(listIdx-1);
+			// Acciones swaps the same two actions as the list view, so row i stays the action
+			// at AccionIndex(i).
+			celda.Acciones[above] = celda.Acciones[below];
 			listViewAcciones.Items.Insert(listIdx,listTmp);
-			celda.Acciones.Insert(listIdx,accionTmp);
+			celda.Acciones[below] = accionTmp;
 			listViewAcciones.SelectedIndices.Clear();
 				listViewAcciones.SelectedIndices.Add(listIdx-1);
 			listViewAcciones.Select();
@@ -161,13 +162,14 @@ namespace NORDEREN.Perseo2.PerseoGui
 				return;
 			listViewAcciones.EnsureVisible(listIdx);
 			ListViewItem listTmp = listViewAcciones.Items[listIdx+1];
-			Accion accionTmp = celda.Acciones[listIdx+1];
+			int above = AccionIndex(listIdx), below = AccionIndex(listIdx+1);
+			Accion accionTmp = celda.Acciones[below];
 			// Mirror of buttonUp_Click: the row below is moved to listIdx, which pushes the
 			// selected item to listIdx+1.
 			listViewAcciones.Items.RemoveAt(listIdx+1);
-			celda.Acciones.RemoveAt(listIdx+1);
+			celda.Acciones[below] = celda.Acciones[above];
 			listViewAcciones.Items.Insert(listIdx,listTmp);
-			celda.Acciones.Insert(listIdx, accionTmp);
+			celda.Acciones[above] = accionTmp;
 			listViewAcciones.SelectedIndices.Clear();
 				listViewAcciones.SelectedIndices.Add(listIdx+1);
 			listViewAcciones.Select();
@@ -292,7 +294,9 @@ namespace NORDEREN.Perseo2.PerseoGui
 			if(listViewAcciones.SelectedIndices.Count==0)
 				return;
 
-			int listIdx=listViewAcciones.SelectedIndices[0];
+			int row=listViewAcciones.SelectedIndices[0];
+			// listIdx is the action's place in Acciones, which also holds the unlisted ones.
+			int listIdx=AccionIndex(row);
 
 			FormEditAccion dialogo;
 
@@ -328,9 +332,21 @@ namespace NORDEREN.Perseo2.PerseoGui
 				// the dialog returns the same Accion or a new one.
 				celda.Acciones.RemoveAt(listIdx);
 				celda.Acciones.Insert(listIdx, dialogo.accion);
-				listViewAcciones.Items.RemoveAt(listIdx);
-			    listViewAcciones.Items.Insert(listIdx, new ListViewItem(dialogo.accion.Name, dialogo.accion.Familia()));
+				listViewAcciones.Items.RemoveAt(row);
+			    listViewAcciones.Items.Insert(row, new ListViewItem(dialogo.accion.Name, dialogo.accion.Familia()));
 			}
+		}
+
+		/// <summary>
+		/// The index in celda.Acciones of list row <paramref name="row"/>: actions with Code -100
+		/// stay in Acciones but have no row.
+		/// </summary>
+		private int AccionIndex(int row)
+		{
+			int i = -1;
+			while (row >= 0)
+				if (celda.Acciones[++i].Code != -100) row--;
+			return i;
 		}
 
 		private void listViewAcciones_DoubleClick(object sender, System.EventArgs e)

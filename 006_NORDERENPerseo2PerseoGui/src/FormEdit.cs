@@ -163,7 +163,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 //Cargo manualmente las escenas de la categoria seleccionada porque no están en el mismo orden que perseo.user.escenas
                 List<Escena> escenasList = new List<Escena>();
                 // Category lists hold scene ids. An id with no matching scene yields null, which
-                // is reported below and gets no tab.
+                // is reported below, gets no tab and is then dropped, so tab k stays cEscenas[k].
                 perseo.User.Categorias.Find(c => c.Id == lastCategoryId).Escenas.ForEach(es =>
                 {
                     escenasList.Add(perseo.User.Escenas.Find(e => e.Id == es));
@@ -190,13 +190,18 @@ namespace NORDEREN.Perseo2.PerseoGui
                     tabControl.TabPages.Add(allPanels[esIndex]);
                 }
             }
+            cEscenas.RemoveAll(es => es == null);
 
-            // With no tab to show, falls back to the default category and rebuilds.
-            if (tabControl.TabPages.Count == 0)
+            // With no tab to show, falls back to the default category and rebuilds, after
+            // resuming this call's layout; the default category, empty only with no scenes at
+            // all, stays empty.
+            if (tabControl.TabPages.Count == 0 && !Categoria.isDefaultID(lastCategoryId))
             {
                 MessageBox.Show("Empty category: No scenes assigned to this category.", Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 Console.WriteLine("Empty category");
                 lastCategoryId = "DEF";
+                ResumeLayout();
+                tabControl.ResumeLayout();
                 LoadCurrentCategory();
                 return;
             }
@@ -382,7 +387,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             //No puede haber categorias vacías, así que hay que checkear si la escena que va a eliminar es la única de alguna categoria
             string escenaID = cEscenas[i].Id;
             // Categories other than the default may not be left empty. Those whose only scene is
-            // this one are found first, and answering No cancels the whole deletion.
+            // this one are found first, and answering No cancels the whole deletion. The tabs stay
+            // as they are until the tab is removed, so i and j still name this scene.
             List<Categoria> emptyWhenDelete = perseo.User.Categorias.FindAll(cat => !cat.isDefault() && cat.Escenas.Contains(escenaID) && cat.Escenas.Count == 1);
             if (emptyWhenDelete.Count > 0)
             {
@@ -394,7 +400,6 @@ namespace NORDEREN.Perseo2.PerseoGui
                         {
                             perseo.User.Categorias.Remove(cat);
                         }
-                        comboBoxCategorias.SelectedIndex = 0;
                         break;
                     case DialogResult.No: return false;
                 }
@@ -444,6 +449,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void tabControl_PosRemoveTabPage(int i)
         {
+            // A category emptied and removed with its scene gives way to the default category.
+            if (cEscenas.Count == 0) comboBoxCategorias.SelectedIndex = 0;
             // Selects the tab before the removed one, or the first tab.
             if (i > 0) i--;
             tabControl.SelectedIndex = i;
@@ -1073,7 +1080,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             if (escena.Celdas.Count > escena.Filas * escena.Columnas)
             {
-                escena.Celdas.RemoveRange(escena.Celdas.Count - 1, escena.Celdas.Count - (escena.Filas * escena.Columnas));
+                escena.Celdas.RemoveRange(escena.Filas * escena.Columnas, escena.Celdas.Count - (escena.Filas * escena.Columnas));
             }
         }
 

@@ -137,8 +137,10 @@ namespace NORDEREN.Perseo2.PerseoGui
 
     private void FormProximity_FormClosing(object sender, FormClosingEventArgs e)
     {
-      // Stops reads from reaching the form after it has closed.
-      cardReader.CardRead -= CardManager_CardRead;
+      // Stops reads from reaching the form after it has closed; a reader that could not be
+      // created has none to stop.
+      if (cardReader != null)
+        cardReader.CardRead -= CardManager_CardRead;
     }
 
     #region Windows Form Designer generated code
