@@ -337,6 +337,16 @@ namespace Perseo.Tests
             Assert.True(Sandbox.WaitFor(() => w.Tab == 2));
             Udp("{\"jumpCategory\":\"" + w.Outside.Id + "\"}");
             Assert.True(Sandbox.WaitFor(() => w.TabNames.SequenceEqual(new[] { "Garden" })));
+            // A scene outside the category: the message's thread has the tabs rebuilt on the UI thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Udp("{\"jumpID\":\"" + w.Kitchen.Id + "\"}");
+                Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3 && w.Tab == 1));
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
+            Udp("{\"jumpCategory\":\"" + w.Outside.Id + "\"}");
+            Assert.True(Sandbox.WaitFor(() => w.TabNames.SequenceEqual(new[] { "Garden" })));
             Udp("{\"jumpCategory\":\"DEF\"}");
             Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
             mark = w.Mark;
@@ -395,6 +405,26 @@ namespace Perseo.Tests
         }
 
         [Fact]
+        public void ACategoryHoldingADeletedSceneJumpsToTheTabOfTheScene()
+        {
+            var stale = new Categoria("Stale");
+            stale.Escenas.AddRange(new[] { "deleted", w.Kitchen.Id, w.Garden.Id });
+            App.Instance.User.Categorias.Add(stale);
+            try
+            {
+                w.Answer(w.MessageBox(() => w.Form.JumpCategory(stale.Id)), "OK");
+                Assert.True(Sandbox.WaitFor(() => w.TabNames.SequenceEqual(new[] { "Kitchen", "Garden" })));
+                w.Ui(() => w.Form.Jump(w.Kitchen.Id));
+                Assert.Equal(0, w.Tab);
+            }
+            finally
+            {
+                App.Instance.User.Categorias.Remove(stale);
+                w.Ui(() => w.Form.JumpCategory("DEF"));
+            }
+        }
+
+        [Fact]
         public void TextRunsGeneralThenShownSceneThenJumpThenCellPhrases()
         {
             int mark = w.Mark;
@@ -438,6 +468,27 @@ namespace Perseo.Tests
             Assert.Contains("Empty category", MainWindow.Text(message));
             w.Answer(message, "OK");
             Assert.True(Sandbox.WaitFor(() => w.TabNames.Length == 3));
+            // The window still lays out its content.
+            var split = w.Find<SplitContainer>("splitContainer");
+            int width = w.Ui(() => split.Width);
+            w.Ui(() => w.Form.Width += 40);
+            Assert.Equal(width + 40, w.Ui(() => split.Width));
+            w.Ui(() => w.Form.Width -= 40);
+
+            // With no scenes at all, every scene is none: the message shows once.
+            List<Escena> escenas = App.Instance.User.Escenas;
+            App.Instance.User.Escenas = new List<Escena>();
+            try
+            {
+                w.Answer(w.MessageBox(() => w.Form.JumpCategory(w.Empty.Id)), "OK");
+                Assert.False(Sandbox.WaitFor(() => w.Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), 1500));
+                Assert.Empty(w.TabNames);
+            }
+            finally
+            {
+                App.Instance.User.Escenas = escenas;
+                w.Ui(() => { w.Form.JumpCategory(w.Outside.Id); w.Form.JumpCategory("DEF"); });
+            }
         }
 
         [Fact]

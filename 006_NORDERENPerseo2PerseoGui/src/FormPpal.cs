@@ -526,13 +526,14 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         /// <summary>
         /// With two or more screens, User.Screen is parsed as a screen index. PrimaryOnTheLeft
-        /// becomes true when that screen's left edge is the smaller of the first two. User.Screen
-        /// is then cleared and saved, so the value is not read again.
+        /// becomes true when that screen's left edge is the smaller of the first two; an index
+        /// of a screen no longer there leaves it as it is. User.Screen is then cleared and saved,
+        /// so the value is not read again.
         /// </summary>
         private void upgradeScreenToPrimary() {
             if (Screen.AllScreens.Length > 1) {
                 int nScreenPrimary = 0;
-                if (int.TryParse(perseo.User.Screen, out nScreenPrimary)) {
+                if (int.TryParse(perseo.User.Screen, out nScreenPrimary) && nScreenPrimary < Screen.AllScreens.Length) {
                     int minLeft = Math.Min(Screen.AllScreens[0].Bounds.Left, Screen.AllScreens[1].Bounds.Left);
                     Settings.Default.PrimaryOnTheLeft = Screen.AllScreens[nScreenPrimary].Bounds.Left == minLeft;
                 }
@@ -667,7 +668,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // The default category shows every scene. An ID that no longer exists falls back to
             // the first category and is saved. Otherwise the category's scene IDs are resolved in
             // order, and an ID with no matching scene becomes a null entry, which the loop below
-            // reports and skips.
+            // reports and which is then dropped, so tab k stays currentEscenas[k].
             if (Categoria.isDefaultID(lastCategoryId)) {
                 currentEscenas.AddRange(perseo.User.Escenas);
                 toolStripMenuItemCategoria.Text = Resources.categoryDefaultValue;
@@ -698,13 +699,17 @@ namespace NORDEREN.Perseo2.PerseoGui
                     this.tabControl.TabPages.Add(allPanels[index]);
                 }
             }
+            currentEscenas.RemoveAll(escena => escena == null);
             
 
-            // An empty category switches to "DEF" and loads again. The nested call finishes the
-            // layout and cursor work, so this call returns at once.
-            if (tabControl.TabPages.Count == 0) {
+            // An empty category switches to "DEF" and loads again; "DEF" itself, empty only with
+            // no scenes at all, stays empty. This call resumes its own layout first, the nested
+            // call finishes the layout and cursor work, and this call returns at once.
+            if (tabControl.TabPages.Count == 0 && !Categoria.isDefaultID(lastCategoryId)) {
                 MessageBox.Show("Empty category: No scenes assigned to this category.", Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.lastCategoryId = "DEF";
+                this.ResumeLayout();
+                this.tabControl.ResumeLayout();
                 LoadCurrentCategory();
                 return;
             }
@@ -867,7 +872,14 @@ namespace NORDEREN.Perseo2.PerseoGui
                     lastCategoryId = Categoria.Default().Id;
                     Settings.Default.lastCategory = lastCategoryId;
                     Settings.Default.Save();
-                    LoadCurrentCategory();
+                    if (tabControl.InvokeRequired) {
+                        tabControl.Invoke(new Action(()=> {
+                            LoadCurrentCategory();
+                        }));
+                    }
+                    else {
+                        LoadCurrentCategory();
+                    }
 
                     this.selectedIndex = this.currentEscenas.IndexOf(escena);
 
