@@ -46,9 +46,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             next = 0;
             this.tabControl.SelectedIndexChanged -= tabControl_SelectedIndexChanged;//to avoid duplicate handlers
             this.tabControl.SelectedIndexChanged += tabControl_SelectedIndexChanged;
-            // With no tab selected the scanning list stays empty. Every child must be a
-            // PerseoButton, or the cast throws.
-            if (tabControl.SelectedIndex != -1)
+            // With no tab selected, or no tab at all (Mono then still reports index 0), the
+            // scanning list stays empty. Every child must be a PerseoButton, or the cast throws.
+            if (tabControl.SelectedIndex != -1 && tabControl.TabCount > 0)
                 for (int i = 0; i < tabControl.SelectedTab.Controls[0].Controls.Count; i++)
                 {
                     scanningManager.Elements.Add((PerseoButton)tabControl.SelectedTab.Controls[0].Controls[i]);
@@ -171,7 +171,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                     element.Highlighted = false;
                 scanningManager.Elements.Clear();
             }
-            if (tabControl.SelectedIndex != -1)
+            if (tabControl.SelectedIndex != -1 && tabControl.TabCount > 0)
                 for (int i = 0; i < tabControl.SelectedTab.Controls[0].Controls.Count; i++)
                 {
                     scanningManager.Elements.Add((PerseoButton)tabControl.SelectedTab.Controls[0].Controls[i]);
