@@ -537,10 +537,8 @@ namespace NORDEREN.Perseo2.libbj254
                     USB.Open();
                 }
 
-                // Flags 1 and 2 are the FTDI receive and transmit purge masks, so both queues are
-                // cleared.
-                ftdiDevice.Purge(1);
-                ftdiDevice.Purge(2);
+                ftdiDevice.Purge(FTD2XX_NET.FTDI.FT_PURGE.FT_PURGE_RX);
+                ftdiDevice.Purge(FTD2XX_NET.FTDI.FT_PURGE.FT_PURGE_TX);
             }
             catch
             {
