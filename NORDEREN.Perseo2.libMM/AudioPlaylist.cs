@@ -17,7 +17,7 @@ namespace NORDEREN.Perseo2.libMM
         public AudioPlaylist()
         {
             TimerPlaylist = new Timer();
-            TimerPlaylist.Tick += new EventHandler(TimerSlideShow_Tick);
+            TimerPlaylist.Tick += new EventHandler(TimerPlaylist_Tick);
         }
 
         public void Start(List<String> playList, bool loop, bool KeepOtherSoundsAlive)
@@ -61,7 +61,7 @@ namespace NORDEREN.Perseo2.libMM
             AudioPlayListSonando.Clear();
         }
 
-        private void TimerSlideShow_Tick(object sender, EventArgs e)
+        private void TimerPlaylist_Tick(object sender, EventArgs e)
         {
             // The timer is stopped while the next interval is computed, so it cannot tick again
             // meanwhile.

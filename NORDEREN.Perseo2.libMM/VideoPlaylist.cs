@@ -27,7 +27,7 @@ namespace NORDEREN.Perseo2.libMM
         {
             this.parent = parent;
             this.timerPlaylist = new Timer();
-            this.timerPlaylist.Tick += TimerSlideShow_Tick;
+            this.timerPlaylist.Tick += TimerPlaylist_Tick;
         }
 
         public void Start(List<string> playList, bool mute, bool loop, bool noCentralDevice, int adjust, bool fadeToBlack, String bannerText, String bannerImageSource)
@@ -50,7 +50,7 @@ namespace NORDEREN.Perseo2.libMM
                 timerPlaylist.Stop();
         }
 
-        private void TimerSlideShow_Tick(object sender, EventArgs e)
+        private void TimerPlaylist_Tick(object sender, EventArgs e)
         {
             timerPlaylist.Stop();
             index++;
