@@ -295,7 +295,7 @@ namespace NORDEREN.Perseo2.libMM
                 if (screen == MultimediaScreen.secondary) return;
                 else screen = MultimediaScreen.primary;
             }
-            bool isThumbnail = false;
+            bool mute = false;
             if (!IsYEBanned)
             {
                 // The screen height, with 720 passed as an extra value, selects the stream
@@ -305,11 +305,11 @@ namespace NORDEREN.Perseo2.libMM
                 if (!string.IsNullOrEmpty(audio))
                 {
                     string[] mediaOptions = new string[1] { ":input-slave=" + audio };
-                    FormScreen.ShowVideo(screen, video, mediaOptions, isThumbnail, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, mediaOptions, mute, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
                 }
                 else if (!string.IsNullOrEmpty(video))
                 {
-                    FormScreen.ShowVideo(screen, video, null, isThumbnail, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, null, mute, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
                 }
                 else
                 {
