@@ -384,57 +384,57 @@ namespace NORDEREN.Perseo2.libMM
             if (Screens[screenMedia].IsDisposed)
                 Init(isPrimaryOnTheLeft, _screensMax);
 
-            var fsFS = Screens[screenMedia];
+            var fs = Screens[screenMedia];
 
-            fsFS.buttonClose.Visible = false;
+            fs.buttonClose.Visible = false;
 
-            BannerAndCard(fsFS, bannerText, bannerImageSource);
+            BannerAndCard(fs, bannerText, bannerImageSource);
 
-            fsFS.ShowBannerMaxScreens = (Screen.AllScreens.Length > 2 && screenMedia == Media.MultimediaScreen.all);
+            fs.ShowBannerMaxScreens = (Screen.AllScreens.Length > 2 && screenMedia == Media.MultimediaScreen.all);
 
-            fsFS.ShowBannerNoDevice = noCentralDevice;
-            fsFS.Show();
-            fsFS.BringToFront();
-            fsFS.isOpened = true;
-            fsFS.buttonClose.Visible = false;
+            fs.ShowBannerNoDevice = noCentralDevice;
+            fs.Show();
+            fs.BringToFront();
+            fs.isOpened = true;
+            fs.buttonClose.Visible = false;
 
-            if (fsFS.content == IMAGE || fsFS.content == SLIDESHOW)
+            if (fs.content == IMAGE || fs.content == SLIDESHOW)
             {
-                if (fsFS.timerBlend != null)
-                    fsFS.timerBlend.Stop();
+                if (fs.timerBlend != null)
+                    fs.timerBlend.Stop();
 
-                fsFS.pictureBox.Visible = false;
-                if (fsFS.pictureBox.Image != null)
-                    fsFS.pictureBox.Image.Dispose();
-                fsFS.pictureBox.Image = null;
+                fs.pictureBox.Visible = false;
+                if (fs.pictureBox.Image != null)
+                    fs.pictureBox.Image.Dispose();
+                fs.pictureBox.Image = null;
             }
-            else if (fsFS.content == VIDEO)
-                fsFS.Stop();
+            else if (fs.content == VIDEO)
+                fs.Stop();
 
             // YouTube links are shown through the embed player. Any other URL blanks the page
             // first and navigates 100 ms later with the browser hidden, so the previous page is
             // not seen.
-            var indexVideo = GetYoutubeIDFromUrl(url);
-            if (string.IsNullOrEmpty(indexVideo))
+            var videoId = GetYoutubeIDFromUrl(url);
+            if (string.IsNullOrEmpty(videoId))
             {
-                fsFS.webBrowser.Visible = false;
-                fsFS.Blank();
-                fsFS.WaitAndRun(100, a =>
+                fs.webBrowser.Visible = false;
+                fs.Blank();
+                fs.WaitAndRun(100, a =>
                 {
-                    fsFS.webBrowser.Navigate(url);
-                    fsFS.webBrowser.Visible = true;
+                    fs.webBrowser.Navigate(url);
+                    fs.webBrowser.Visible = true;
                 }
                 );
             }
             else
             {
-                fsFS.ShowYouTubeWeb(indexVideo, loop);
-                fsFS.WaitAndRun(500, a => fsFS.webBrowser.Visible = true);
+                fs.ShowYouTubeWeb(videoId, loop);
+                fs.WaitAndRun(500, a => fs.webBrowser.Visible = true);
             }
 
-            fsFS.content = WEB;
+            fs.content = WEB;
 
-            fsFS.HideMouse();
+            fs.HideMouse();
 
             ClearScreens(screenMedia);
         }
