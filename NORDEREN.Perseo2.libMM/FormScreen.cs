@@ -968,9 +968,9 @@ namespace NORDEREN.Perseo2.libMM
             fs.buttonClose.Visible = false;
         }
 
-        internal void showVideoPlaylist(string content, bool noCentralDevice, int adjust, bool mute, bool faceToBlack, string bannerText, string bannerImageSource)
+        internal void showVideoPlaylist(string content, bool noCentralDevice, int adjust, bool mute, bool fadeToBlack, string bannerText, string bannerImageSource)
         {
-            fadeToBlack = faceToBlack;
+            this.fadeToBlack = fadeToBlack;
 
             var fs = this;
             fs.buttonClose.Visible = false;
@@ -980,12 +980,12 @@ namespace NORDEREN.Perseo2.libMM
 
             BannerAndCard(fs, bannerText, bannerImageSource);
 
-            fs.PlayPlaylistElemet(content, noCentralDevice, adjust);
+            fs.PlayPlaylistElement(content, noCentralDevice, adjust);
 
             fs.isOpened = true;
         }
 
-        private void PlayPlaylistElemet(string content, bool noCentralDevice, int adjust)
+        private void PlayPlaylistElement(string content, bool noCentralDevice, int adjust)
         {
             lock (locker)
             {
