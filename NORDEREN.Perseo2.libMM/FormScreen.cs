@@ -933,56 +933,54 @@ namespace NORDEREN.Perseo2.libMM
 
         public void ShowImageWithBlend(string filename, bool noCentralDevice, int timeMs, int adjust, string bannerText, string bannerImageSource)
         {
-            var fs = this;
-            fs.adjust = adjust;
+            this.adjust = adjust;
 
             if (pictureBox.Image != null)
             {
-                blendTwoImages(fs.pictureBox.Image, filename, timeMs);
+                blendTwoImages(pictureBox.Image, filename, timeMs);
             }
             else
             {
-                fs.LoadImage(filename);
+                LoadImage(filename);
                 // First slide: loads it and starts a zero-length blend, so the next tick shows it
                 // at once through the same path as later slides.
-                blendTwoImages(fs.pictureBox.Image, filename, 0);
-                fs.buttonClose.Visible = false;
+                blendTwoImages(pictureBox.Image, filename, 0);
+                buttonClose.Visible = false;
             }
 
-            BannerAndCard(fs, bannerText, bannerImageSource);
+            BannerAndCard(this, bannerText, bannerImageSource);
 
-            fs.pictureBox.Visible = true;
-            fs.ShowBannerNoDevice = noCentralDevice;
-            fs.BringToFront();
-            fs.isOpened = true;
-            if (fs.content == VIDEO)
-                fs.Stop();
-            else if (fs.content == WEB)
-                fs.Blank();
+            pictureBox.Visible = true;
+            ShowBannerNoDevice = noCentralDevice;
+            BringToFront();
+            isOpened = true;
+            if (content == VIDEO)
+                Stop();
+            else if (content == WEB)
+                Blank();
             // CursorPixel loads a new cursor from disk on every read.
             if (CursorPixel != null)
-                fs.pictureBox.Cursor = CursorPixel;
-            fs.content = SLIDESHOW;
+                pictureBox.Cursor = CursorPixel;
+            content = SLIDESHOW;
 
-            fs.HideMouse();
-            fs.buttonClose.Visible = false;
+            HideMouse();
+            buttonClose.Visible = false;
         }
 
         internal void showVideoPlaylist(string content, bool noCentralDevice, int adjust, bool mute, bool fadeToBlack, string bannerText, string bannerImageSource)
         {
             this.fadeToBlack = fadeToBlack;
 
-            var fs = this;
-            fs.buttonClose.Visible = false;
+            buttonClose.Visible = false;
             _mute = mute;
 
-            fs.HideMouse();
+            HideMouse();
 
-            BannerAndCard(fs, bannerText, bannerImageSource);
+            BannerAndCard(this, bannerText, bannerImageSource);
 
-            fs.PlayPlaylistElement(content, noCentralDevice, adjust);
+            PlayPlaylistElement(content, noCentralDevice, adjust);
 
-            fs.isOpened = true;
+            isOpened = true;
         }
 
         private void PlayPlaylistElement(string content, bool noCentralDevice, int adjust)
