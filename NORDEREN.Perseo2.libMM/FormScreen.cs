@@ -1151,32 +1151,32 @@ namespace NORDEREN.Perseo2.libMM
             Bitmap blend = new Bitmap(size.Width, size.Height);
             using (Graphics g = Graphics.FromImage(blend))
             {
-                ColorMatrix matrix = new ColorMatrix();
+                ColorMatrix matrixA = new ColorMatrix();
                 // Image A's alpha is scaled by 1 - opacity and image B's by opacity, so A fades
                 // out while B fades in over it.
-                matrix.Matrix33 = 1 - opacity;
+                matrixA.Matrix33 = 1 - opacity;
 
-                ImageAttributes imageAttributes = new ImageAttributes();
-                imageAttributes.SetColorMatrix(
-                    matrix,
+                ImageAttributes imageAttributesA = new ImageAttributes();
+                imageAttributesA.SetColorMatrix(
+                    matrixA,
                     ColorMatrixFlag.Default,
                     ColorAdjustType.Bitmap);
 
-                ColorMatrix matrix2 = new ColorMatrix();
-                matrix2.Matrix33 = opacity;
-                ImageAttributes imageAttributes2 = new ImageAttributes();
-                imageAttributes2.SetColorMatrix(
-                    matrix2,
+                ColorMatrix matrixB = new ColorMatrix();
+                matrixB.Matrix33 = opacity;
+                ImageAttributes imageAttributesB = new ImageAttributes();
+                imageAttributesB.SetColorMatrix(
+                    matrixB,
                     ColorMatrixFlag.Default,
                     ColorAdjustType.Bitmap);
 
                 var newSizeA = ResizeKeepAspect(imageA.Size, size.Width, size.Height);
                 var rectA = new Rectangle((size.Width - newSizeA.Width) / 2, (size.Height - newSizeA.Height) / 2, newSizeA.Width, newSizeA.Height);
-                g.DrawImage(imageA, rectA, 0, 0, imageA.Width, imageA.Height, GraphicsUnit.Pixel, imageAttributes);
+                g.DrawImage(imageA, rectA, 0, 0, imageA.Width, imageA.Height, GraphicsUnit.Pixel, imageAttributesA);
 
                 var newSizeB = ResizeKeepAspect(imageB.Size, size.Width, size.Height);
                 var rectB = new Rectangle((size.Width - newSizeB.Width) / 2, (size.Height - newSizeB.Height) / 2, newSizeB.Width, newSizeB.Height);
-                g.DrawImage(imageB, rectB, 0, 0, imageB.Width, imageB.Height, GraphicsUnit.Pixel, imageAttributes2);
+                g.DrawImage(imageB, rectB, 0, 0, imageB.Width, imageB.Height, GraphicsUnit.Pixel, imageAttributesB);
             }
             return blend;
         }
@@ -1185,8 +1185,8 @@ namespace NORDEREN.Perseo2.libMM
         {
             // Uniform scale that fits src inside the box. For example, 1920x1080 into 1280x1024
             // scales by min(0.667, 0.948) = 0.667, giving 1280x720.
-            decimal rnd = Math.Min(maxWidth / (decimal)src.Width, maxHeight / (decimal)src.Height);
-            return new Size((int)Math.Round(src.Width * rnd), (int)Math.Round(src.Height * rnd));
+            decimal ratio = Math.Min(maxWidth / (decimal)src.Width, maxHeight / (decimal)src.Height);
+            return new Size((int)Math.Round(src.Width * ratio), (int)Math.Round(src.Height * ratio));
         }
 
         private void Play(string content, string[] options,
@@ -1382,7 +1382,7 @@ namespace NORDEREN.Perseo2.libMM
         {
             string crop = "Default";
             string aspect = "Default";
-            var r0 = Bounds;
+            var bounds = Bounds;
             var tracks = vlcPlayerControl.GetCurrentMedia().Tracks;
             if (tracks != null && tracks.Length > 0)
             {
@@ -1411,9 +1411,9 @@ namespace NORDEREN.Perseo2.libMM
             }
             else
             {
-                var mcd = GetGreatestCommonDivisor(r0.Height, r0.Width);
-                var ar = $"{r0.Width / mcd}:{r0.Height / mcd}";
-                var cr = $"{r0.Width}:{r0.Height}";
+                var mcd = GetGreatestCommonDivisor(bounds.Height, bounds.Width);
+                var ar = $"{bounds.Width / mcd}:{bounds.Height / mcd}";
+                var cr = $"{bounds.Width}:{bounds.Height}";
 
                 if (adjust == 1)
                 {
@@ -1437,17 +1437,17 @@ namespace NORDEREN.Perseo2.libMM
 
         private void LabelCard_TextChanged(object sender, EventArgs e)
         {
-            var oL = sender as Label;
-            var size = NewFontSize(Graphics.FromHwnd(IntPtr.Zero), oL.Size, oL.Font, oL.Text);
+            var label = sender as Label;
+            var size = NewFontSize(Graphics.FromHwnd(IntPtr.Zero), label.Size, label.Font, label.Text);
             // Minimum sizes keep a long text readable: 15 points for the banner and 10 for the
             // card.
-            if (oL == labelBanner && size < 15)
+            if (label == labelBanner && size < 15)
                 size = 15;
-            else if (oL == labelCard && size < 10)
+            else if (label == labelCard && size < 10)
                 size = 10;
 
             var fn = new Font("Arial", size, FontStyle.Bold);
-            oL.Font = fn;
+            label.Font = fn;
         }
 
         public static float NewFontSize(Graphics graphics, Size size, Font font, string str)
