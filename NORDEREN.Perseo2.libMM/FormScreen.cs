@@ -673,8 +673,8 @@ namespace NORDEREN.Perseo2.libMM
             // Unlike ResizeKeepAspect, this takes the larger ratio, so the image covers the whole
             // area and overflow is cropped equally on both sides. For example, 800x600 into
             // 1920x1080 scales by 2.4 to 1920x1440 and is drawn at y = -180.
-            var widthPorc = (float)size.Width / (float)orig.Width;
-            var heightPorc = (float)size.Height / (float)orig.Height;
+            var widthPorc = (float)size.Width / orig.Width;
+            var heightPorc = (float)size.Height / orig.Height;
 
             var maxPorc = Math.Max(widthPorc, heightPorc);
 
