@@ -291,8 +291,7 @@ namespace NORDEREN.Perseo2.libMM
             var screenHeight = GetScreenHeight(mediaScreen, defaultResolution);
             // Picks the entry with the smallest absolute distance to the screen height; ties go to
             // the earlier list entry. An empty list throws.
-            var nearestRes = standardResolutions.OrderBy(r => Math.Abs(r - screenHeight)).First();
-            return nearestRes;
+            return standardResolutions.OrderBy(r => Math.Abs(r - screenHeight)).First();
         }
 
         public static void ShowVideo(Media.MultimediaScreen mediaScreen, string content, string[] options,
@@ -1446,8 +1445,7 @@ namespace NORDEREN.Perseo2.libMM
             else if (label == labelCard && size < 10)
                 size = 10;
 
-            var fn = new Font("Arial", size, FontStyle.Bold);
-            label.Font = fn;
+            label.Font = new Font("Arial", size, FontStyle.Bold);
         }
 
         public static float NewFontSize(Graphics graphics, Size size, Font font, string str)

@@ -91,8 +91,7 @@ namespace NORDEREN.Perseo2.libMM
                     Microsoft.WindowsAPICodePack.Shell.PropertySystem.IShellProperty prop = shell.Properties.System.Media.Duration;
                     if(prop.ValueAsObject != null)
                     {
-                        var t = (ulong)prop.ValueAsObject;
-                        return TimeSpan.FromTicks((long)t);
+                        return TimeSpan.FromTicks((long)(ulong)prop.ValueAsObject);
                     }
                 }
             }
