@@ -61,19 +61,19 @@ namespace NORDEREN.Perseo2.libMM
                 // Blocks on the async call on a thread-pool thread, so the caller's
                 // synchronization context is not captured.
                 var streamManifest = Task.Run(async () => { return await YouTube.Videos.Streams.GetManifestAsync(ytid.Value); }).ConfigureAwait(false).GetAwaiter().GetResult();
-                List<int> aux = new List<int>() { 4320, 2160, 1440, 1080, 720, 480, 360, 240 };
+                List<int> standardHeights = new List<int>() { 4320, 2160, 1440, 1080, 720, 480, 360, 240 };
                 // Snaps the screen height to the nearest standard height; 768 becomes 720.
-                var rescap = (from r in aux orderby Math.Abs(r - screenHeight) select r).First();
+                var nearestHeight = (from r in standardHeights orderby Math.Abs(r - screenHeight) select r).First();
                 // WebM video is preferred, with any container as a fallback, so that the audio can
                 // be taken from the same container.
                 var videoStreamInfo = (from si in streamManifest.GetVideoOnlyStreams()
                                        where si.Container.Name == "webm"
-                                       orderby Math.Abs(si.VideoResolution.Height - rescap)
+                                       orderby Math.Abs(si.VideoResolution.Height - nearestHeight)
                                        select si).FirstOrDefault();
                 if (videoStreamInfo == null)
                 {
                     videoStreamInfo = (from si in streamManifest.GetVideoOnlyStreams()
-                                       orderby Math.Abs(si.VideoResolution.Height - rescap)
+                                       orderby Math.Abs(si.VideoResolution.Height - nearestHeight)
                                        select si).FirstOrDefault();
                 }
                 var audioStreamInfo = from si in streamManifest.GetAudioOnlyStreams()
