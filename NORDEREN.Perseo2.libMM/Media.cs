@@ -298,8 +298,7 @@ namespace NORDEREN.Perseo2.libMM
             bool mute = false;
             if (!IsYEBanned)
             {
-                // The screen height, with 720 passed as an extra value, selects the stream
-                // resolution.
+                // The screen height (720 when it cannot be read) selects the stream resolution.
                 int screenHeight = FormScreen.GetScreenHeight(screen, 720);
                 (string video, string audio) = YouTubeHelper.GetStreams(url, screenHeight);
                 if (!string.IsNullOrEmpty(audio))
