@@ -1080,7 +1080,7 @@ namespace NORDEREN.Perseo2.libMM
                 // adjust 0 copies both images at native size, 1 stretches them to the picture box,
                 // and 2 zooms them to cover it. Any other value leaves the previous blend images
                 // in place.
-                if (adjust == 0) //keep aspect ratio
+                if (adjust == (int)Media.MultimediaAdjust.blackbars) //keep aspect ratio
                 {
                     blendFrom = new Bitmap(from);
                     using (var img = new Bitmap(toFileName))
@@ -1088,7 +1088,7 @@ namespace NORDEREN.Perseo2.libMM
                         blendTo = new Bitmap(img);
                     }
                 }
-                else if (adjust == 1) //Streach
+                else if (adjust == (int)Media.MultimediaAdjust.stretch) //Streach
                 {
                     blendFrom = new Bitmap(from, pictureBox.Size);
                     using (var img = new Bitmap(toFileName))
@@ -1096,7 +1096,7 @@ namespace NORDEREN.Perseo2.libMM
                         blendTo = new Bitmap(img, pictureBox.Size);
                     }
                 }
-                else if (adjust == 2) //Autofit
+                else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop) //Autofit
                 {
                     blendFrom = zoomImage(from, pictureBox.Size);
                     using (var img = new Bitmap(toFileName))
@@ -1355,11 +1355,11 @@ namespace NORDEREN.Perseo2.libMM
         }
         private void AdjustPictureControl(int adjust)
         {
-            if (adjust == 0)
+            if (adjust == (int)Media.MultimediaAdjust.blackbars)
                 pictureBox.SizeMode = PictureBoxSizeMode.Zoom;
-            else if (adjust == 1)
+            else if (adjust == (int)Media.MultimediaAdjust.stretch)
                 pictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-            else if (adjust == 2)
+            else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop)
             {
                 pictureBox.SizeMode = PictureBoxSizeMode.CenterImage;
                 if (pictureBox.Image != null)
@@ -1403,7 +1403,7 @@ namespace NORDEREN.Perseo2.libMM
             // adjust 0 keeps the video's own aspect and full frame. 1 forces the form's aspect
             // ratio, stretching the video. 2 keeps the video's aspect and applies a crop with the
             // form's ratio, filling the form.
-            if (adjust == 0)
+            if (adjust == (int)Media.MultimediaAdjust.blackbars)
             {
                 vlcPlayerControl.Video.AspectRatio = aspect;
                 vlcPlayerControl.Video.CropGeometry = crop;
@@ -1414,12 +1414,12 @@ namespace NORDEREN.Perseo2.libMM
                 var ar = $"{bounds.Width / mcd}:{bounds.Height / mcd}";
                 var cr = $"{bounds.Width}:{bounds.Height}";
 
-                if (adjust == 1)
+                if (adjust == (int)Media.MultimediaAdjust.stretch)
                 {
                     vlcPlayerControl.Video.AspectRatio = ar;
                     vlcPlayerControl.Video.CropGeometry = crop;
                 }
-                else if (adjust == 2)
+                else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop)
                 {
                     vlcPlayerControl.Video.AspectRatio = aspect;
                     vlcPlayerControl.Video.CropGeometry = cr;

@@ -304,11 +304,11 @@ namespace NORDEREN.Perseo2.libMM
                 if (!string.IsNullOrEmpty(audio))
                 {
                     string[] mediaOptions = new string[1] { ":input-slave=" + audio };
-                    FormScreen.ShowVideo(screen, video, mediaOptions, mute, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, mediaOptions, mute, loop, noCentralDevice, (int)MultimediaAdjust.blackbars, false, bannerText, bannerImageSource);
                 }
                 else if (!string.IsNullOrEmpty(video))
                 {
-                    FormScreen.ShowVideo(screen, video, null, mute, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, null, mute, loop, noCentralDevice, (int)MultimediaAdjust.blackbars, false, bannerText, bannerImageSource);
                 }
                 else
                 {
