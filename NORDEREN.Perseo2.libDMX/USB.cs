@@ -136,37 +136,37 @@ namespace NORDEREN.Perseo2.libDMX
 
         public static int GetReadBufferStatus()
         {
-            uint bytesread = 0;
+            uint waiting = 0;
             try
             {
                 if (ftdiDevice == null || !ftdiDevice.IsOpen)
                     Open();
 
-                if (ftdiDevice.GetRxBytesAvailable(ref bytesread) != FTDI.FT_STATUS.FT_OK)
+                if (ftdiDevice.GetRxBytesAvailable(ref waiting) != FTDI.FT_STATUS.FT_OK)
                     return 0;
             }
             catch
             {
             }
-            return (int)bytesread;
+            return (int)waiting;
         }
 
 
         public static int GetWriteBufferStatus()
         {
-            uint byteswritten = 0;
+            uint waiting = 0;
             try
             {
                 if (ftdiDevice == null || !ftdiDevice.IsOpen)
                     Open();
 
-                if (ftdiDevice.GetTxBytesWaiting(ref byteswritten) != FTDI.FT_STATUS.FT_OK)
+                if (ftdiDevice.GetTxBytesWaiting(ref waiting) != FTDI.FT_STATUS.FT_OK)
                     return 0;
             }
             catch
             {
             }
-            return (int)byteswritten;
+            return (int)waiting;
         }
 
 
