@@ -166,7 +166,7 @@ namespace NORDEREN.Perseo2.libMM
             FormBorderStyle = FormBorderStyle.None;
             Name = "FormScreen";
             this.FormClosing += FormScreen_FormClosing;
-            this.Shown += new System.EventHandler(this.FormImagen_Shown);
+            this.Shown += new System.EventHandler(this.FormScreen_Shown);
             this.Resize += new System.EventHandler(this.FormScreen_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.vlcPlayerControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox)).EndInit();

@@ -853,7 +853,7 @@ namespace NORDEREN.Perseo2.libMM
             CloseAll();
         }
 
-        private void FormImagen_Shown(object sender, EventArgs e)
+        private void FormScreen_Shown(object sender, EventArgs e)
         {
             isOpened = true;
         }
