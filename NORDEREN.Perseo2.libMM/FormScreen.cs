@@ -291,8 +291,7 @@ namespace NORDEREN.Perseo2.libMM
             var screenHeight = GetScreenHeight(mediaScreen, defaultResolution);
             // Picks the entry with the smallest absolute distance to the screen height; ties go to
             // the earlier list entry. An empty list throws.
-            var nearestRes = standardResolutions.OrderBy(r => Math.Abs(r - screenHeight)).First();
-            return nearestRes;
+            return standardResolutions.OrderBy(r => Math.Abs(r - screenHeight)).First();
         }
 
         public static void ShowVideo(Media.MultimediaScreen mediaScreen, string content, string[] options,
@@ -384,57 +383,57 @@ namespace NORDEREN.Perseo2.libMM
             if (Screens[screenMedia].IsDisposed)
                 Init(isPrimaryOnTheLeft, _screensMax);
 
-            var fsFS = Screens[screenMedia];
+            var fs = Screens[screenMedia];
 
-            fsFS.buttonClose.Visible = false;
+            fs.buttonClose.Visible = false;
 
-            BannerAndCard(fsFS, bannerText, bannerImageSource);
+            BannerAndCard(fs, bannerText, bannerImageSource);
 
-            fsFS.ShowBannerMaxScreens = (Screen.AllScreens.Length > 2 && screenMedia == Media.MultimediaScreen.all);
+            fs.ShowBannerMaxScreens = (Screen.AllScreens.Length > 2 && screenMedia == Media.MultimediaScreen.all);
 
-            fsFS.ShowBannerNoDevice = noCentralDevice;
-            fsFS.Show();
-            fsFS.BringToFront();
-            fsFS.isOpened = true;
-            fsFS.buttonClose.Visible = false;
+            fs.ShowBannerNoDevice = noCentralDevice;
+            fs.Show();
+            fs.BringToFront();
+            fs.isOpened = true;
+            fs.buttonClose.Visible = false;
 
-            if (fsFS.content == IMAGE || fsFS.content == SLIDESHOW)
+            if (fs.content == IMAGE || fs.content == SLIDESHOW)
             {
-                if (fsFS.timerBlend != null)
-                    fsFS.timerBlend.Stop();
+                if (fs.timerBlend != null)
+                    fs.timerBlend.Stop();
 
-                fsFS.pictureBox.Visible = false;
-                if (fsFS.pictureBox.Image != null)
-                    fsFS.pictureBox.Image.Dispose();
-                fsFS.pictureBox.Image = null;
+                fs.pictureBox.Visible = false;
+                if (fs.pictureBox.Image != null)
+                    fs.pictureBox.Image.Dispose();
+                fs.pictureBox.Image = null;
             }
-            else if (fsFS.content == VIDEO)
-                fsFS.Stop();
+            else if (fs.content == VIDEO)
+                fs.Stop();
 
             // YouTube links are shown through the embed player. Any other URL blanks the page
             // first and navigates 100 ms later with the browser hidden, so the previous page is
             // not seen.
-            var indexVideo = GetYoutubeIDFromUrl(url);
-            if (string.IsNullOrEmpty(indexVideo))
+            var videoId = GetYoutubeIDFromUrl(url);
+            if (string.IsNullOrEmpty(videoId))
             {
-                fsFS.webBrowser.Visible = false;
-                fsFS.Blank();
-                fsFS.WaitAndRun(100, a =>
+                fs.webBrowser.Visible = false;
+                fs.Blank();
+                fs.WaitAndRun(100, a =>
                 {
-                    fsFS.webBrowser.Navigate(url);
-                    fsFS.webBrowser.Visible = true;
+                    fs.webBrowser.Navigate(url);
+                    fs.webBrowser.Visible = true;
                 }
                 );
             }
             else
             {
-                fsFS.ShowYouTubeWeb(indexVideo, loop);
-                fsFS.WaitAndRun(500, a => fsFS.webBrowser.Visible = true);
+                fs.ShowYouTubeWeb(videoId, loop);
+                fs.WaitAndRun(500, a => fs.webBrowser.Visible = true);
             }
 
-            fsFS.content = WEB;
+            fs.content = WEB;
 
-            fsFS.HideMouse();
+            fs.HideMouse();
 
             ClearScreens(screenMedia);
         }
@@ -673,8 +672,8 @@ namespace NORDEREN.Perseo2.libMM
             // Unlike ResizeKeepAspect, this takes the larger ratio, so the image covers the whole
             // area and overflow is cropped equally on both sides. For example, 800x600 into
             // 1920x1080 scales by 2.4 to 1920x1440 and is drawn at y = -180.
-            var widthPorc = (float)size.Width / (float)orig.Width;
-            var heightPorc = (float)size.Height / (float)orig.Height;
+            var widthPorc = (float)size.Width / orig.Width;
+            var heightPorc = (float)size.Height / orig.Height;
 
             var maxPorc = Math.Max(widthPorc, heightPorc);
 
@@ -854,7 +853,7 @@ namespace NORDEREN.Perseo2.libMM
             CloseAll();
         }
 
-        private void FormImagen_Shown(object sender, EventArgs e)
+        private void FormScreen_Shown(object sender, EventArgs e)
         {
             isOpened = true;
         }
@@ -933,59 +932,57 @@ namespace NORDEREN.Perseo2.libMM
 
         public void ShowImageWithBlend(string filename, bool noCentralDevice, int timeMs, int adjust, string bannerText, string bannerImageSource)
         {
-            var fs = this;
-            fs.adjust = adjust;
+            this.adjust = adjust;
 
             if (pictureBox.Image != null)
             {
-                blendTwoImages(fs.pictureBox.Image, filename, timeMs);
+                blendTwoImages(pictureBox.Image, filename, timeMs);
             }
             else
             {
-                fs.LoadImage(filename);
+                LoadImage(filename);
                 // First slide: loads it and starts a zero-length blend, so the next tick shows it
                 // at once through the same path as later slides.
-                blendTwoImages(fs.pictureBox.Image, filename, 0);
-                fs.buttonClose.Visible = false;
+                blendTwoImages(pictureBox.Image, filename, 0);
+                buttonClose.Visible = false;
             }
 
-            BannerAndCard(fs, bannerText, bannerImageSource);
+            BannerAndCard(this, bannerText, bannerImageSource);
 
-            fs.pictureBox.Visible = true;
-            fs.ShowBannerNoDevice = noCentralDevice;
-            fs.BringToFront();
-            fs.isOpened = true;
-            if (fs.content == VIDEO)
-                fs.Stop();
-            else if (fs.content == WEB)
-                fs.Blank();
+            pictureBox.Visible = true;
+            ShowBannerNoDevice = noCentralDevice;
+            BringToFront();
+            isOpened = true;
+            if (content == VIDEO)
+                Stop();
+            else if (content == WEB)
+                Blank();
             // CursorPixel loads a new cursor from disk on every read.
             if (CursorPixel != null)
-                fs.pictureBox.Cursor = CursorPixel;
-            fs.content = SLIDESHOW;
+                pictureBox.Cursor = CursorPixel;
+            content = SLIDESHOW;
 
-            fs.HideMouse();
-            fs.buttonClose.Visible = false;
+            HideMouse();
+            buttonClose.Visible = false;
         }
 
-        internal void showVideoPlaylist(string content, bool noCentralDevice, int adjust, bool mute, bool faceToBlack, string bannerText, string bannerImageSource)
+        internal void showVideoPlaylist(string content, bool noCentralDevice, int adjust, bool mute, bool fadeToBlack, string bannerText, string bannerImageSource)
         {
-            fadeToBlack = faceToBlack;
+            this.fadeToBlack = fadeToBlack;
 
-            var fs = this;
-            fs.buttonClose.Visible = false;
+            buttonClose.Visible = false;
             _mute = mute;
 
-            fs.HideMouse();
+            HideMouse();
 
-            BannerAndCard(fs, bannerText, bannerImageSource);
+            BannerAndCard(this, bannerText, bannerImageSource);
 
-            fs.PlayPlaylistElemet(content, noCentralDevice, adjust);
+            PlayPlaylistElement(content, noCentralDevice, adjust);
 
-            fs.isOpened = true;
+            isOpened = true;
         }
 
-        private void PlayPlaylistElemet(string content, bool noCentralDevice, int adjust)
+        private void PlayPlaylistElement(string content, bool noCentralDevice, int adjust)
         {
             lock (locker)
             {
@@ -1083,7 +1080,7 @@ namespace NORDEREN.Perseo2.libMM
                 // adjust 0 copies both images at native size, 1 stretches them to the picture box,
                 // and 2 zooms them to cover it. Any other value leaves the previous blend images
                 // in place.
-                if (adjust == 0) //keep aspect ratio
+                if (adjust == (int)Media.MultimediaAdjust.blackbars) //keep aspect ratio
                 {
                     blendFrom = new Bitmap(from);
                     using (var img = new Bitmap(toFileName))
@@ -1091,7 +1088,7 @@ namespace NORDEREN.Perseo2.libMM
                         blendTo = new Bitmap(img);
                     }
                 }
-                else if (adjust == 1) //Streach
+                else if (adjust == (int)Media.MultimediaAdjust.stretch) //Streach
                 {
                     blendFrom = new Bitmap(from, pictureBox.Size);
                     using (var img = new Bitmap(toFileName))
@@ -1099,7 +1096,7 @@ namespace NORDEREN.Perseo2.libMM
                         blendTo = new Bitmap(img, pictureBox.Size);
                     }
                 }
-                else if (adjust == 2) //Autofit
+                else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop) //Autofit
                 {
                     blendFrom = zoomImage(from, pictureBox.Size);
                     using (var img = new Bitmap(toFileName))
@@ -1153,32 +1150,32 @@ namespace NORDEREN.Perseo2.libMM
             Bitmap blend = new Bitmap(size.Width, size.Height);
             using (Graphics g = Graphics.FromImage(blend))
             {
-                ColorMatrix matrix = new ColorMatrix();
+                ColorMatrix matrixA = new ColorMatrix();
                 // Image A's alpha is scaled by 1 - opacity and image B's by opacity, so A fades
                 // out while B fades in over it.
-                matrix.Matrix33 = 1 - opacity;
+                matrixA.Matrix33 = 1 - opacity;
 
-                ImageAttributes imageAttributes = new ImageAttributes();
-                imageAttributes.SetColorMatrix(
-                    matrix,
+                ImageAttributes imageAttributesA = new ImageAttributes();
+                imageAttributesA.SetColorMatrix(
+                    matrixA,
                     ColorMatrixFlag.Default,
                     ColorAdjustType.Bitmap);
 
-                ColorMatrix matrix2 = new ColorMatrix();
-                matrix2.Matrix33 = opacity;
-                ImageAttributes imageAttributes2 = new ImageAttributes();
-                imageAttributes2.SetColorMatrix(
-                    matrix2,
+                ColorMatrix matrixB = new ColorMatrix();
+                matrixB.Matrix33 = opacity;
+                ImageAttributes imageAttributesB = new ImageAttributes();
+                imageAttributesB.SetColorMatrix(
+                    matrixB,
                     ColorMatrixFlag.Default,
                     ColorAdjustType.Bitmap);
 
                 var newSizeA = ResizeKeepAspect(imageA.Size, size.Width, size.Height);
                 var rectA = new Rectangle((size.Width - newSizeA.Width) / 2, (size.Height - newSizeA.Height) / 2, newSizeA.Width, newSizeA.Height);
-                g.DrawImage(imageA, rectA, 0, 0, imageA.Width, imageA.Height, GraphicsUnit.Pixel, imageAttributes);
+                g.DrawImage(imageA, rectA, 0, 0, imageA.Width, imageA.Height, GraphicsUnit.Pixel, imageAttributesA);
 
                 var newSizeB = ResizeKeepAspect(imageB.Size, size.Width, size.Height);
                 var rectB = new Rectangle((size.Width - newSizeB.Width) / 2, (size.Height - newSizeB.Height) / 2, newSizeB.Width, newSizeB.Height);
-                g.DrawImage(imageB, rectB, 0, 0, imageB.Width, imageB.Height, GraphicsUnit.Pixel, imageAttributes2);
+                g.DrawImage(imageB, rectB, 0, 0, imageB.Width, imageB.Height, GraphicsUnit.Pixel, imageAttributesB);
             }
             return blend;
         }
@@ -1187,8 +1184,8 @@ namespace NORDEREN.Perseo2.libMM
         {
             // Uniform scale that fits src inside the box. For example, 1920x1080 into 1280x1024
             // scales by min(0.667, 0.948) = 0.667, giving 1280x720.
-            decimal rnd = Math.Min(maxWidth / (decimal)src.Width, maxHeight / (decimal)src.Height);
-            return new Size((int)Math.Round(src.Width * rnd), (int)Math.Round(src.Height * rnd));
+            decimal ratio = Math.Min(maxWidth / (decimal)src.Width, maxHeight / (decimal)src.Height);
+            return new Size((int)Math.Round(src.Width * ratio), (int)Math.Round(src.Height * ratio));
         }
 
         private void Play(string content, string[] options,
@@ -1358,11 +1355,11 @@ namespace NORDEREN.Perseo2.libMM
         }
         private void AdjustPictureControl(int adjust)
         {
-            if (adjust == 0)
+            if (adjust == (int)Media.MultimediaAdjust.blackbars)
                 pictureBox.SizeMode = PictureBoxSizeMode.Zoom;
-            else if (adjust == 1)
+            else if (adjust == (int)Media.MultimediaAdjust.stretch)
                 pictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-            else if (adjust == 2)
+            else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop)
             {
                 pictureBox.SizeMode = PictureBoxSizeMode.CenterImage;
                 if (pictureBox.Image != null)
@@ -1384,7 +1381,7 @@ namespace NORDEREN.Perseo2.libMM
         {
             string crop = "Default";
             string aspect = "Default";
-            var r0 = Bounds;
+            var bounds = Bounds;
             var tracks = vlcPlayerControl.GetCurrentMedia().Tracks;
             if (tracks != null && tracks.Length > 0)
             {
@@ -1406,23 +1403,23 @@ namespace NORDEREN.Perseo2.libMM
             // adjust 0 keeps the video's own aspect and full frame. 1 forces the form's aspect
             // ratio, stretching the video. 2 keeps the video's aspect and applies a crop with the
             // form's ratio, filling the form.
-            if (adjust == 0)
+            if (adjust == (int)Media.MultimediaAdjust.blackbars)
             {
                 vlcPlayerControl.Video.AspectRatio = aspect;
                 vlcPlayerControl.Video.CropGeometry = crop;
             }
             else
             {
-                var mcd = GetGreatestCommonDivisor(r0.Height, r0.Width);
-                var ar = $"{r0.Width / mcd}:{r0.Height / mcd}";
-                var cr = $"{r0.Width}:{r0.Height}";
+                var mcd = GetGreatestCommonDivisor(bounds.Height, bounds.Width);
+                var ar = $"{bounds.Width / mcd}:{bounds.Height / mcd}";
+                var cr = $"{bounds.Width}:{bounds.Height}";
 
-                if (adjust == 1)
+                if (adjust == (int)Media.MultimediaAdjust.stretch)
                 {
                     vlcPlayerControl.Video.AspectRatio = ar;
                     vlcPlayerControl.Video.CropGeometry = crop;
                 }
-                else if (adjust == 2)
+                else if (adjust == (int)Media.MultimediaAdjust.zoomAndCrop)
                 {
                     vlcPlayerControl.Video.AspectRatio = aspect;
                     vlcPlayerControl.Video.CropGeometry = cr;
@@ -1439,17 +1436,16 @@ namespace NORDEREN.Perseo2.libMM
 
         private void LabelCard_TextChanged(object sender, EventArgs e)
         {
-            var oL = sender as Label;
-            var size = NewFontSize(Graphics.FromHwnd(IntPtr.Zero), oL.Size, oL.Font, oL.Text);
+            var label = sender as Label;
+            var size = NewFontSize(Graphics.FromHwnd(IntPtr.Zero), label.Size, label.Font, label.Text);
             // Minimum sizes keep a long text readable: 15 points for the banner and 10 for the
             // card.
-            if (oL == labelBanner && size < 15)
+            if (label == labelBanner && size < 15)
                 size = 15;
-            else if (oL == labelCard && size < 10)
+            else if (label == labelCard && size < 10)
                 size = 10;
 
-            var fn = new Font("Arial", size, FontStyle.Bold);
-            oL.Font = fn;
+            label.Font = new Font("Arial", size, FontStyle.Bold);
         }
 
         public static float NewFontSize(Graphics graphics, Size size, Font font, string str)

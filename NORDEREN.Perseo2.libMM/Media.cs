@@ -295,21 +295,20 @@ namespace NORDEREN.Perseo2.libMM
                 if (screen == MultimediaScreen.secondary) return;
                 else screen = MultimediaScreen.primary;
             }
-            bool isThumbnail = false;
+            bool mute = false;
             if (!IsYEBanned)
             {
-                // The screen height, with 720 passed as an extra value, selects the stream
-                // resolution.
+                // The screen height (720 when it cannot be read) selects the stream resolution.
                 int screenHeight = FormScreen.GetScreenHeight(screen, 720);
                 (string video, string audio) = YouTubeHelper.GetStreams(url, screenHeight);
                 if (!string.IsNullOrEmpty(audio))
                 {
                     string[] mediaOptions = new string[1] { ":input-slave=" + audio };
-                    FormScreen.ShowVideo(screen, video, mediaOptions, isThumbnail, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, mediaOptions, mute, loop, noCentralDevice, (int)MultimediaAdjust.blackbars, false, bannerText, bannerImageSource);
                 }
                 else if (!string.IsNullOrEmpty(video))
                 {
-                    FormScreen.ShowVideo(screen, video, null, isThumbnail, loop, noCentralDevice, 0, false, bannerText, bannerImageSource);
+                    FormScreen.ShowVideo(screen, video, null, mute, loop, noCentralDevice, (int)MultimediaAdjust.blackbars, false, bannerText, bannerImageSource);
                 }
                 else
                 {
