@@ -55,7 +55,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             Accion a = new Accion();
             a.Name = this.textBoxName.Text;
-            a.Code = -666; // C贸digo para la acci贸n de tipo salto a escena
+            a.Code = -666; // Código para la acción de tipo salto a escena
             // This is -1 when no scene is selected.
             a.JumpCell = cbEscenas.SelectedIndex;
             this.accion = a;
