@@ -229,41 +229,41 @@ namespace NORDEREN.Perseo2.PerseoGui
 			switch (tipo)
 			{
 				case "JUMP": 
-					nueva = new Accion(Properties.Resources.AccionJUMP, -666, 0);
+					nueva = new Accion(Properties.Resources.AccionJUMP, Accion.CODE_JUMP, 0);
 					dialogo = new FormEditAccionJump ();
 					break;
 				case "SOUND": 
-					nueva = new Accion(Properties.Resources.AccionSOUND, -333, 0);
+					nueva = new Accion(Properties.Resources.AccionSOUND, Accion.CODE_SOUND, 0);
 					dialogo = new FormEditAccionSound ();
 					break;
 				case "VLC": 
-                    nueva = new Accion(Properties.Resources.AccionVLC, -200, 0);
+                    nueva = new Accion(Properties.Resources.AccionVLC, Accion.CODE_VLC, 0);
 					// New video actions start with StopSoundActions set.
 					nueva.StopSoundActions = true;
 					dialogo = new FormEditAccionMultimedia ();
 					break;
 				case "DMX":
-					nueva = new Accion (Properties.Resources.AccionDMX, -300, 0);
+					nueva = new Accion (Properties.Resources.AccionDMX, Accion.CODE_DMX, 0);
 					dialogo = new FormEditAccionDMX ();
 					break;
 				case "IR": // AccionIR
-					nueva = new Accion(Properties.Resources.AccionIR, 0, 0);
+					nueva = new Accion(Properties.Resources.AccionIR, Accion.CODE_IR, 0);
 					dialogo = new FormEditAccionIR ();
 					break;
 				case "WAIT":
-					nueva = new Accion(Properties.Resources.AccionWAIT, 255, 1000);
+					nueva = new Accion(Properties.Resources.AccionWAIT, Accion.CODE_WAIT, 1000);
 					dialogo = new FormEditAccionWait ();
 					break;
                     case "DEVICE":
-                    nueva = new Accion(Properties.Resources.AccionDEVICE, -111, 0);
+                    nueva = new Accion(Properties.Resources.AccionDEVICE, Accion.CODE_DEVICE, 0);
                     dialogo = new FormEditAccionDevice();
                     break;
                     case "SPEECH":
-                    nueva = new Accion(Properties.Resources.AccionSPEECH, 222, 0);
+                    nueva = new Accion(Properties.Resources.AccionSPEECH, Accion.CODE_SPEECH, 0);
                     dialogo = new FormEditAccionSpeech(_celda.Name);
                     break;
                     case "SPEECHRECOGNITION":
-                    nueva = new Accion(Properties.Resources.AccionSPEECHRECOGNITION, 111, 0);
+                    nueva = new Accion(Properties.Resources.AccionSPEECHRECOGNITION, Accion.CODE_SPEECHRECOGNITION, 0);
                     dialogo = new src.gui.FormEditAccionSpeechRecognition();
                     break;
 					// Any tipo not matched above falls through to RF.

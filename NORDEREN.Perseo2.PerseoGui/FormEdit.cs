@@ -1358,7 +1358,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 {
                     Accion accion = new Accion();
                     accion.Name = Path.GetFileNameWithoutExtension(files[i]);
-                    accion.Code = -200;
+                    accion.Code = Accion.CODE_VLC;
                     accion.Playlist = files[i];
                     celda.Acciones = new List<Accion> { accion };
                     Celda.AddCellThumbnail(celda);

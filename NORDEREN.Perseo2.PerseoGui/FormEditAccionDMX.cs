@@ -249,7 +249,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // DMXChannel 0 means all devices, 1 the device named by
                 // DMX.getNameFromGeneralDevice, and -1 the stored device name; any other value
                 // leaves no entry selected.
-                if (accion.DMXChannel == 0)
+                if (accion.DMXChannel == DMX.TODOS)
                 {
                     cbDispositivo.SelectedIndex = 0;
                 }
@@ -265,7 +265,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                         cbDispositivo.SelectedIndex = 0;
                     }
                 }
-                else if (accion.DMXChannel == -1)
+                else if (accion.DMXChannel == DMX.DEVICE)
                 {
                     cbDispositivo.SelectedItem = accion.DMXDevice;
                 }
@@ -391,7 +391,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			// A new action is built, so only the chosen mode's fields are set, and settings of the
 			// other modes are not carried over from the loaded action.
 			Accion accion = new Accion();
-			accion.Code = -300;
+			accion.Code = Accion.CODE_DMX;
 			accion.Name = textBoxName!.Text;
 
             if (radioButtonManual!.Checked)
@@ -432,7 +432,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Index 0 is always the "all devices" entry added first in llenarDMX.
             if (cbDispositivo!.SelectedIndex == 0)
             {
-                accion.DMXChannel = 0;                    
+                accion.DMXChannel = DMX.TODOS;                    
                 accion.DMXDevice = null;
             }
             else
@@ -441,7 +441,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // ToString throws and the catch saves channel 1 with no device name.
                 try
                 {
-					accion.DMXChannel = -1;
+					accion.DMXChannel = DMX.DEVICE;
 					accion.DMXDevice = cbDispositivo.SelectedItem!.ToString();
 				}
                 catch

@@ -32,7 +32,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             // A Code of -1 marks an alternating par/impar action. Any other code is treated as
             // standard.
-            if (accion.Code == -1)
+            if (accion.Code == Accion.CODE_IR_PAR_IMPAR)
             {
                 radioButtonParImparIR.Checked = true;
                 buttonGrabarImpar.Enabled = buttonGrabarPar.Enabled = labelImpar.Enabled = labelPar.Enabled =
@@ -335,7 +335,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             accion.Name = textBoxName.Text;
             if (radioButtonEstandardIR.Checked)
             {
-                accion.Code = 0;
+                accion.Code = Accion.CODE_IR;
                 if(IRPar != null)
                 {
                     // Copies are saved, so a later recording in this dialog cannot change the
@@ -345,7 +345,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             else
             {
-                accion.Code = -1;
+                accion.Code = Accion.CODE_IR_PAR_IMPAR;
                 // The pair is saved only when both halves exist. If only one was recorded, Ir is
                 // left unset.
                 if (IRPar != null && IRImpar != null)

@@ -55,7 +55,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             Accion a = new Accion();
             a.Name = this.textBoxName.Text;
-            a.Code = -666; // Código para la acción de tipo salto a escena
+            a.Code = Accion.CODE_JUMP; // Código para la acción de tipo salto a escena
             // This is -1 when no scene is selected.
             a.JumpCell = cbEscenas.SelectedIndex;
             this.accion = a;

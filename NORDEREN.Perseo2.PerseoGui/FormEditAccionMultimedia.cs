@@ -467,7 +467,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             Accion a = new Accion()
             {
                 Name = textBoxName.Text,
-                Code = -200,
+                Code = Accion.CODE_VLC,
                 StopSoundActions = cbStopOthers.Checked
             };
 

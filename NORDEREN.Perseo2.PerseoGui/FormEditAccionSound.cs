@@ -256,7 +256,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             Accion a = new Accion();
             a.Name = textBoxName.Text;
-            a.Code = -333; // Código para la acción de tipo sonido
+            a.Code = Accion.CODE_SOUND; // Código para la acción de tipo sonido
             a.Loop = cbSoundRepeat.Checked;
             a.KeepOtherSoundsAlive = cbStopOthersSound.Checked;
             // This is the same list object as Audios, not a copy.

@@ -51,7 +51,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             accion = new Accion
             {
                 Name = textBoxName.Text,
-                Code = 222,
+                Code = Accion.CODE_SPEECH,
                 Text2Speech = txtBoxTxt2Speech.Text
             };
             this.DialogResult = DialogResult.OK;

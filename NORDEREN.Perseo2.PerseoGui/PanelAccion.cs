@@ -21,11 +21,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                     // These keys must match the names set on imageListAcciones.
                     switch(_accion.Code)
                     {
-                        case -1:
-                        case 0:
+                        case Accion.CODE_IR_PAR_IMPAR:
+                        case Accion.CODE_IR:
                             pictureBoxTipoAccion.Image = imageListAcciones.Images["IR"];
                             break;
-                        case 255:
+                        case Accion.CODE_WAIT:
                            pictureBoxTipoAccion.Image = imageListAcciones.Images["WAIT"];
                             break;
                         default:
