@@ -593,7 +593,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 panel.RowStyles.Add(new RowStyle(SizeType.Percent, (100f / escena.Filas)));
             }
 
-            int r2 = 0;
+            int cellIndex = 0;
             for (int i = 0; i < escena.Filas; i++)
             {
                 for (int j = 0; j < escena.Columnas; j++)
@@ -602,7 +602,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                     // Flat index is row * Columnas + column. In a 4-column grid, row 1, column 2
                     // is cell 6.
                     t.Celda = escena.Celdas[i * escena.Columnas + j];
-                    t.Index = r2++;
+                    t.Index = cellIndex++;
                     t.MouseClick += new MouseEventHandler(cell_Click);
                     t.MouseDoubleClick += new MouseEventHandler(cell_DoubleClick);
                     panel.Controls.Add(t, j, i);
@@ -646,9 +646,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             // The grid goes into allPanels at the scene's position in perseo.User.Escenas, not at
             // the tab index. allPanels must already hold an entry for that position when this
             // runs.
-            int k2 = perseo.User.Escenas.IndexOf(escena);
-            allPanels[k2].Controls.Clear();
-            allPanels[k2].Controls.Add(panel);
+            int escenaIndex = perseo.User.Escenas.IndexOf(escena);
+            allPanels[escenaIndex].Controls.Clear();
+            allPanels[escenaIndex].Controls.Add(panel);
         }
 
         /// <summary>
@@ -1066,16 +1066,16 @@ namespace NORDEREN.Perseo2.PerseoGui
             Escena escena = cEscenas[tabControl.SelectedIndex];
             for (int i = 0; i < escena.Celdas.Count; i++)
             {
-                int f2 = i / escena.Columnas;
-                int c2 = i % escena.Columnas;
+                int fila = i / escena.Columnas;
+                int columna = i % escena.Columnas;
 
-                if(escena.Celdas[i].Altura > escena.Filas - f2)
+                if(escena.Celdas[i].Altura > escena.Filas - fila)
                 {
-                    escena.Celdas[i].Altura = escena.Filas - f2;
+                    escena.Celdas[i].Altura = escena.Filas - fila;
                 }
-                if(escena.Celdas[i].Anchura > escena.Columnas - c2)
+                if(escena.Celdas[i].Anchura > escena.Columnas - columna)
                 {
-                    escena.Celdas[i].Anchura = escena.Columnas - c2;
+                    escena.Celdas[i].Anchura = escena.Columnas - columna;
                 }
             }
             if (escena.Celdas.Count > escena.Filas * escena.Columnas)
@@ -1428,7 +1428,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             form.ShowDialog();
         }
 
-        private void Button1_Click(object sender, EventArgs e)
+        private void buttonCommandsEscena_Click(object sender, EventArgs e)
         {
             isCtrlPressed = false;
             NORDEREN.Perseo2.PerseoGui.src.gui.FormEditCommands form = new NORDEREN.Perseo2.PerseoGui.src.gui.FormEditCommands();
@@ -1450,7 +1450,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
         }
 
-        private void Button2_Click(object sender, EventArgs e)
+        private void buttonCommandsBoton_Click(object sender, EventArgs e)
         {
             isCtrlPressed = false;
             NORDEREN.Perseo2.PerseoGui.src.gui.FormEditCommands form = new NORDEREN.Perseo2.PerseoGui.src.gui.FormEditCommands();
@@ -1823,7 +1823,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             resources.ApplyResources(this.buttonCommandsEscena, "buttonCommandsEscena");
             this.buttonCommandsEscena.Name = "buttonCommandsEscena";
             this.buttonCommandsEscena.UseVisualStyleBackColor = true;
-            this.buttonCommandsEscena.Click += new System.EventHandler(this.Button1_Click);
+            this.buttonCommandsEscena.Click += new System.EventHandler(this.buttonCommandsEscena_Click);
             // 
             // textBoxCommandsEscena
             // 
@@ -1939,7 +1939,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             resources.ApplyResources(this.buttonCommandsBoton, "buttonCommandsBoton");
             this.buttonCommandsBoton.Name = "buttonCommandsBoton";
             this.buttonCommandsBoton.UseVisualStyleBackColor = true;
-            this.buttonCommandsBoton.Click += new System.EventHandler(this.Button2_Click);
+            this.buttonCommandsBoton.Click += new System.EventHandler(this.buttonCommandsBoton_Click);
             // 
             // textBoxCommandsBoton
             // 
