@@ -295,34 +295,34 @@ namespace NORDEREN.Perseo2.PerseoGui
 				return;
 
 			int row=listViewAcciones.SelectedIndices[0];
-			// listIdx is the action's place in Acciones, which also holds the unlisted ones.
-			int listIdx=AccionIndex(row);
+			// accionIdx is the action's place in Acciones, which also holds the unlisted ones.
+			int accionIdx=AccionIndex(row);
 
 			FormEditAccion dialogo;
 
             // Picks the editor by Familia(); any family not listed gets the Device editor.
-            if (celda.Acciones[listIdx].Familia() == "IR")
+            if (celda.Acciones[accionIdx].Familia() == "IR")
 				dialogo=new FormEditAccionIR();
-			else if(celda.Acciones[listIdx].Familia() == "RF")
+			else if(celda.Acciones[accionIdx].Familia() == "RF")
 				dialogo=new FormEditAccionRF();
-			else if (celda.Acciones[listIdx].Familia() == "WAIT")
+			else if (celda.Acciones[accionIdx].Familia() == "WAIT")
 				dialogo = new FormEditAccionWait ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("VLC"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("VLC"))
 				dialogo = new FormEditAccionMultimedia ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("DMX"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("DMX"))
 				dialogo = new FormEditAccionDMX ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("SOUND"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("SOUND"))
 				dialogo = new FormEditAccionSound ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("JUMP"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("JUMP"))
 				dialogo = new FormEditAccionJump ();
-            else if (celda.Acciones[listIdx].Familia().Equals("SPEECH"))
+            else if (celda.Acciones[accionIdx].Familia().Equals("SPEECH"))
                 dialogo = new FormEditAccionSpeech(_celda.Name);
-            else if (celda.Acciones [listIdx].Familia().Equals("SPEECHRECOGNITION"))
+            else if (celda.Acciones [accionIdx].Familia().Equals("SPEECHRECOGNITION"))
                 dialogo = new src.gui.FormEditAccionSpeechRecognition();
             else
 				dialogo=new FormEditAccionDevice(); // AccionDEVICE
 
-            dialogo.accion=celda.Acciones[listIdx];
+            dialogo.accion=celda.Acciones[accionIdx];
 			// When editing, MantenerEnabled is true only when this is the cell's sole action.
 			dialogo.MantenerEnabled = (celda.Acciones.Count == 1);
 
@@ -330,8 +330,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 			{
 				// Replacing at the same index keeps Acciones and the list view aligned, whether
 				// the dialog returns the same Accion or a new one.
-				celda.Acciones.RemoveAt(listIdx);
-				celda.Acciones.Insert(listIdx, dialogo.accion);
+				celda.Acciones.RemoveAt(accionIdx);
+				celda.Acciones.Insert(accionIdx, dialogo.accion);
 				listViewAcciones.Items.RemoveAt(row);
 			    listViewAcciones.Items.Insert(row, new ListViewItem(dialogo.accion.Name, dialogo.accion.Familia()));
 			}
