@@ -173,7 +173,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             Audios.RemoveAt(index - 1);
             Audios.Insert(index, filename);
 
-            MoveUpVideoInList(index);
+            MoveUpAudioInList(index);
         }
 
         private void buttonDown_Click(object sender, EventArgs e)
@@ -196,7 +196,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             Audios.RemoveAt(index + 1);
             Audios.Insert(index, filename);
 
-            MoveDownVideoInList(index);
+            MoveDownAudioInList(index);
         }
 
         private void RemoveAudioFromList(int index)
@@ -204,7 +204,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             listViewSounds.Items.RemoveAt(index);
         }
 
-        private void MoveDownVideoInList(int index)
+        private void MoveDownAudioInList(int index)
         {
             listViewSounds.EnsureVisible(index);
             ListViewItem lvi = listViewSounds.Items[index + 1];
@@ -217,7 +217,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             listViewSounds.Select();
         }
 
-        private void MoveUpVideoInList(int index)
+        private void MoveUpAudioInList(int index)
         {
             listViewSounds.EnsureVisible(index - 1);
             ListViewItem lvi = listViewSounds.Items[index - 1];
