@@ -25,7 +25,7 @@ namespace NORDEREN.Perseo2.libMM
         public AudioPlaylistFromEdit()
         {
             timerPlaylist = new System.Windows.Forms.Timer();
-            timerPlaylist.Tick += TimerSlideShow_Tick;
+            timerPlaylist.Tick += TimerPlaylist_Tick;
         }
 
         public void Start(List<string> playList, bool loop, bool KeepOtherSoundsAlive)
@@ -53,7 +53,7 @@ namespace NORDEREN.Perseo2.libMM
             PlaystateChanged(this, null);
         }
 
-        private void TimerSlideShow_Tick(object sender, EventArgs e)
+        private void TimerPlaylist_Tick(object sender, EventArgs e)
         {
             // Stopped first so no tick fires while the next interval is being worked out.
             timerPlaylist.Stop();
