@@ -67,23 +67,23 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             // Thumbnails are added in the same order as items, so the counter equals each item's
             // image index.
-            int num = 0;
-            foreach (string imagene in Imagenes)
+            int imageIndex = 0;
+            foreach (string imagen in Imagenes)
             {
-                if (File.Exists(imagene))
+                if (File.Exists(imagen))
                 {
                     // The thumbnail is a new bitmap, so the file's image is disposed at once.
-                    using (Image image = Image.FromFile(imagene)) imageList.Images.Add(FixedSize(image, 128, 128));
+                    using (Image image = Image.FromFile(imagen)) imageList.Images.Add(FixedSize(image, 128, 128));
                 }
                 else
                 {
                     imageList.Images.Add(FixedSize(Properties.Resources._404, 128, 128));
                 }
                 ListViewItem listViewItem = new ListViewItem();
-                listViewItem.ImageIndex = num;
-                listViewItem.Text = imagene;
+                listViewItem.ImageIndex = imageIndex;
+                listViewItem.Text = imagen;
                 listView.Items.Add(listViewItem);
-                num++;
+                imageIndex++;
             }
             toolTip1.SetToolTip(buttonUp, Properties.Resources.ToolTipGoUp);
             toolTip2.SetToolTip(buttonDown, Properties.Resources.ToolTipGoDown);
@@ -97,13 +97,13 @@ namespace NORDEREN.Perseo2.PerseoGui
             buttonUp.Enabled = (buttonDown.Enabled = (buttonRemove.Enabled = false));
             if (listView.SelectedIndices.Count != 0)
             {
-                int num = listView.SelectedIndices[0];
+                int index = listView.SelectedIndices[0];
                 buttonRemove.Enabled = true;
-                if (num != 0)
+                if (index != 0)
                 {
                     buttonUp.Enabled = true;
                 }
-                if (num != listView.Items.Count - 1)
+                if (index != listView.Items.Count - 1)
                 {
                     buttonDown.Enabled = true;
                 }
@@ -114,13 +114,13 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             string filter = Properties.Resources.FiltroImagenes + " |*.jpg;*.jpeg;*.gif;*.png;*.bmp";
             string title = Properties.Resources.FiltroImagenesMsg;
-            string str1 = Properties.Settings.Default.LastDirImg;
+            string dir = Properties.Settings.Default.LastDirImg;
             // Falls back to My Pictures when the remembered folder no longer exists.
-            str1 = (Directory.Exists(str1) ? str1 : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
+            dir = Directory.Exists(dir) ? dir : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
             OpenFileDialog openFileDialog = new OpenFileDialog
             {
                 Filter = filter,
-                InitialDirectory = str1,
+                InitialDirectory = dir,
                 Title = title,
                 Multiselect = true,
             };
@@ -159,13 +159,13 @@ namespace NORDEREN.Perseo2.PerseoGui
             // [a,b,c] with c selected (2), b is removed and reinserted at 2, giving [a,c,b].
             // Imagenes and the list view must keep the same order, because both are indexed by the
             // selected position.
-            int num = listView.SelectedIndices[0];
-            if (num != 0)
+            int index = listView.SelectedIndices[0];
+            if (index != 0)
             {
-                string item = Imagenes[num - 1];
-                Imagenes.RemoveAt(num - 1);
-                Imagenes.Insert(num, item);
-                MoveUpImageInList(num);
+                string item = Imagenes[index - 1];
+                Imagenes.RemoveAt(index - 1);
+                Imagenes.Insert(index, item);
+                MoveUpImageInList(index);
             }
         }
 
@@ -177,13 +177,13 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             // Swaps the selected picture with the one below by moving the lower one above it. For
             // [a,b,c] with a selected (0), b is reinserted at 0, giving [b,a,c].
-            int num = listView.SelectedIndices[0];
-            if (num != listView.Items.Count - 1)
+            int index = listView.SelectedIndices[0];
+            if (index != listView.Items.Count - 1)
             {
-                string item = Imagenes[num + 1];
-                Imagenes.RemoveAt(num + 1);
-                Imagenes.Insert(num, item);
-                MoveDownImageInList(num);
+                string item = Imagenes[index + 1];
+                Imagenes.RemoveAt(index + 1);
+                Imagenes.Insert(index, item);
+                MoveDownImageInList(index);
             }
         }
 
