@@ -42,7 +42,6 @@ namespace NORDEREN.Perseo2.PerseoGui
             ColumnHeader columnHeader1 = new ColumnHeader();
             columnHeader1.Text = Properties.Resources.File;
             listView.Columns.Add(columnHeader1);
-            ColumnHeader columnHeader2 = new ColumnHeader();
             listView.OwnerDraw = true;
             listView.DrawColumnHeader += delegate (object sender, DrawListViewColumnHeaderEventArgs e)
             {
@@ -94,7 +93,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             // Everything is disabled first, then re-enabled by position. A single item enables
             // only Remove.
-            buttonUp.Enabled = (buttonDown.Enabled = (buttonRemove.Enabled = false));
+            buttonUp.Enabled = buttonDown.Enabled = buttonRemove.Enabled = false;
             if (listView.SelectedIndices.Count != 0)
             {
                 int index = listView.SelectedIndices[0];
@@ -128,9 +127,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
                 foreach (string fileNameToAdd in openFileDialog.FileNames)
                 {
-                    string str2 = fileNameToAdd;
-                    Imagenes.Add(str2);
-                    AddImageToList(str2);
+                    Imagenes.Add(fileNameToAdd);
+                    AddImageToList(fileNameToAdd);
                 }
                 // FileName is the first selected file. All files picked in one dialog share its
                 // folder.
@@ -189,12 +187,12 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            base.DialogResult = DialogResult.Cancel;
+            DialogResult = DialogResult.Cancel;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            base.DialogResult = DialogResult.OK;
+            DialogResult = DialogResult.OK;
         }
 
         private void AddImageToList(string filename)
