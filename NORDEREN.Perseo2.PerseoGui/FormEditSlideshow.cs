@@ -249,31 +249,31 @@ namespace NORDEREN.Perseo2.PerseoGui
         /// </summary>
         private static Image FixedSize(Image imgPhoto, int Width, int Height)
         {
-            int width = imgPhoto.Width;
-            int height = imgPhoto.Height;
-            int x = 0;
-            int y = 0;
-            int num = 0;
-            int num2 = 0;
-            float num3 = 0f;
-            float num4 = 0f;
-            float num5 = 0f;
-            num4 = (float)Width / (float)width;
-            num5 = (float)Height / (float)height;
+            int sourceWidth = imgPhoto.Width;
+            int sourceHeight = imgPhoto.Height;
+            int sourceX = 0;
+            int sourceY = 0;
+            int destX = 0;
+            int destY = 0;
+            float scale = 0f;
+            float scaleWidth = 0f;
+            float scaleHeight = 0f;
+            scaleWidth = (float)Width / sourceWidth;
+            scaleHeight = (float)Height / sourceHeight;
             // The smaller ratio wins so both sides fit, and only the axis with spare room gets an
             // offset.
-            if (num5 < num4)
+            if (scaleHeight < scaleWidth)
             {
-                num3 = num5;
-                num = Convert.ToInt16((Width - width * num3) / 2f);
+                scale = scaleHeight;
+                destX = Convert.ToInt16((Width - sourceWidth * scale) / 2f);
             }
             else
             {
-                num3 = num4;
-                num2 = Convert.ToInt16((Height - height * num3) / 2f);
+                scale = scaleWidth;
+                destY = Convert.ToInt16((Height - sourceHeight * scale) / 2f);
             }
-            int width2 = (int)((float)width * num3);
-            int height2 = (int)((float)height * num3);
+            int destWidth = (int)(sourceWidth * scale);
+            int destHeight = (int)(sourceHeight * scale);
             Bitmap bitmap = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             // A JPEG that gives no density reads as 0 dpi under Mono: the new bitmap keeps its own.
             if (imgPhoto.HorizontalResolution > 0 && imgPhoto.VerticalResolution > 0)
@@ -281,7 +281,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(Color.White);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(imgPhoto, new Rectangle(num, num2, width2, height2), new Rectangle(x, y, width, height), GraphicsUnit.Pixel);
+            graphics.DrawImage(imgPhoto, new Rectangle(destX, destY, destWidth, destHeight), new Rectangle(sourceX, sourceY, sourceWidth, sourceHeight), GraphicsUnit.Pixel);
             graphics.Dispose();
             return bitmap;
         }
