@@ -102,7 +102,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // transparent.
                 if (accion!.ColorRGB.Alpha == 0)
                 {
-                    accion.ColorRGB = (ColorEx)Color.FromArgb(
+                    accion.ColorRGB = Color.FromArgb(
                         accion.ColorRGB.Color.R,
                         accion.ColorRGB.Color.G,
                         accion.ColorRGB.Color.B);
@@ -208,8 +208,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     TimeTransColor2 = accion.TimeTransColor2;
                     // The assignment's value is the Color just given to the button, so the button
                     // and the property hold the same color.
-                    TransColor1 = (ColorEx)(buttonColor3!.BackColor = accion.TransColor1);
-                    TransColor2 = (ColorEx)(buttonColor5!.BackColor = accion.TransColor2);
+                    TransColor1 = buttonColor3!.BackColor = accion.TransColor1;
+                    TransColor2 = buttonColor5!.BackColor = accion.TransColor2;
                 }
                 else
                 {
@@ -309,7 +309,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			colorDialog.Color = buttonColor3!.BackColor;
             if (colorDialog.ShowDialog() == DialogResult.OK)
             {
-                buttonColor3!.BackColor = TransColor1 = (ColorEx)colorDialog.Color;
+                buttonColor3!.BackColor = TransColor1 = colorDialog.Color;
             }
         }
 
@@ -319,7 +319,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			colorDialog.Color = buttonColor5!.BackColor;
             if (colorDialog.ShowDialog() == DialogResult.OK)
             {
-                buttonColor5!.BackColor = TransColor2 = (ColorEx)colorDialog.Color;
+                buttonColor5!.BackColor = TransColor2 = colorDialog.Color;
             }
         }
 
@@ -335,8 +335,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 TimeWaitColor2 = form.TimeWaitColor2;
                 TimeTransColor1 = form.TimeTransColor1;
                 TimeTransColor2 = form.TimeTransColor2;
-				TransColor1 = (ColorEx)(buttonColor3!.BackColor = form.TransColor1);
-                TransColor2 = (ColorEx)(buttonColor5!.BackColor = form.TransColor2);
+				TransColor1 = buttonColor3!.BackColor = form.TransColor1;
+                TransColor2 = buttonColor5!.BackColor = form.TransColor2;
             }
         }
 
@@ -365,8 +365,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // cancelled.
                 if (accion!.TransColor1.ColorHtml == "")
                 {
-                    accion.TransColor1 = (ColorEx)Color.Black;
-                    accion.TransColor2 = (ColorEx)Color.White;
+                    accion.TransColor1 = Color.Black;
+                    accion.TransColor2 = Color.White;
                     accion.TimeWaitColor1 = 1000;
                     accion.TimeWaitColor2 = 1000;
                     accion.TimeTransColor1 = 0;
@@ -376,8 +376,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 TimeWaitColor2 = accion.TimeWaitColor2;
                 TimeTransColor1 = accion.TimeTransColor1;
                 TimeTransColor2 = accion.TimeTransColor2;
-                TransColor1 = (ColorEx)(buttonColor3!.BackColor = accion.TransColor1);
-                TransColor2 = (ColorEx)(buttonColor5!.BackColor = accion.TransColor2);
+                TransColor1 = buttonColor3!.BackColor = accion.TransColor1;
+                TransColor2 = buttonColor5!.BackColor = accion.TransColor2;
             }
             else
             {
@@ -397,7 +397,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             if (radioButtonManual!.Checked)
             {
                 accion.DMXAuto = false;
-				accion.ColorRGB = (ColorEx)buttonColor!.BackColor;
+				accion.ColorRGB = buttonColor!.BackColor;
                 // Seconds go back to milliseconds, e.g. 3 becomes 3000.
                 accion.Duration = ( int )(numericUpDownDuration!.Value * 1000);
             }
