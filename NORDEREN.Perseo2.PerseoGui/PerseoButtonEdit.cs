@@ -253,8 +253,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     // This scale fits the button width and the height above the text. For a 188x88
                     // button with text 20 high, the reserve is 36; a 100x100 icon scales by
                     // min(1.88, 0.52) = 0.52 and becomes 52x52.
-                    float ratio = Math.Min((float)button.ClientSize.Width / (float)img.Size.Width,
-                                           (float)(button.ClientSize.Height - iTextHeight) / (float)img.Size.Height);
+                    float ratio = Math.Min((float)button.ClientSize.Width / img.Size.Width,
+                                           (float)(button.ClientSize.Height - iTextHeight) / img.Size.Height);
                     button.Image = new Bitmap((int)(img.Size.Width * ratio), (int)(img.Size.Height * ratio));
                     using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(button.Image))
                         gr.DrawImage(img, 0, 0, img.Size.Width * ratio, img.Size.Height * ratio);
