@@ -69,14 +69,14 @@ namespace NORDEREN.Perseo2.PerseoGui
             resources.ApplyResources(this.radioButtonFiles, "radioButtonFiles");
             this.radioButtonFiles.Name = "radioButtonFiles";
             this.radioButtonFiles.UseVisualStyleBackColor = true;
-            this.radioButtonFiles.CheckedChanged += new EventHandler(this.radioButtonCopy_CheckedChanged);
+            this.radioButtonFiles.CheckedChanged += new EventHandler(this.radioButtons_CheckedChanged);
             // 
             // radioButtonCopy
             // 
             resources.ApplyResources(this.radioButtonCopy, "radioButtonCopy");
             this.radioButtonCopy.Name = "radioButtonCopy";
             this.radioButtonCopy.UseVisualStyleBackColor = true;
-            this.radioButtonCopy.CheckedChanged += new EventHandler(this.radioButtonCopy_CheckedChanged);
+            this.radioButtonCopy.CheckedChanged += new EventHandler(this.radioButtons_CheckedChanged);
             // 
             // radioButtonNew
             // 
@@ -85,7 +85,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.radioButtonNew.Name = "radioButtonNew";
             this.radioButtonNew.TabStop = true;
             this.radioButtonNew.UseVisualStyleBackColor = true;
-            this.radioButtonNew.CheckedChanged += new EventHandler(this.radioButtonCopy_CheckedChanged);
+            this.radioButtonNew.CheckedChanged += new EventHandler(this.radioButtons_CheckedChanged);
             // 
             // buttonOK
             // 

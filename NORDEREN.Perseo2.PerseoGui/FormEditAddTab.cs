@@ -77,7 +77,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             DialogResult = DialogResult.Cancel;
         }
 
-        private void radioButtonCopy_CheckedChanged(object sender, EventArgs e)
+        private void radioButtons_CheckedChanged(object sender, EventArgs e)
         {
             // All three radio buttons share this handler, so both controls follow whichever option
             // is checked now.
