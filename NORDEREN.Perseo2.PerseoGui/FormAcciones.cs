@@ -229,41 +229,41 @@ namespace NORDEREN.Perseo2.PerseoGui
 			switch (tipo)
 			{
 				case "JUMP": 
-					nueva = new Accion(Properties.Resources.AccionJUMP, -666, 0);
+					nueva = new Accion(Properties.Resources.AccionJUMP, Accion.CODE_JUMP, 0);
 					dialogo = new FormEditAccionJump ();
 					break;
 				case "SOUND": 
-					nueva = new Accion(Properties.Resources.AccionSOUND, -333, 0);
+					nueva = new Accion(Properties.Resources.AccionSOUND, Accion.CODE_SOUND, 0);
 					dialogo = new FormEditAccionSound ();
 					break;
 				case "VLC": 
-                    nueva = new Accion(Properties.Resources.AccionVLC, -200, 0);
+                    nueva = new Accion(Properties.Resources.AccionVLC, Accion.CODE_VLC, 0);
 					// New video actions start with StopSoundActions set.
 					nueva.StopSoundActions = true;
 					dialogo = new FormEditAccionMultimedia ();
 					break;
 				case "DMX":
-					nueva = new Accion (Properties.Resources.AccionDMX, -300, 0);
+					nueva = new Accion (Properties.Resources.AccionDMX, Accion.CODE_DMX, 0);
 					dialogo = new FormEditAccionDMX ();
 					break;
 				case "IR": // AccionIR
-					nueva = new Accion(Properties.Resources.AccionIR, 0, 0);
+					nueva = new Accion(Properties.Resources.AccionIR, Accion.CODE_IR, 0);
 					dialogo = new FormEditAccionIR ();
 					break;
 				case "WAIT":
-					nueva = new Accion(Properties.Resources.AccionWAIT, 255, 1000);
+					nueva = new Accion(Properties.Resources.AccionWAIT, Accion.CODE_WAIT, 1000);
 					dialogo = new FormEditAccionWait ();
 					break;
                     case "DEVICE":
-                    nueva = new Accion(Properties.Resources.AccionDEVICE, -111, 0);
+                    nueva = new Accion(Properties.Resources.AccionDEVICE, Accion.CODE_DEVICE, 0);
                     dialogo = new FormEditAccionDevice();
                     break;
                     case "SPEECH":
-                    nueva = new Accion(Properties.Resources.AccionSPEECH, 222, 0);
+                    nueva = new Accion(Properties.Resources.AccionSPEECH, Accion.CODE_SPEECH, 0);
                     dialogo = new FormEditAccionSpeech(_celda.Name);
                     break;
                     case "SPEECHRECOGNITION":
-                    nueva = new Accion(Properties.Resources.AccionSPEECHRECOGNITION, 111, 0);
+                    nueva = new Accion(Properties.Resources.AccionSPEECHRECOGNITION, Accion.CODE_SPEECHRECOGNITION, 0);
                     dialogo = new src.gui.FormEditAccionSpeechRecognition();
                     break;
 					// Any tipo not matched above falls through to RF.
@@ -295,34 +295,34 @@ namespace NORDEREN.Perseo2.PerseoGui
 				return;
 
 			int row=listViewAcciones.SelectedIndices[0];
-			// listIdx is the action's place in Acciones, which also holds the unlisted ones.
-			int listIdx=AccionIndex(row);
+			// accionIdx is the action's place in Acciones, which also holds the unlisted ones.
+			int accionIdx=AccionIndex(row);
 
 			FormEditAccion dialogo;
 
             // Picks the editor by Familia(); any family not listed gets the Device editor.
-            if (celda.Acciones[listIdx].Familia() == "IR")
+            if (celda.Acciones[accionIdx].Familia() == "IR")
 				dialogo=new FormEditAccionIR();
-			else if(celda.Acciones[listIdx].Familia() == "RF")
+			else if(celda.Acciones[accionIdx].Familia() == "RF")
 				dialogo=new FormEditAccionRF();
-			else if (celda.Acciones[listIdx].Familia() == "WAIT")
+			else if (celda.Acciones[accionIdx].Familia() == "WAIT")
 				dialogo = new FormEditAccionWait ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("VLC"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("VLC"))
 				dialogo = new FormEditAccionMultimedia ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("DMX"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("DMX"))
 				dialogo = new FormEditAccionDMX ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("SOUND"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("SOUND"))
 				dialogo = new FormEditAccionSound ();
-			else if (celda.Acciones [listIdx].Familia ().Equals("JUMP"))
+			else if (celda.Acciones [accionIdx].Familia ().Equals("JUMP"))
 				dialogo = new FormEditAccionJump ();
-            else if (celda.Acciones[listIdx].Familia().Equals("SPEECH"))
+            else if (celda.Acciones[accionIdx].Familia().Equals("SPEECH"))
                 dialogo = new FormEditAccionSpeech(_celda.Name);
-            else if (celda.Acciones [listIdx].Familia().Equals("SPEECHRECOGNITION"))
+            else if (celda.Acciones [accionIdx].Familia().Equals("SPEECHRECOGNITION"))
                 dialogo = new src.gui.FormEditAccionSpeechRecognition();
             else
 				dialogo=new FormEditAccionDevice(); // AccionDEVICE
 
-            dialogo.accion=celda.Acciones[listIdx];
+            dialogo.accion=celda.Acciones[accionIdx];
 			// When editing, MantenerEnabled is true only when this is the cell's sole action.
 			dialogo.MantenerEnabled = (celda.Acciones.Count == 1);
 
@@ -330,8 +330,8 @@ namespace NORDEREN.Perseo2.PerseoGui
 			{
 				// Replacing at the same index keeps Acciones and the list view aligned, whether
 				// the dialog returns the same Accion or a new one.
-				celda.Acciones.RemoveAt(listIdx);
-				celda.Acciones.Insert(listIdx, dialogo.accion);
+				celda.Acciones.RemoveAt(accionIdx);
+				celda.Acciones.Insert(accionIdx, dialogo.accion);
 				listViewAcciones.Items.RemoveAt(row);
 			    listViewAcciones.Items.Insert(row, new ListViewItem(dialogo.accion.Name, dialogo.accion.Familia()));
 			}

@@ -102,7 +102,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // transparent.
                 if (accion!.ColorRGB.Alpha == 0)
                 {
-                    accion.ColorRGB = (ColorEx)Color.FromArgb(
+                    accion.ColorRGB = Color.FromArgb(
                         accion.ColorRGB.Color.R,
                         accion.ColorRGB.Color.G,
                         accion.ColorRGB.Color.B);
@@ -208,8 +208,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     TimeTransColor2 = accion.TimeTransColor2;
                     // The assignment's value is the Color just given to the button, so the button
                     // and the property hold the same color.
-                    TransColor1 = (ColorEx)(buttonColor3!.BackColor = accion.TransColor1);
-                    TransColor2 = (ColorEx)(buttonColor5!.BackColor = accion.TransColor2);
+                    TransColor1 = buttonColor3!.BackColor = accion.TransColor1;
+                    TransColor2 = buttonColor5!.BackColor = accion.TransColor2;
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // DMXChannel 0 means all devices, 1 the device named by
                 // DMX.getNameFromGeneralDevice, and -1 the stored device name; any other value
                 // leaves no entry selected.
-                if (accion.DMXChannel == 0)
+                if (accion.DMXChannel == DMX.TODOS)
                 {
                     cbDispositivo.SelectedIndex = 0;
                 }
@@ -265,7 +265,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                         cbDispositivo.SelectedIndex = 0;
                     }
                 }
-                else if (accion.DMXChannel == -1)
+                else if (accion.DMXChannel == DMX.DEVICE)
                 {
                     cbDispositivo.SelectedItem = accion.DMXDevice;
                 }
@@ -309,7 +309,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			colorDialog.Color = buttonColor3!.BackColor;
             if (colorDialog.ShowDialog() == DialogResult.OK)
             {
-                buttonColor3!.BackColor = TransColor1 = (ColorEx)colorDialog.Color;
+                buttonColor3!.BackColor = TransColor1 = colorDialog.Color;
             }
         }
 
@@ -319,7 +319,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			colorDialog.Color = buttonColor5!.BackColor;
             if (colorDialog.ShowDialog() == DialogResult.OK)
             {
-                buttonColor5!.BackColor = TransColor2 = (ColorEx)colorDialog.Color;
+                buttonColor5!.BackColor = TransColor2 = colorDialog.Color;
             }
         }
 
@@ -335,8 +335,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 TimeWaitColor2 = form.TimeWaitColor2;
                 TimeTransColor1 = form.TimeTransColor1;
                 TimeTransColor2 = form.TimeTransColor2;
-				TransColor1 = (ColorEx)(buttonColor3!.BackColor = form.TransColor1);
-                TransColor2 = (ColorEx)(buttonColor5!.BackColor = form.TransColor2);
+				TransColor1 = buttonColor3!.BackColor = form.TransColor1;
+                TransColor2 = buttonColor5!.BackColor = form.TransColor2;
             }
         }
 
@@ -365,8 +365,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // cancelled.
                 if (accion!.TransColor1.ColorHtml == "")
                 {
-                    accion.TransColor1 = (ColorEx)Color.Black;
-                    accion.TransColor2 = (ColorEx)Color.White;
+                    accion.TransColor1 = Color.Black;
+                    accion.TransColor2 = Color.White;
                     accion.TimeWaitColor1 = 1000;
                     accion.TimeWaitColor2 = 1000;
                     accion.TimeTransColor1 = 0;
@@ -376,8 +376,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 TimeWaitColor2 = accion.TimeWaitColor2;
                 TimeTransColor1 = accion.TimeTransColor1;
                 TimeTransColor2 = accion.TimeTransColor2;
-                TransColor1 = (ColorEx)(buttonColor3!.BackColor = accion.TransColor1);
-                TransColor2 = (ColorEx)(buttonColor5!.BackColor = accion.TransColor2);
+                TransColor1 = buttonColor3!.BackColor = accion.TransColor1;
+                TransColor2 = buttonColor5!.BackColor = accion.TransColor2;
             }
             else
             {
@@ -391,13 +391,13 @@ namespace NORDEREN.Perseo2.PerseoGui
 			// A new action is built, so only the chosen mode's fields are set, and settings of the
 			// other modes are not carried over from the loaded action.
 			Accion accion = new Accion();
-			accion.Code = -300;
+			accion.Code = Accion.CODE_DMX;
 			accion.Name = textBoxName!.Text;
 
             if (radioButtonManual!.Checked)
             {
                 accion.DMXAuto = false;
-				accion.ColorRGB = (ColorEx)buttonColor!.BackColor;
+				accion.ColorRGB = buttonColor!.BackColor;
                 // Seconds go back to milliseconds, e.g. 3 becomes 3000.
                 accion.Duration = ( int )(numericUpDownDuration!.Value * 1000);
             }
@@ -432,7 +432,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Index 0 is always the "all devices" entry added first in llenarDMX.
             if (cbDispositivo!.SelectedIndex == 0)
             {
-                accion.DMXChannel = 0;                    
+                accion.DMXChannel = DMX.TODOS;                    
                 accion.DMXDevice = null;
             }
             else
@@ -441,7 +441,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // ToString throws and the catch saves channel 1 with no device name.
                 try
                 {
-					accion.DMXChannel = -1;
+					accion.DMXChannel = DMX.DEVICE;
 					accion.DMXDevice = cbDispositivo.SelectedItem!.ToString();
 				}
                 catch

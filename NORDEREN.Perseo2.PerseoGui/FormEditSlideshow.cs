@@ -42,7 +42,6 @@ namespace NORDEREN.Perseo2.PerseoGui
             ColumnHeader columnHeader1 = new ColumnHeader();
             columnHeader1.Text = Properties.Resources.File;
             listView.Columns.Add(columnHeader1);
-            ColumnHeader columnHeader2 = new ColumnHeader();
             listView.OwnerDraw = true;
             listView.DrawColumnHeader += delegate (object sender, DrawListViewColumnHeaderEventArgs e)
             {
@@ -67,23 +66,23 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             // Thumbnails are added in the same order as items, so the counter equals each item's
             // image index.
-            int num = 0;
-            foreach (string imagene in Imagenes)
+            int imageIndex = 0;
+            foreach (string imagen in Imagenes)
             {
-                if (File.Exists(imagene))
+                if (File.Exists(imagen))
                 {
                     // The thumbnail is a new bitmap, so the file's image is disposed at once.
-                    using (Image image = Image.FromFile(imagene)) imageList.Images.Add(FixedSize(image, 128, 128));
+                    using (Image image = Image.FromFile(imagen)) imageList.Images.Add(FixedSize(image, 128, 128));
                 }
                 else
                 {
                     imageList.Images.Add(FixedSize(Properties.Resources._404, 128, 128));
                 }
                 ListViewItem listViewItem = new ListViewItem();
-                listViewItem.ImageIndex = num;
-                listViewItem.Text = imagene;
+                listViewItem.ImageIndex = imageIndex;
+                listViewItem.Text = imagen;
                 listView.Items.Add(listViewItem);
-                num++;
+                imageIndex++;
             }
             toolTip1.SetToolTip(buttonUp, Properties.Resources.ToolTipGoUp);
             toolTip2.SetToolTip(buttonDown, Properties.Resources.ToolTipGoDown);
@@ -94,16 +93,16 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             // Everything is disabled first, then re-enabled by position. A single item enables
             // only Remove.
-            buttonUp.Enabled = (buttonDown.Enabled = (buttonRemove.Enabled = false));
+            buttonUp.Enabled = buttonDown.Enabled = buttonRemove.Enabled = false;
             if (listView.SelectedIndices.Count != 0)
             {
-                int num = listView.SelectedIndices[0];
+                int index = listView.SelectedIndices[0];
                 buttonRemove.Enabled = true;
-                if (num != 0)
+                if (index != 0)
                 {
                     buttonUp.Enabled = true;
                 }
-                if (num != listView.Items.Count - 1)
+                if (index != listView.Items.Count - 1)
                 {
                     buttonDown.Enabled = true;
                 }
@@ -114,13 +113,13 @@ namespace NORDEREN.Perseo2.PerseoGui
         {
             string filter = Properties.Resources.FiltroImagenes + " |*.jpg;*.jpeg;*.gif;*.png;*.bmp";
             string title = Properties.Resources.FiltroImagenesMsg;
-            string str1 = Properties.Settings.Default.LastDirImg;
+            string dir = Properties.Settings.Default.LastDirImg;
             // Falls back to My Pictures when the remembered folder no longer exists.
-            str1 = (Directory.Exists(str1) ? str1 : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
+            dir = Directory.Exists(dir) ? dir : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
             OpenFileDialog openFileDialog = new OpenFileDialog
             {
                 Filter = filter,
-                InitialDirectory = str1,
+                InitialDirectory = dir,
                 Title = title,
                 Multiselect = true,
             };
@@ -128,9 +127,8 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
                 foreach (string fileNameToAdd in openFileDialog.FileNames)
                 {
-                    string str2 = fileNameToAdd;
-                    Imagenes.Add(str2);
-                    AddImageToList(str2);
+                    Imagenes.Add(fileNameToAdd);
+                    AddImageToList(fileNameToAdd);
                 }
                 // FileName is the first selected file. All files picked in one dialog share its
                 // folder.
@@ -159,13 +157,13 @@ namespace NORDEREN.Perseo2.PerseoGui
             // [a,b,c] with c selected (2), b is removed and reinserted at 2, giving [a,c,b].
             // Imagenes and the list view must keep the same order, because both are indexed by the
             // selected position.
-            int num = listView.SelectedIndices[0];
-            if (num != 0)
+            int index = listView.SelectedIndices[0];
+            if (index != 0)
             {
-                string item = Imagenes[num - 1];
-                Imagenes.RemoveAt(num - 1);
-                Imagenes.Insert(num, item);
-                MoveUpImageInList(num);
+                string item = Imagenes[index - 1];
+                Imagenes.RemoveAt(index - 1);
+                Imagenes.Insert(index, item);
+                MoveUpImageInList(index);
             }
         }
 
@@ -177,24 +175,24 @@ namespace NORDEREN.Perseo2.PerseoGui
             }
             // Swaps the selected picture with the one below by moving the lower one above it. For
             // [a,b,c] with a selected (0), b is reinserted at 0, giving [b,a,c].
-            int num = listView.SelectedIndices[0];
-            if (num != listView.Items.Count - 1)
+            int index = listView.SelectedIndices[0];
+            if (index != listView.Items.Count - 1)
             {
-                string item = Imagenes[num + 1];
-                Imagenes.RemoveAt(num + 1);
-                Imagenes.Insert(num, item);
-                MoveDownImageInList(num);
+                string item = Imagenes[index + 1];
+                Imagenes.RemoveAt(index + 1);
+                Imagenes.Insert(index, item);
+                MoveDownImageInList(index);
             }
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            base.DialogResult = DialogResult.Cancel;
+            DialogResult = DialogResult.Cancel;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            base.DialogResult = DialogResult.OK;
+            DialogResult = DialogResult.OK;
         }
 
         private void AddImageToList(string filename)
@@ -251,31 +249,31 @@ namespace NORDEREN.Perseo2.PerseoGui
         /// </summary>
         private static Image FixedSize(Image imgPhoto, int Width, int Height)
         {
-            int width = imgPhoto.Width;
-            int height = imgPhoto.Height;
-            int x = 0;
-            int y = 0;
-            int num = 0;
-            int num2 = 0;
-            float num3 = 0f;
-            float num4 = 0f;
-            float num5 = 0f;
-            num4 = (float)Width / (float)width;
-            num5 = (float)Height / (float)height;
+            int sourceWidth = imgPhoto.Width;
+            int sourceHeight = imgPhoto.Height;
+            int sourceX = 0;
+            int sourceY = 0;
+            int destX = 0;
+            int destY = 0;
+            float scale = 0f;
+            float scaleWidth = 0f;
+            float scaleHeight = 0f;
+            scaleWidth = (float)Width / sourceWidth;
+            scaleHeight = (float)Height / sourceHeight;
             // The smaller ratio wins so both sides fit, and only the axis with spare room gets an
             // offset.
-            if (num5 < num4)
+            if (scaleHeight < scaleWidth)
             {
-                num3 = num5;
-                num = Convert.ToInt16((Width - width * num3) / 2f);
+                scale = scaleHeight;
+                destX = Convert.ToInt16((Width - sourceWidth * scale) / 2f);
             }
             else
             {
-                num3 = num4;
-                num2 = Convert.ToInt16((Height - height * num3) / 2f);
+                scale = scaleWidth;
+                destY = Convert.ToInt16((Height - sourceHeight * scale) / 2f);
             }
-            int width2 = (int)((float)width * num3);
-            int height2 = (int)((float)height * num3);
+            int destWidth = (int)(sourceWidth * scale);
+            int destHeight = (int)(sourceHeight * scale);
             Bitmap bitmap = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             // A JPEG that gives no density reads as 0 dpi under Mono: the new bitmap keeps its own.
             if (imgPhoto.HorizontalResolution > 0 && imgPhoto.VerticalResolution > 0)
@@ -283,7 +281,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(Color.White);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(imgPhoto, new Rectangle(num, num2, width2, height2), new Rectangle(x, y, width, height), GraphicsUnit.Pixel);
+            graphics.DrawImage(imgPhoto, new Rectangle(destX, destY, destWidth, destHeight), new Rectangle(sourceX, sourceY, sourceWidth, sourceHeight), GraphicsUnit.Pixel);
             graphics.Dispose();
             return bitmap;
         }
@@ -301,7 +299,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(FormEditSlideshow));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormEditSlideshow));
             buttonOK = new Button();
             buttonCancel = new Button();
             listView = new ListView();
@@ -316,16 +314,16 @@ namespace NORDEREN.Perseo2.PerseoGui
             toolTip3 = new ToolTip(components);
             groupBox.SuspendLayout();
             SuspendLayout();
-            componentResourceManager.ApplyResources(buttonOK, "buttonOK");
+            resources.ApplyResources(buttonOK, "buttonOK");
             buttonOK.Name = "buttonOK";
             buttonOK.UseVisualStyleBackColor = true;
             buttonOK.Click += buttonOK_Click;
-            componentResourceManager.ApplyResources(buttonCancel, "buttonCancel");
+            resources.ApplyResources(buttonCancel, "buttonCancel");
             buttonCancel.DialogResult = DialogResult.Cancel;
             buttonCancel.Name = "buttonCancel";
             buttonCancel.UseVisualStyleBackColor = true;
             buttonCancel.Click += buttonCancel_Click;
-            componentResourceManager.ApplyResources(listView, "listView");
+            resources.ApplyResources(listView, "listView");
             listView.HeaderStyle = ColumnHeaderStyle.None;
             listView.HideSelection = false;
             listView.LargeImageList = imageList;
@@ -335,9 +333,9 @@ namespace NORDEREN.Perseo2.PerseoGui
             listView.View = View.Details;
             listView.SelectedIndexChanged += listView_SelectedIndexChanged;
             imageList.ColorDepth = ColorDepth.Depth32Bit;
-            componentResourceManager.ApplyResources(imageList, "imageList");
+            resources.ApplyResources(imageList, "imageList");
             imageList.TransparentColor = Color.Transparent;
-            componentResourceManager.ApplyResources(groupBox, "groupBox");
+            resources.ApplyResources(groupBox, "groupBox");
             groupBox.Controls.Add(buttonUp);
             groupBox.Controls.Add(buttonDown);
             groupBox.Controls.Add(buttonRemove);
@@ -345,23 +343,23 @@ namespace NORDEREN.Perseo2.PerseoGui
             groupBox.Controls.Add(listView);
             groupBox.Name = "groupBox";
             groupBox.TabStop = false;
-            componentResourceManager.ApplyResources(buttonUp, "buttonUp");
+            resources.ApplyResources(buttonUp, "buttonUp");
             buttonUp.Name = "buttonUp";
             buttonUp.UseVisualStyleBackColor = true;
             buttonUp.Click += buttonUp_Click;
-            componentResourceManager.ApplyResources(buttonDown, "buttonDown");
+            resources.ApplyResources(buttonDown, "buttonDown");
             buttonDown.Name = "buttonDown";
             buttonDown.UseVisualStyleBackColor = true;
             buttonDown.Click += buttonDown_Click;
-            componentResourceManager.ApplyResources(buttonRemove, "buttonRemove");
+            resources.ApplyResources(buttonRemove, "buttonRemove");
             buttonRemove.Name = "buttonRemove";
             buttonRemove.UseVisualStyleBackColor = true;
             buttonRemove.Click += buttonRemove_Click;
-            componentResourceManager.ApplyResources(buttonAdd, "buttonAdd");
+            resources.ApplyResources(buttonAdd, "buttonAdd");
             buttonAdd.Name = "buttonAdd";
             buttonAdd.UseVisualStyleBackColor = true;
             buttonAdd.Click += buttonAdd_Click;
-            componentResourceManager.ApplyResources(this, "$this");
+            resources.ApplyResources(this, "$this");
             AutoScaleMode = AutoScaleMode.Dpi;
             Controls.Add(groupBox);
             Controls.Add(buttonOK);
