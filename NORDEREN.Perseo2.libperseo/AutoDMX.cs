@@ -172,51 +172,49 @@ namespace NORDEREN.Perseo2.libperseo
 
         private static unsafe Color getAverageColour(Bitmap capture)
         {
-            var r = 40;
-            var c = 30;
+            var columns = 40;
+            var rows = 30;
             // Samples a 39x29 grid of points spread evenly across the image, not every pixel.
-            var ccw = capture.Width / (r + 1);
-            var chh = capture.Height / (c + 1);
-            long tb = 0;
-            long tg = 0;
-            long tr = 0;
-            var rgb = 0;
+            var columnSpacing = capture.Width / (columns + 1);
+            var rowSpacing = capture.Height / (rows + 1);
+            long totalRed = 0;
+            long totalGreen = 0;
+            long totalBlue = 0;
+            var samples = 0;
             BitmapData srcData = capture.LockBits(
                 new Rectangle(0, 0, capture.Width, capture.Height),
                 ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             var stride = srcData.Stride;
             IntPtr Scan0 = srcData.Scan0;
-            int xx = (stride - (capture.Width * 3));
-            for (var yy = 1; yy < c; yy++)
+            int rowPadding = (stride - (capture.Width * 3));
+            for (var row = 1; row < rows; row++)
             {
-                for (var xxx = 1; xxx < r; xxx++)
+                for (var column = 1; column < columns; column++)
                 {
-                    var _yy = xxx * ccw;
-                    var _xxx = yy * chh;
+                    var x = column * columnSpacing;
+                    var y = row * rowSpacing;
 
                     // Row offset times stride plus column times 3. The bitmap is 24bpp, which
                     // stores pixels as BGR.
-                    byte* pixel = (byte*)(void*)Scan0 + (_xxx * ((xx) + ((capture.Width) * 3))) + (_yy * 3);
+                    byte* pixel = (byte*)(void*)Scan0 + (y * ((rowPadding) + ((capture.Width) * 3))) + (x * 3);
 
                     byte* blue = pixel + 0;
                     byte* green = pixel + 1;
                     byte* red = pixel + 2;
 
-                    // The names are swapped twice, so the final FromArgb still gets red, green and
-                    // blue in the right order.
-                    tb += *red;
-                    tg += *green;
-                    tr += *blue;
-                    rgb++;
+                    totalRed += *red;
+                    totalGreen += *green;
+                    totalBlue += *blue;
+                    samples++;
                 }
             }
 
             capture.UnlockBits(srcData);
-            tb = (tb / rgb);
-            tg = (tg / rgb);
-            tr = (tr / rgb);
+            totalRed = (totalRed / samples);
+            totalGreen = (totalGreen / samples);
+            totalBlue = (totalBlue / samples);
 
-            return Color.FromArgb((int)tb, (int)tg, (int)tr);
+            return Color.FromArgb((int)totalRed, (int)totalGreen, (int)totalBlue);
         }
 
         /// <summary>
