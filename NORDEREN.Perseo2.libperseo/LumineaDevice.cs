@@ -248,25 +248,24 @@ namespace NORDEREN.Perseo2.libperseo
                 case ConfigMode.DMX_RF:
                 case ConfigMode.DMX:
                 {
-                    Device device;
-                    device = new Device {
+                    Device light = new Device {
                         ID = this.Id,
                         Name = DMX_light,
                         Code = this.BaseDmx,
                         Extra = new List<string> { "70", "R", "G", "B", "-1", "-1", "-1", "-1" }
                     };
-                    this.familyDevices.Add(device);
+                    this.familyDevices.Add(light);
                     break;
                 }
                 case ConfigMode.WIFI:
                 {
-                    Device item = new Device {
+                    Device light = new Device {
                         ID = this.Id,
                         Name = UDP_light,
                         Code = -2,
                         Extra = this.Ips
                     };
-                    this.familyDevices.Add(item);
+                    this.familyDevices.Add(light);
                     break;
                 }
             }
@@ -282,138 +281,138 @@ namespace NORDEREN.Perseo2.libperseo
                         {
                             case RangoRF.A:
                             {
-                                Device device2 = new Device {
+                                Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
                                     Code = 0x2b
                                 };
-                                this.familyDevices.Add(device2);
-                                Device device4 = new Device {
+                                this.familyDevices.Add(effectToggleBubbles);
+                                Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
                                     Code = 0x49
                                 };
-                                this.familyDevices.Add(device4);
-                                Device device5 = new Device {
+                                this.familyDevices.Add(effectOff);
+                                Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
                                     Code = 0x59
                                 };
-                                this.familyDevices.Add(device5);
-                                Device device6 = new Device {
+                                this.familyDevices.Add(effectOn);
+                                Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
                                     Code = 0x60
                                 };
-                                this.familyDevices.Add(device6);
-                                Device device7 = new Device {
+                                this.familyDevices.Add(effectFlopeo);
+                                Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
                                     Code = 0x70
                                 };
-                                this.familyDevices.Add(device7);
+                                this.familyDevices.Add(effectFlopa);
                                 break;
                             }
                             case RangoRF.B:
                             {
-                                Device device8 = new Device {
+                                Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
                                     Code = 0x2a
                                 };
-                                this.familyDevices.Add(device8);
-                                Device device9 = new Device {
+                                this.familyDevices.Add(effectToggleBubbles);
+                                Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
                                     Code = 0x48
                                 };
-                                this.familyDevices.Add(device9);
-                                Device device10 = new Device {
+                                this.familyDevices.Add(effectOff);
+                                Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
                                     Code = 0x58
                                 };
-                                this.familyDevices.Add(device10);
-                                Device device11 = new Device {
+                                this.familyDevices.Add(effectOn);
+                                Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
                                     Code = 0x5f
                                 };
-                                this.familyDevices.Add(device11);
-                                Device device12 = new Device {
+                                this.familyDevices.Add(effectFlopeo);
+                                Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
                                     Code = 0x6f
                                 };
-                                this.familyDevices.Add(device12);
+                                this.familyDevices.Add(effectFlopa);
                                 break;
                             }
                             case RangoRF.C:
                             {
-                                Device device13 = new Device {
+                                Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
                                     Code = 0x29
                                 };
-                                this.familyDevices.Add(device13);
-                                Device device14 = new Device {
+                                this.familyDevices.Add(effectToggleBubbles);
+                                Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
                                     Code = 0x47
                                 };
-                                this.familyDevices.Add(device14);
-                                Device device15 = new Device {
+                                this.familyDevices.Add(effectOff);
+                                Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
                                     Code = 0x57
                                 };
-                                this.familyDevices.Add(device15);
-                                Device device16 = new Device {
+                                this.familyDevices.Add(effectOn);
+                                Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
                                     Code = 0x5e
                                 };
-                                this.familyDevices.Add(device16);
-                                Device device17 = new Device {
+                                this.familyDevices.Add(effectFlopeo);
+                                Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
                                     Code = 110
                                 };
-                                this.familyDevices.Add(device17);
+                                this.familyDevices.Add(effectFlopa);
                                 break;
                             }
                             case RangoRF.ABC:
                             {
-                                Device device18 = new Device {
+                                Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
                                     Code = 40
                                 };
-                                this.familyDevices.Add(device18);
-                                Device device19 = new Device {
+                                this.familyDevices.Add(effectToggleBubbles);
+                                Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
                                     Code = 70
                                 };
-                                this.familyDevices.Add(device19);
-                                Device device20 = new Device {
+                                this.familyDevices.Add(effectOff);
+                                Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
                                     Code = 0x56
                                 };
-                                this.familyDevices.Add(device20);
-                                Device device21 = new Device {
+                                this.familyDevices.Add(effectOn);
+                                Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
                                     Code = 0x5d
                                 };
-                                this.familyDevices.Add(device21);
-                                Device device22 = new Device {
+                                this.familyDevices.Add(effectFlopeo);
+                                Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
                                     Code = 0x6d
                                 };
-                                this.familyDevices.Add(device22);
+                                this.familyDevices.Add(effectFlopa);
                                 break;
                             }
                         }
@@ -424,70 +423,70 @@ namespace NORDEREN.Perseo2.libperseo
                         // The numbers used here in DMX and Wi-Fi modes follow the Effect enum
                         // values (off 1, on 2, flopeo 3, flopa 4, toggle 0), not the values
                         // SendEffect writes to DMX.
-                        Device device23 = new Device();
-                        device23.ID = this.Id;
-                        device23.Name = this.Name + DMX_effects;
-                        device23.Extra = Properties.Resource.effect_off;
-                        device23.Code = 1;
-                        this.familyDevices.Add(device23);
-                        Device device24 = new Device();
-                        device24.ID = this.Id;
-                        device24.Name = this.Name + DMX_effects;
-                        device24.Extra = Properties.Resource.effect_on;
-                        device24.Code = 2;
-                        this.familyDevices.Add(device24);
-                        Device device25 = new Device();
-                        device25.ID = this.Id;
-                        device25.Name = this.Name + DMX_effects;
-                        device25.Extra = Properties.Resource.effect_flopa;
-                        device25.Code = 4;
-                        this.familyDevices.Add(device25);
-                        Device device26 = new Device();
-                        device26.ID = this.Id;
-                        device26.Name = this.Name + DMX_effects;
-                        device26.Extra = Properties.Resource.effect_flopeo;
-                        device26.Code = 3;
-                        this.familyDevices.Add(device26);
-                        Device device27 = new Device();
-                        device27.ID = this.Id;
-                        device27.Name = this.Name + DMX_effects;
-                        device27.Extra = Properties.Resource.effect_ToogleBurbujas;
-                        device27.Code = 0;
-                        this.familyDevices.Add(device27);
+                        Device effectOff = new Device();
+                        effectOff.ID = this.Id;
+                        effectOff.Name = this.Name + DMX_effects;
+                        effectOff.Extra = Properties.Resource.effect_off;
+                        effectOff.Code = 1;
+                        this.familyDevices.Add(effectOff);
+                        Device effectOn = new Device();
+                        effectOn.ID = this.Id;
+                        effectOn.Name = this.Name + DMX_effects;
+                        effectOn.Extra = Properties.Resource.effect_on;
+                        effectOn.Code = 2;
+                        this.familyDevices.Add(effectOn);
+                        Device effectFlopa = new Device();
+                        effectFlopa.ID = this.Id;
+                        effectFlopa.Name = this.Name + DMX_effects;
+                        effectFlopa.Extra = Properties.Resource.effect_flopa;
+                        effectFlopa.Code = 4;
+                        this.familyDevices.Add(effectFlopa);
+                        Device effectFlopeo = new Device();
+                        effectFlopeo.ID = this.Id;
+                        effectFlopeo.Name = this.Name + DMX_effects;
+                        effectFlopeo.Extra = Properties.Resource.effect_flopeo;
+                        effectFlopeo.Code = 3;
+                        this.familyDevices.Add(effectFlopeo);
+                        Device effectToggleBubbles = new Device();
+                        effectToggleBubbles.ID = this.Id;
+                        effectToggleBubbles.Name = this.Name + DMX_effects;
+                        effectToggleBubbles.Extra = Properties.Resource.effect_ToogleBurbujas;
+                        effectToggleBubbles.Code = 0;
+                        this.familyDevices.Add(effectToggleBubbles);
                         break;
                     }
                     case ConfigMode.WIFI:
                     {
-                        Device device28 = new Device();
-                        device28.ID = this.Id;
-                        device28.Name = this.Name + UDP_effects;
-                        device28.Extra = Properties.Resource.effect_off;
-                        device28.Code = 1;
-                        this.familyDevices.Add(device28);
-                        Device device29 = new Device();
-                        device29.ID = this.Id;
-                        device29.Name = this.Name + UDP_effects;
-                        device29.Extra = Properties.Resource.effect_on;
-                        device29.Code = 2;
-                        this.familyDevices.Add(device29);
-                        Device device30 = new Device();
-                        device30.ID = this.Id;
-                        device30.Name = this.Name + UDP_effects;
-                        device30.Extra = Properties.Resource.effect_flopa;
-                        device30.Code = 4;
-                        this.familyDevices.Add(device30);
-                        Device device31 = new Device();
-                        device31.ID = this.Id;
-                        device31.Name = this.Name + UDP_effects;
-                        device31.Extra = Properties.Resource.effect_flopeo;
-                        device31.Code = 3;
-                        this.familyDevices.Add(device31);
-                        Device device32 = new Device();
-                        device32.ID = this.Id;
-                        device32.Name = this.Name + UDP_effects;
-                        device32.Extra = Properties.Resource.effect_ToogleBurbujas;
-                        device32.Code = 0;
-                        this.familyDevices.Add(device32);
+                        Device effectOff = new Device();
+                        effectOff.ID = this.Id;
+                        effectOff.Name = this.Name + UDP_effects;
+                        effectOff.Extra = Properties.Resource.effect_off;
+                        effectOff.Code = 1;
+                        this.familyDevices.Add(effectOff);
+                        Device effectOn = new Device();
+                        effectOn.ID = this.Id;
+                        effectOn.Name = this.Name + UDP_effects;
+                        effectOn.Extra = Properties.Resource.effect_on;
+                        effectOn.Code = 2;
+                        this.familyDevices.Add(effectOn);
+                        Device effectFlopa = new Device();
+                        effectFlopa.ID = this.Id;
+                        effectFlopa.Name = this.Name + UDP_effects;
+                        effectFlopa.Extra = Properties.Resource.effect_flopa;
+                        effectFlopa.Code = 4;
+                        this.familyDevices.Add(effectFlopa);
+                        Device effectFlopeo = new Device();
+                        effectFlopeo.ID = this.Id;
+                        effectFlopeo.Name = this.Name + UDP_effects;
+                        effectFlopeo.Extra = Properties.Resource.effect_flopeo;
+                        effectFlopeo.Code = 3;
+                        this.familyDevices.Add(effectFlopeo);
+                        Device effectToggleBubbles = new Device();
+                        effectToggleBubbles.ID = this.Id;
+                        effectToggleBubbles.Name = this.Name + UDP_effects;
+                        effectToggleBubbles.Extra = Properties.Resource.effect_ToogleBurbujas;
+                        effectToggleBubbles.Code = 0;
+                        this.familyDevices.Add(effectToggleBubbles);
                         break;
                     }
                 }
