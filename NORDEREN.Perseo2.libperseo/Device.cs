@@ -27,8 +27,8 @@ namespace NORDEREN.Perseo2.libperseo
         {
             if (this.Code < 0)
             {
-                string str = (this.Extra as List<string>)[0];
-                return ("IP (" + str + ") - " + this.Name);
+                string address = (this.Extra as List<string>)[0];
+                return ("IP (" + address + ") - " + this.Name);
             }
             return ("DMX (" + this.Code.ToString() + ") - " + this.Name);
         }
@@ -40,23 +40,23 @@ namespace NORDEREN.Perseo2.libperseo
         /// </summary>
         public static Device CopyFrom(Device device)
         {
-            string str = ((device.ID != null) ? ((string) device.ID.Clone()) : null) as string;
-            string name = ((device.Name != null) ? ((string) device.Name.Clone()) : null) as string;
-            List<string> list = null;
-            List<string> list2 = device.Extra as List<string>;
-            if ((device.Extra is List<string>) && (list2 != null))
+            string id = (device.ID != null) ? ((string) device.ID.Clone()) : null;
+            string name = (device.Name != null) ? ((string) device.Name.Clone()) : null;
+            List<string> extra = null;
+            List<string> sourceExtra = device.Extra as List<string>;
+            if ((device.Extra is List<string>) && (sourceExtra != null))
             {
-                list = new List<string>(list2.Count);
-                foreach (string str3 in list2)
+                extra = new List<string>(sourceExtra.Count);
+                foreach (string item in sourceExtra)
                 {
-                    list.Add((string) str3.Clone());
+                    extra.Add((string) item.Clone());
                 }
             }
             return new Device { 
-                ID = str,
+                ID = id,
                 Name = name,
                 Code = device.Code,
-                Extra = list,
+                Extra = extra,
                 noTodos = device.noTodos
             };
         }
