@@ -85,9 +85,9 @@ namespace NORDEREN.Perseo2.libperseo
             // The parameterless constructor draws a new random id, which is then overwritten so
             // the clone keeps the original id.
             Categoria categoria = new Categoria();
-            string[] array = new string[this.Escenas.Count];
-            this.Escenas.CopyTo(array);
-            categoria.Escenas.AddRange(array);
+            string[] escenas = new string[this.Escenas.Count];
+            this.Escenas.CopyTo(escenas);
+            categoria.Escenas.AddRange(escenas);
             categoria.Id = this.Id;
             categoria.Name = this.Name;
             return categoria;
@@ -95,16 +95,15 @@ namespace NORDEREN.Perseo2.libperseo
 
         public static string GetRandomString()
         {
-            // The alphabet leaves out 'l', 'I' and 'i'... it omits lowercase l and uppercase I,
-            // giving 59 symbols per position.
-            string str = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789";
-            int num = 4;
-            char[] chArray = new char[num];
-            for (int i = 0; i < num; i++)
+            // The alphabet leaves out lowercase l and uppercase I, giving 60 symbols per position.
+            string chars = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789";
+            int length = 4;
+            char[] stringChars = new char[length];
+            for (int i = 0; i < length; i++)
             {
-                chArray[i] = str[rd.Next(0, str.Length)];
+                stringChars[i] = chars[rd.Next(0, chars.Length)];
             }
-            return new string(chArray);
+            return new string(stringChars);
         }
     }
 }

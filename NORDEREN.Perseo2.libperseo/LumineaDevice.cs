@@ -86,14 +86,14 @@ namespace NORDEREN.Perseo2.libperseo
 
         public static string GetRandomString()
         {
-            string str = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789";
+            string chars = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNOPQRSTUVWXYZ0123456789";
             int length = 4;
-            char[] chArray = new char[length];
+            char[] stringChars = new char[length];
             for (int i = 0; i < length; i++)
             {
-                chArray[i] = str[rd.Next(0, str.Length)];
+                stringChars[i] = chars[rd.Next(0, chars.Length)];
             }
-            return new string(chArray);
+            return new string(stringChars);
         }
 
         /// <summary>
