@@ -9,7 +9,7 @@ namespace NORDEREN.Perseo2.libperseo
 {
     public class IntermittencyDMX
     {
-        private static Dictionary<string, IntermittencyDMX> currentRotations = new Dictionary<string, IntermittencyDMX>();
+        private static Dictionary<string, IntermittencyDMX> currentIntermittencies = new Dictionary<string, IntermittencyDMX>();
         private Timer timerRotate;
         private int channel;
         private string id;
@@ -24,29 +24,29 @@ namespace NORDEREN.Perseo2.libperseo
             if (channel == 0) StopAll();
             else Stop(id);
 
-            IntermittencyDMX rd = new IntermittencyDMX(channel, config, Color1, Color2, Decimal.ToInt32(ColorTime1), Decimal.ToInt32(ColorTime2), Decimal.ToInt32(TransTime1), Decimal.ToInt32(TransTime2), id);
+            IntermittencyDMX intermittency = new IntermittencyDMX(channel, config, Color1, Color2, Decimal.ToInt32(ColorTime1), Decimal.ToInt32(ColorTime2), Decimal.ToInt32(TransTime1), Decimal.ToInt32(TransTime2), id);
             // Add throws on a duplicate id, so the Stop or StopAll above must run first.
-            currentRotations.Add(id, rd);
-            rd.Start();
+            currentIntermittencies.Add(id, intermittency);
+            intermittency.Start();
         }
 
         public static void Stop(string id)
         {
-            if (currentRotations.ContainsKey(id))
+            if (currentIntermittencies.ContainsKey(id))
             {
-                currentRotations[id].timerRotate?.Stop();
-                currentRotations[id].isTimerStopped = true;
+                currentIntermittencies[id].timerRotate?.Stop();
+                currentIntermittencies[id].isTimerStopped = true;
                 TransDMX.Stop(id);
-                currentRotations[id].Dispose();
-                currentRotations.Remove(id);
+                currentIntermittencies[id].Dispose();
+                currentIntermittencies.Remove(id);
             }
-            else if (currentRotations.ContainsKey(0.ToString()))
+            else if (currentIntermittencies.ContainsKey(0.ToString()))
             {
-                currentRotations[0.ToString()].timerRotate?.Stop();
-                currentRotations[0.ToString()].isTimerStopped = true;
+                currentIntermittencies[0.ToString()].timerRotate?.Stop();
+                currentIntermittencies[0.ToString()].isTimerStopped = true;
                 TransDMX.Stop(0.ToString());
-                currentRotations[0.ToString()].Dispose();
-                currentRotations.Remove(0.ToString());
+                currentIntermittencies[0.ToString()].Dispose();
+                currentIntermittencies.Remove(0.ToString());
                 StopAll();
             }
         }
@@ -55,7 +55,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             // Keys are copied first because Stop removes entries from the dictionary while it is
             // being walked.
-            foreach (string key in currentRotations.Keys.ToList())
+            foreach (string key in currentIntermittencies.Keys.ToList())
                 Stop(key);
         }
         private Color[] colors = new Color[2];

@@ -37,12 +37,12 @@ namespace NORDEREN.Perseo2.libperseo
             rd.Start();
         }
 
-        public static void Stop(string channel)
+        public static void Stop(string id)
         {
-            if (currentRotations.ContainsKey(channel))
+            if (currentRotations.ContainsKey(id))
             {
-                currentRotations[channel].Dispose();
-                currentRotations.Remove(channel);
+                currentRotations[id].Dispose();
+                currentRotations.Remove(id);
             }
             else if (currentRotations.ContainsKey(0.ToString()))
             {

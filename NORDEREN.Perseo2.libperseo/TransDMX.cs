@@ -59,26 +59,26 @@ namespace NORDEREN.Perseo2.libperseo
                     Color start = DMX.GetColor(channel, config);
                     // No transition when the light is already at the target colour.
                     if (start.Equals(end)) return;
-                    TransDMX rd = new TransDMX(start, end, channel, config, timeMs, id) { group = group };
-                    currentTransitions.Add(id, rd);
-                    rd.Start();
+                    TransDMX transition = new TransDMX(start, end, channel, config, timeMs, id) { group = group };
+                    currentTransitions.Add(id, transition);
+                    transition.Start();
                 }
             }
         }
 
-        public static void Stop(string channel)
+        public static void Stop(string id)
         {
             lock (locker)
             {
-                foreach (string key in currentTransitions.Where(t => t.Value.group == channel).Select(t => t.Key).ToList())
+                foreach (string key in currentTransitions.Where(t => t.Value.group == id).Select(t => t.Key).ToList())
                 {
                     currentTransitions[key].Dispose();
                     currentTransitions.Remove(key);
                 }
-                if (currentTransitions.ContainsKey(channel))
+                if (currentTransitions.ContainsKey(id))
                 {
-                    currentTransitions[channel].Dispose();
-                    currentTransitions.Remove(channel);
+                    currentTransitions[id].Dispose();
+                    currentTransitions.Remove(id);
                 }
                 else if (currentTransitions.ContainsKey(0.ToString()))
                 {
