@@ -21,7 +21,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src
         private static List<SpeechRecognitionEngine> sreList = new List<SpeechRecognitionEngine>();
         private static List<Command> commandsUser = new List<Command>();
         private static List<Command> commandsGeneral = new List<Command>();
-        private static Mode mode = 0;
+        private static Mode mode = Mode.off;
         private static string DESPIERTA;
         private static string DUERME;
         private static int threshold;
@@ -43,13 +43,13 @@ namespace NORDEREN.Perseo2.PerseoGui.src
         private static void StartRecognizing()
         {
             SpeechRecognitionEngine engine;
-            if (mode == 0)
+            if (mode == Mode.off)
             {
                 return;
             }
             // Captured before any grammar is built, because SleepingGramar and UserGramar read the
             // static mode too.
-            bool flag = mode == Mode.sleep;
+            bool asleep = mode == Mode.sleep;
             if (!string.IsNullOrEmpty(language))
             {
                 // A culture name that is not recognised makes the CultureInfo constructor throw,
@@ -83,7 +83,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src
             // When awake, listening starts from GrammarCompleted once the async user grammar has
             // loaded. If there are no user phrases, nothing is loaded asynchronously, so listening
             // starts here for the sleep word alone.
-            if (!flag)
+            if (!asleep)
             {
                 Grammar g = UserGramar(engine.RecognizerInfo.Culture);
                 if (g != null)
@@ -175,14 +175,13 @@ namespace NORDEREN.Perseo2.PerseoGui.src
             {
                 choices.Add(new string[] { DESPIERTA });
             }
-            Grammar grammar = new Grammar(new GrammarBuilder(choices) {
+            return new Grammar(new GrammarBuilder(choices) {
                 Culture = culture
             }) {
                 // Priority 10 lets the sleep/wake phrase win over user phrases when both grammars
                 // match the same audio.
                 Priority = 10
             };
-            return grammar;
         }
 
         /// <summary>
@@ -192,16 +191,16 @@ namespace NORDEREN.Perseo2.PerseoGui.src
         private static Grammar UserGramar(CultureInfo culture)
         {
             Choices choices = new Choices();
-            bool flag = false;
+            bool hasPhrases = false;
             foreach (Command command in commandsUser)
             {
-                foreach (string str in command.commands)
+                foreach (string phrase in command.commands)
                 {
-                    choices.Add(new string[] { str });
-                    flag = true;
+                    choices.Add(new string[] { phrase });
+                    hasPhrases = true;
                 }
             }
-            if (flag)
+            if (hasPhrases)
             {
                 GrammarBuilder gramarBuilder = new GrammarBuilder {
                     Culture = culture
@@ -218,8 +217,8 @@ namespace NORDEREN.Perseo2.PerseoGui.src
             string text = e.Result.Text;
             // threshold is a percentage; for example, 65 becomes 0.65 and is compared with the
             // engine's 0..1 Confidence.
-            double num = ((double) threshold) / 100.0;
-            if (e.Result.Confidence >= num)
+            double minConfidence = threshold / 100.0;
+            if (e.Result.Confidence >= minConfidence)
             {
                 // The wake and sleep words are compared as exact, case-sensitive strings against
                 // the recognised text. Any other accepted phrase goes to the command runner.
@@ -272,9 +271,8 @@ namespace NORDEREN.Perseo2.PerseoGui.src
 
         private static void sre_SpeechHypothesized(object sender, SpeechHypothesizedEventArgs e)
         {
-            Logger logger = Logger.GetInstance();
-            string str = (e.Result == null) ? null : e.Result.Text;
-            logger.Info("SR: SpeechHypothesized " + str);
+            string text = (e.Result == null) ? null : e.Result.Text;
+            Logger.GetInstance().Info("SR: SpeechHypothesized " + text);
         }
 
         private static void sre_SpeechDetected(object sender, SpeechDetectedEventArgs e)
@@ -284,9 +282,8 @@ namespace NORDEREN.Perseo2.PerseoGui.src
 
         private static void sre_SpeechRecognitionRejected(object sender, SpeechRecognitionRejectedEventArgs e)
         {
-            Logger logger = Logger.GetInstance();
-            string str = (e.Result == null) ? null : e.Result.Text;
-            logger.Info("SR: SpeecjReconitionRejected " + str);
+            string text = (e.Result == null) ? null : e.Result.Text;
+            Logger.GetInstance().Info("SR: SpeecjReconitionRejected " + text);
         }
 
         private static void sre_AudioStateChanged(object sender, AudioStateChangedEventArgs e)
