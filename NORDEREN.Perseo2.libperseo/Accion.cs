@@ -307,7 +307,7 @@ namespace NORDEREN.Perseo2.libperseo
                         // device; any other value leaves channel 0 and an empty config.
                         switch (DMXChannel)
                         {
-                            case -1:
+                            case DMX.DEVICE:
                                 dmxChannel = getDmxChannelFromDevice(DMXDevice);
                                 dmxConfig = getDmxConfigFromDevice(DMXDevice);        
                                 break;
@@ -323,7 +323,7 @@ namespace NORDEREN.Perseo2.libperseo
                         }
 
                         // Channel 0 stops every running effect before the new one starts.
-                        if (dmxChannel == 0)
+                        if (dmxChannel == DMX.TODOS)
                         {
                             AutoDMX.Stop();
                             AudioDMX.Stop();
@@ -342,11 +342,11 @@ namespace NORDEREN.Perseo2.libperseo
                         {
                             AudioDMX.Stop();
                         }
-                        if (AutoDMX.Channel == 0)
+                        if (AutoDMX.Channel == DMX.TODOS)
                         {
                             AutoDMX.Stop();
                         }
-                        if (AudioDMX.Channel == 0)
+                        if (AudioDMX.Channel == DMX.TODOS)
                         {
                             AudioDMX.Stop();
                         }

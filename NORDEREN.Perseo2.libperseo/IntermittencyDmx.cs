@@ -21,7 +21,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             // Channel 0 addresses every light, so it first stops all running intermittencies; any
             // other channel replaces only the one with the same id.
-            if (channel == 0) StopAll();
+            if (channel == DMX.TODOS) StopAll();
             else Stop(id);
 
             IntermittencyDMX intermittency = new IntermittencyDMX(channel, config, Color1, Color2, Decimal.ToInt32(ColorTime1), Decimal.ToInt32(ColorTime2), Decimal.ToInt32(TransTime1), Decimal.ToInt32(TransTime2), id);

@@ -27,7 +27,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             // Channel 0 means all lights, so every rotation is stopped; otherwise only the one
             // with this id is replaced before Add, which throws on duplicates.
-            if (channel == 0)
+            if (channel == DMX.TODOS)
                 StopAll();
             else
                 Stop(id);

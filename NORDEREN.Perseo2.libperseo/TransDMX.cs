@@ -37,7 +37,7 @@ namespace NORDEREN.Perseo2.libperseo
                 // Channel 0 expands into one transition per DMX device, skipping those flagged
                 // noTodos, plus one per Luminea device, each keyed by its own id and grouped under
                 // this one's.
-                if (channel == 0)
+                if (channel == DMX.TODOS)
                 {
                     foreach (Device dev in Perseo.Instance.User.DmxDevices)
                     {

@@ -294,7 +294,7 @@ namespace NORDEREN.Perseo2.libperseo
                                     if (d.Code == ch)
                                     {
                                         usuario.Escenas[i].Celdas[j].Acciones[k].DMXDevice = d.Name;
-                                        usuario.Escenas[i].Celdas[j].Acciones[k].DMXChannel = -1;
+                                        usuario.Escenas[i].Celdas[j].Acciones[k].DMXChannel = DMX.DEVICE;
                                         break;
                                     }
                                 }
@@ -370,7 +370,7 @@ namespace NORDEREN.Perseo2.libperseo
                         continue;
                     Perseo.Instance.CDvx.Rf((byte)device.Code);
                     // Codes of 128 and above are followed by RfStop.
-                    if (device.Code >= 128)
+                    if (device.Code >= Accion.CODE_RF_HOLD)
                         Perseo.Instance.CDvx.RfStop();
 
                     // 150 ms pause between RF codes.
@@ -389,7 +389,7 @@ namespace NORDEREN.Perseo2.libperseo
                         break;
                     default:
                         Perseo.Instance.CDvx.Rf((byte)code);
-                        if (code >= 128)
+                        if (code >= Accion.CODE_RF_HOLD)
                             Perseo.Instance.CDvx.RfStop();
 
                         System.Threading.Thread.Sleep(150);
