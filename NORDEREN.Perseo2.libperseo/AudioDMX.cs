@@ -48,11 +48,11 @@ namespace NORDEREN.Perseo2.libperseo
         /// An unknown device name falls back to device 0, because getDeviceNumber returns 0 when
         /// nothing matches; a failed device lookup is logged and leaves the number as it was.
         /// </summary>
-        public static void Init(string guid)
+        public static void Init(string deviceName)
         {
             try
             {
-                _deviceNumber = getDeviceNumber(guid);
+                _deviceNumber = getDeviceNumber(deviceName);
             }
             catch (Exception ex)
             {

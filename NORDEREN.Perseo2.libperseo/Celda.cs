@@ -302,8 +302,8 @@ namespace NORDEREN.Perseo2.libperseo
             }
             
             string ext = null;
-            string exc = null;
-            string exv = null;
+            string carruselExt = null;
+            string videoExt = null;
 
             // Only the first non-empty source is examined: Playlist, then the first video, then
             // the first carousel image.
@@ -313,11 +313,11 @@ namespace NORDEREN.Perseo2.libperseo
             }
             else if (!string.IsNullOrEmpty(firstVideoPlayList))
             {
-                exv = System.IO.Path.GetExtension(firstVideoPlayList).ToUpper();
+                videoExt = System.IO.Path.GetExtension(firstVideoPlayList).ToUpper();
             }
             else if (!string.IsNullOrEmpty(firstCarruselImgPlayList))
             {
-                exc = System.IO.Path.GetExtension(firstCarruselImgPlayList).ToUpper();
+                carruselExt = System.IO.Path.GetExtension(firstCarruselImgPlayList).ToUpper();
             }
             else
             {
@@ -355,7 +355,7 @@ namespace NORDEREN.Perseo2.libperseo
                     celda.Name = System.IO.Path.GetFileNameWithoutExtension(playList);
                 }
             }
-            if (videoExtensions.Contains(exv))
+            if (videoExtensions.Contains(videoExt))
             {
                 string tmpThumb = System.IO.Path.GetTempFileName();
 
@@ -367,7 +367,7 @@ namespace NORDEREN.Perseo2.libperseo
                     celda.Name = System.IO.Path.GetFileNameWithoutExtension(firstVideoPlayList);
                 }
             }
-            if (imageExtensions.Contains(exc))
+            if (imageExtensions.Contains(carruselExt))
             {
                 celda.PathImagen = firstCarruselImgPlayList;
                 if (string.IsNullOrEmpty(celda.Name))

@@ -77,8 +77,8 @@ namespace NORDEREN.Perseo2.libperseo
                 foreach (String ip in config)
                 {
                     UdpClient socket = new UdpClient();
-                    IPEndPoint iep1 = new IPEndPoint(IPAddress.Parse(ip), 5555);
-                    socket.Connect(iep1);
+                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip), 5555);
+                    socket.Connect(endPoint);
                     socket.SendAsync(datos, datos.Length).ContinueWith(t => socket.Dispose());
                 }
                 // Only the first IP is recorded, so GetColor for this group returns that lamp's

@@ -58,19 +58,19 @@ namespace NORDEREN.Perseo2.libperseo
         /// </summary>
         public Escena Clone()
         {
-            Escena step = (Escena)MemberwiseClone();
-            step.Celdas = (List<Celda>)Util.DeepClone(Celdas);
-            step.ComandosVoz = (List<string>)Util.DeepClone(ComandosVoz);
-            step.Id = GetRandomID();
-            step.Categorias = new List<string>();
+            Escena copy = (Escena)MemberwiseClone();
+            copy.Celdas = (List<Celda>)Util.DeepClone(Celdas);
+            copy.ComandosVoz = (List<string>)Util.DeepClone(ComandosVoz);
+            copy.Id = GetRandomID();
+            copy.Categorias = new List<string>();
             
-            step.Rfid = GetLongAleat();
-            foreach (Celda celda in step.Celdas)
+            copy.Rfid = GetLongAleat();
+            foreach (Celda celda in copy.Celdas)
             {
                 celda.Rfid = GetLongAleat();
             }
  
-            return step;
+            return copy;
         }
 
         public override string ToString()

@@ -199,9 +199,9 @@ namespace NORDEREN.Perseo2.libperseo
         {
             // Seconds since the Unix epoch, truncated to int.
             TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-            string text = ((int)timeSpan.TotalSeconds).ToString();
-            string timestamp = Path.Combine(Perseo.PATH_USER, "timestamp");
-            File.WriteAllText(timestamp, text);
+            string seconds = ((int)timeSpan.TotalSeconds).ToString();
+            string timestampFile = Path.Combine(Perseo.PATH_USER, "timestamp");
+            File.WriteAllText(timestampFile, seconds);
         }
 
         private void MoveImagesToUser()
@@ -246,23 +246,23 @@ namespace NORDEREN.Perseo2.libperseo
                 return null;
             if (Path.GetDirectoryName(fileName) == Perseo.PATH_USER)
                 return Path.GetFileName(fileName);
-            String p = null;
+            String userFileName = null;
             try
             {
                 // Images are stored as 480x480 BMP thumbnails; if that fails the file is copied as
                 // it is under a new unique name.
-                p = Thumbnail.FromImage(480, 480, fileName, Perseo.PATH_USER, ImageFormat.Bmp);
+                userFileName = Thumbnail.FromImage(480, 480, fileName, Perseo.PATH_USER, ImageFormat.Bmp);
             }
             catch
             {
                 do
                 {
-                    p = Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Path.GetExtension(fileName);
-                } while (File.Exists(Path.Combine(Perseo.PATH_USER, p)));
+                    userFileName = Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Path.GetExtension(fileName);
+                } while (File.Exists(Path.Combine(Perseo.PATH_USER, userFileName)));
 
-                File.Copy(fileName, Path.Combine(Perseo.PATH_USER, p));
+                File.Copy(fileName, Path.Combine(Perseo.PATH_USER, userFileName));
             }
-            return p;
+            return userFileName;
         }
 
         public static Usuario ElementosCanalesToDmxDevices(Usuario usuario)
