@@ -169,12 +169,12 @@ namespace NORDEREN.Perseo2.libperseo
                         cmd = "08";
                     }
                     // Each datagram is "FFFF/CMD=" plus the two-character code and CRLF, sent to
-                    // port 0x15b3 (5555) on every configured address.
+                    // port 5555 on every configured address.
                     byte[] datagram = Encoding.ASCII.GetBytes("FFFF/CMD=" + cmd + "\r\n");
                     foreach (string ip in this.Ips)
                     {
                         UdpClient client = new UdpClient();
-                        IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip), 0x15b3);
+                        IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(ip), 5555);
                         client.Connect(endPoint);
                         client.SendAsync(datagram, datagram.Length).ContinueWith(t => client.Dispose());
                     }
@@ -275,8 +275,8 @@ namespace NORDEREN.Perseo2.libperseo
                 {
                     case ConfigMode.DMX_RF:
                         // Each range uses its own set of RF codes, and within each effect the code
-                        // drops by one from A to C. For example, the off code is 0x49 in A, 0x48
-                        // in B, 0x47 in C, and 70 in ABC.
+                        // drops by one from A to C. For example, the off code is 73 in A, 72
+                        // in B, 71 in C, and 70 in ABC.
                         switch (this.Rango)
                         {
                             case RangoRF.A:
@@ -284,31 +284,31 @@ namespace NORDEREN.Perseo2.libperseo
                                 Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
-                                    Code = 0x2b
+                                    Code = 43
                                 };
                                 this.familyDevices.Add(effectToggleBubbles);
                                 Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
-                                    Code = 0x49
+                                    Code = 73
                                 };
                                 this.familyDevices.Add(effectOff);
                                 Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
-                                    Code = 0x59
+                                    Code = 89
                                 };
                                 this.familyDevices.Add(effectOn);
                                 Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
-                                    Code = 0x60
+                                    Code = 96
                                 };
                                 this.familyDevices.Add(effectFlopeo);
                                 Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
-                                    Code = 0x70
+                                    Code = 112
                                 };
                                 this.familyDevices.Add(effectFlopa);
                                 break;
@@ -318,31 +318,31 @@ namespace NORDEREN.Perseo2.libperseo
                                 Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
-                                    Code = 0x2a
+                                    Code = 42
                                 };
                                 this.familyDevices.Add(effectToggleBubbles);
                                 Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
-                                    Code = 0x48
+                                    Code = 72
                                 };
                                 this.familyDevices.Add(effectOff);
                                 Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
-                                    Code = 0x58
+                                    Code = 88
                                 };
                                 this.familyDevices.Add(effectOn);
                                 Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
-                                    Code = 0x5f
+                                    Code = 95
                                 };
                                 this.familyDevices.Add(effectFlopeo);
                                 Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
-                                    Code = 0x6f
+                                    Code = 111
                                 };
                                 this.familyDevices.Add(effectFlopa);
                                 break;
@@ -352,25 +352,25 @@ namespace NORDEREN.Perseo2.libperseo
                                 Device effectToggleBubbles = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_ToogleBurbujas,
-                                    Code = 0x29
+                                    Code = 41
                                 };
                                 this.familyDevices.Add(effectToggleBubbles);
                                 Device effectOff = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_off,
-                                    Code = 0x47
+                                    Code = 71
                                 };
                                 this.familyDevices.Add(effectOff);
                                 Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
-                                    Code = 0x57
+                                    Code = 87
                                 };
                                 this.familyDevices.Add(effectOn);
                                 Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
-                                    Code = 0x5e
+                                    Code = 94
                                 };
                                 this.familyDevices.Add(effectFlopeo);
                                 Device effectFlopa = new Device {
@@ -398,19 +398,19 @@ namespace NORDEREN.Perseo2.libperseo
                                 Device effectOn = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_on,
-                                    Code = 0x56
+                                    Code = 86
                                 };
                                 this.familyDevices.Add(effectOn);
                                 Device effectFlopeo = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopeo,
-                                    Code = 0x5d
+                                    Code = 93
                                 };
                                 this.familyDevices.Add(effectFlopeo);
                                 Device effectFlopa = new Device {
                                     Name = RF,
                                     Extra = Properties.Resource.effect_flopa,
-                                    Code = 0x6d
+                                    Code = 109
                                 };
                                 this.familyDevices.Add(effectFlopa);
                                 break;
@@ -501,28 +501,28 @@ namespace NORDEREN.Perseo2.libperseo
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.110");
-            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.A, 0x7f, true, LumineaType.Tube, list);
+            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.A, 127, true, LumineaType.Tube, list);
         }
 
         public static LumineaDevice newFibreOptics()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.120");
-            return new LumineaDevice(Properties.Resource.typeFibreOptics, RangoRF.B, 0xc0, false, LumineaType.FibreOptics, list);
+            return new LumineaDevice(Properties.Resource.typeFibreOptics, RangoRF.B, 192, false, LumineaType.FibreOptics, list);
         }
 
         public static LumineaDevice newLamp()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.150");
-            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.C, 0x140, false, LumineaType.Lamp, list);
+            return new LumineaDevice(Properties.Resource.typeLamp, RangoRF.C, 320, false, LumineaType.Lamp, list);
         }
 
         public static LumineaDevice newPlanet()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.170");
-            return new LumineaDevice(Properties.Resource.typePlanet, RangoRF.C, 0xff, false, LumineaType.Planet, list);
+            return new LumineaDevice(Properties.Resource.typePlanet, RangoRF.C, 255, false, LumineaType.Planet, list);
         }
 
         public static LumineaDevice newCarpet()
@@ -536,28 +536,28 @@ namespace NORDEREN.Perseo2.libperseo
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.140");
-            return new LumineaDevice(Properties.Resource.typeFountain, RangoRF.C, 0x94, false, LumineaType.Fountain, list);
+            return new LumineaDevice(Properties.Resource.typeFountain, RangoRF.C, 148, false, LumineaType.Fountain, list);
         }
 
         public static LumineaDevice newCourtain()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.130");
-            return new LumineaDevice(Properties.Resource.typeCourtain, RangoRF.C, 0x180, false, LumineaType.Courtain, list);
+            return new LumineaDevice(Properties.Resource.typeCourtain, RangoRF.C, 384, false, LumineaType.Courtain, list);
         }
 
         public static LumineaDevice newSky()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.180");
-            return new LumineaDevice(Properties.Resource.typeSky, RangoRF.C, 0xe0, false, LumineaType.Sky, list);
+            return new LumineaDevice(Properties.Resource.typeSky, RangoRF.C, 224, false, LumineaType.Sky, list);
         }
 
         public static LumineaDevice newPool()
         {
             List<string> list = new List<string>();
             list.Add("192.168.11.160");
-            return new LumineaDevice(Properties.Resource.typePool, RangoRF.C, 0x75, false, LumineaType.Pool, list);
+            return new LumineaDevice(Properties.Resource.typePool, RangoRF.C, 117, false, LumineaType.Pool, list);
         }
 
         public static LumineaDevice newLedLine()
