@@ -27,7 +27,7 @@ namespace NORDEREN.Perseo2.libperseo
         {
             // Channel 0 means all lights, so every rotation is stopped; otherwise only the one
             // with this id is replaced before Add, which throws on duplicates.
-            if (channel == 0)
+            if (channel == DMX.TODOS)
                 StopAll();
             else
                 Stop(id);
@@ -37,12 +37,12 @@ namespace NORDEREN.Perseo2.libperseo
             rd.Start();
         }
 
-        public static void Stop(string channel)
+        public static void Stop(string id)
         {
-            if (currentRotations.ContainsKey(channel))
+            if (currentRotations.ContainsKey(id))
             {
-                currentRotations[channel].Dispose();
-                currentRotations.Remove(channel);
+                currentRotations[id].Dispose();
+                currentRotations.Remove(id);
             }
             else if (currentRotations.ContainsKey(0.ToString()))
             {
