@@ -45,12 +45,12 @@ namespace NORDEREN.Perseo2.PerseoGui
 		{
 			// Entries are "address - interface name". IPv4 addresses contain no '-', so the first
 			// piece is the bare address.
-			string text = this.Ip[this.comboIP.SelectedIndex].Split(new char[]
+			string address = this.Ip[this.comboIP.SelectedIndex].Split(new char[]
 			{
 				'-'
 			})[0].Trim();
 			this.pictureBoxQR.Image?.Dispose();
-			this.pictureBoxQR.Image = FormIP.GetQRImage(text);
+			this.pictureBoxQR.Image = FormIP.GetQRImage(address);
 		}
 
 		private void buttonRetry_Click(object sender, EventArgs e)
@@ -62,11 +62,11 @@ namespace NORDEREN.Perseo2.PerseoGui
 		public static Bitmap GetQRImage(string IP)
 		{
 			QRCodeWriter qrcodeWriter = new QRCodeWriter();
-			int num = 300;
+			int size = 300;
 			// For a short IPv4 string, the matrix comes back at the requested 300×300, so the
 			// loops fill the whole bitmap.
-			BitMatrix bitMatrix = qrcodeWriter.encode(IP, BarcodeFormat.QR_CODE, num, num, null);
-			Bitmap bitmap = new Bitmap(num, num);
+			BitMatrix bitMatrix = qrcodeWriter.encode(IP, BarcodeFormat.QR_CODE, size, size, null);
+			Bitmap bitmap = new Bitmap(size, size);
 			Color.FromArgb(0, 0, 0);
 			for (int i = 0; i < bitMatrix.Height; i++)
 			{
@@ -88,38 +88,38 @@ namespace NORDEREN.Perseo2.PerseoGui
 
 		private static List<string> getAvailableNetworks()
 		{
-			List<string> list = new List<string>();
-			List<NetworkInterface> list2 = new List<NetworkInterface>();
+			List<string> addresses = new List<string>();
+			List<NetworkInterface> interfaces = new List<NetworkInterface>();
 			foreach (NetworkInterface networkInterface in NetworkInterface.GetAllNetworkInterfaces())
 			{
 				if ((networkInterface.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 || networkInterface.NetworkInterfaceType == NetworkInterfaceType.Ethernet) && networkInterface.OperationalStatus == OperationalStatus.Up)
 				{
-					list2.Add(networkInterface);
+					interfaces.Add(networkInterface);
 				}
 			}
 			// Ethernet sorts before Wireless80211 because ordering uses the enum's numeric value.
-			list2 = (from c in list2
+			interfaces = (from c in interfaces
 			orderby c.NetworkInterfaceType
 			select c).ToList<NetworkInterface>();
 			// Stable sort: interfaces without DHCP move ahead of DHCP ones, keeping the
 			// Ethernet-before-wireless order from the previous sort within each group.
-			list2 = (from c in list2
+			interfaces = (from c in interfaces
 			orderby c.GetIPProperties().GetIPv4Properties().IsDhcpEnabled ? 0 : 1 descending
 			select c).ToList<NetworkInterface>();
-			foreach (NetworkInterface networkInterface2 in list2)
+			foreach (NetworkInterface networkInterface in interfaces)
 			{
-				foreach (UnicastIPAddressInformation unicastIPAddressInformation in networkInterface2.GetIPProperties().UnicastAddresses)
+				foreach (UnicastIPAddressInformation unicastIPAddressInformation in networkInterface.GetIPProperties().UnicastAddresses)
 				{
 					if (unicastIPAddressInformation.Address.AddressFamily == AddressFamily.InterNetwork)
 					{
-						list.Add(((unicastIPAddressInformation.Address != null) ? unicastIPAddressInformation.Address.ToString() : null) + " - " + networkInterface2.Name);
+						addresses.Add(((unicastIPAddressInformation.Address != null) ? unicastIPAddressInformation.Address.ToString() : null) + " - " + networkInterface.Name);
 					}
 				}
 			}
-			list = (from c in list
+			addresses = (from c in addresses
 			orderby c.Contains("192.168.137.1") descending
 			select c).ToList<string>();
-			return list;
+			return addresses;
 		}
 
 		private void loadNetworkInformation()
@@ -138,11 +138,11 @@ namespace NORDEREN.Perseo2.PerseoGui
 				this.labelIp.Visible = true;
 				this.comboIP.Visible = false;
 				this.labelIp.Text = this.Ip[0];
-				string text = this.Ip[0].Split(new char[]
+				string address = this.Ip[0].Split(new char[]
 				{
 					'-'
 				})[0].Trim();
-				this.pictureBoxQR.Image = FormIP.GetQRImage(text);
+				this.pictureBoxQR.Image = FormIP.GetQRImage(address);
 				return;
 			}
 			this.labelIp.Visible = false;
