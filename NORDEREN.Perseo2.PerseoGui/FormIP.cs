@@ -67,12 +67,10 @@ namespace NORDEREN.Perseo2.PerseoGui
 			// loops fill the whole bitmap.
 			BitMatrix bitMatrix = qrcodeWriter.encode(IP, BarcodeFormat.QR_CODE, size, size, null);
 			Bitmap bitmap = new Bitmap(size, size);
-			Color.FromArgb(0, 0, 0);
 			for (int i = 0; i < bitMatrix.Height; i++)
 			{
 				for (int j = 0; j < bitMatrix.Width; j++)
 				{
-					bitmap.GetPixel(j, i);
 					if (bitMatrix[j, i])
 					{
 						bitmap.SetPixel(j, i, Color.Black);
@@ -125,7 +123,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 		private void loadNetworkInformation()
 		{
 			// With no usable address, only the error and retry remain visible.
-			if (this.Ip.Count<string>() == 0)
+			if (this.Ip.Count == 0)
 			{
 				this.labelNetworkError.Visible = true;
 				this.comboIP.Visible = (this.labelIp.Visible = (this.pictureBoxQR.Visible = false));
@@ -133,7 +131,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 			}
 			this.labelNetworkError.Visible = false;
 			this.pictureBoxQR.Visible = true;
-			if (this.Ip.Count<string>() == 1)
+			if (this.Ip.Count == 1)
 			{
 				this.labelIp.Visible = true;
 				this.comboIP.Visible = false;
