@@ -27,17 +27,17 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         public List<LumineaDevice> Devices { get; set; }
         
-        public FormLuminea(List<LumineaDevice> tmpDevices)
+        public FormLuminea(List<LumineaDevice> devices)
         {
             // The list is copied so that adds and removes stay out of the caller's list until it
             // reads Devices. The device objects are still shared, so an edit changes the caller's
             // object directly.
             Devices = new List<LumineaDevice>();
-            Devices.AddRange(tmpDevices);
+            Devices.AddRange(devices);
             InitializeComponent();
         }
 
-        private void FormRF_Load(object sender, EventArgs e)
+        private void FormLuminea_Load(object sender, EventArgs e)
         {
             RefreshDeviceList();
         }
@@ -75,19 +75,18 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         private void bEdit_Click(object sender, EventArgs e)
         {
-            using FormEditLumineaDevice _fld = new FormEditLumineaDevice();
-            LumineaDevice _device = Devices[lvLuminea.SelectedIndices[0]];
+            using FormEditLumineaDevice dlg = new FormEditLumineaDevice();
             // The dialog gets the very object held in Devices, so its edits land in the list
             // before OK is checked.
-            _fld.newLuminea = _device;
-            if (_fld.ShowDialog() == DialogResult.OK)
+            dlg.newLuminea = Devices[lvLuminea.SelectedIndices[0]];
+            if (dlg.ShowDialog() == DialogResult.OK)
             {
-                Devices[lvLuminea.SelectedIndices[0]] = _fld.newLuminea; // Not usefull cause send by ref but I keep this security
+                Devices[lvLuminea.SelectedIndices[0]] = dlg.newLuminea; // Not usefull cause send by ref but I keep this security
                 RefreshDeviceList();
             }
         }
 
-        private void lvRF_SelectedIndexChanged(object sender, EventArgs e)
+        private void lvLuminea_SelectedIndexChanged(object sender, EventArgs e)
         {
             bEdit.Enabled = bRemove.Enabled = (lvLuminea.SelectedIndices.Count > 0);
         }
@@ -170,7 +169,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.lvLuminea.Name = "lvLuminea";
             this.lvLuminea.UseCompatibleStateImageBehavior = false;
             this.lvLuminea.View = View.Details;
-            this.lvLuminea.SelectedIndexChanged += new EventHandler(this.lvRF_SelectedIndexChanged);
+            this.lvLuminea.SelectedIndexChanged += new EventHandler(this.lvLuminea_SelectedIndexChanged);
             // 
             // chDevice
             // 
@@ -194,7 +193,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.Name = "FormLuminea";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.Load += new EventHandler(this.FormRF_Load);
+            this.Load += new EventHandler(this.FormLuminea_Load);
             this.ResumeLayout(false);
         }
 
