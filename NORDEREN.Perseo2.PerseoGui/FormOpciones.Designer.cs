@@ -349,7 +349,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             resources.ApplyResources(this.buttonGeneralCommands, "buttonGeneralCommands");
             this.buttonGeneralCommands.Name = "buttonGeneralCommands";
             this.buttonGeneralCommands.UseVisualStyleBackColor = true;
-            this.buttonGeneralCommands.Click += new System.EventHandler(this.Button1_Click);
+            this.buttonGeneralCommands.Click += new System.EventHandler(this.buttonGeneralCommands_Click);
             // 
             // labelGeneralCommands
             // 

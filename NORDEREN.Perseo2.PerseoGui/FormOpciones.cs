@@ -317,7 +317,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("explorer.exe", "ms-settings:display"));
         }
 
-        private void Button1_Click(object sender, EventArgs e)
+        private void buttonGeneralCommands_Click(object sender, EventArgs e)
         {
             var form = new NORDEREN.Perseo2.PerseoGui.src.gui.FormEditSettingsCommand();
             form.ShowDialog();
