@@ -48,13 +48,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                 comboBoxMicro.Items.Add(deviceName);
             }
 
-            Label multiPantallaLabel = this.labelAvalScreens;
-            Label multiPantallaLabel2 = this.labelPrimary;
             // The screen combos and their labels are enabled only when more than one screen is
             // attached.
             bool multimonitorAvalaible = comboBoxAvailable.Enabled = comboBoxPrimary.Enabled = Screen.AllScreens.Length > 1;
-            multiPantallaLabel2.Enabled = multimonitorAvalaible;
-            multiPantallaLabel.Enabled = multimonitorAvalaible;
+            labelPrimary.Enabled = multimonitorAvalaible;
+            labelAvalScreens.Enabled = multimonitorAvalaible;
 
             if (!Perseo.Instance.License.hasTwoScreens())
             {
@@ -214,7 +212,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             // Stored as the combo index, the same scale read back by getMode when loading.
             Properties.Settings.Default.SpeechRecognizerState = cmbBoxSRState.SelectedIndex;
             Properties.Settings.Default.SpeechRecognizerLanguage = comboBoxSpeechRecognizeLanguages.SelectedIndex != -1 ?
-                (string)languagesCodes[comboBoxSpeechRecognizeLanguages.SelectedIndex] : null;
+                languagesCodes[comboBoxSpeechRecognizeLanguages.SelectedIndex] : null;
             Properties.Settings.Default.SpeechRecognizerThreshold = decimal.ToInt32(numericThreshold.Value);
             if (checkBoxRegistro.Checked)
             {
