@@ -24,11 +24,11 @@ namespace NORDEREN.Perseo2.PerseoGui
       this.labelProximity.Text = string.Format(Properties.Resources.LabelProximity, type);
     }
 
-    private void CardManager_CardRead(ulong value)
+    private void cardReader_CardRead(ulong value)
     {
       // Reads are ignored until this one is handled. Only the branches that keep waiting subscribe
       // again.
-      cardReader.CardRead -= CardManager_CardRead;
+      cardReader.CardRead -= cardReader_CardRead;
 
       if (value == IdProximity)
       {
@@ -44,7 +44,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         Invoke((Action)(() =>
         {
           MessageBox.Show(Properties.Resources.MsgProximitySpecial, Properties.Resources.MsgProximityTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-          cardReader.CardRead += CardManager_CardRead;
+          cardReader.CardRead += cardReader_CardRead;
         }));
       }
       else if (value == 0) // Tarjetas en blanco
@@ -72,7 +72,7 @@ namespace NORDEREN.Perseo2.PerseoGui
           }
           else
           {
-            cardReader.CardRead += CardManager_CardRead;
+            cardReader.CardRead += cardReader_CardRead;
           }
         }));
       }
@@ -84,8 +84,8 @@ namespace NORDEREN.Perseo2.PerseoGui
     /// </summary>
     private void WriteCard(ulong value)
     {
-      MiFareCardWriter lector = new MiFareCardWriter(Properties.Settings.Default.CardKey);
-      if (lector.Write(value))
+      MiFareCardWriter writer = new MiFareCardWriter(Properties.Settings.Default.CardKey);
+      if (writer.Write(value))
       {
         Invoke((Action)(() =>
         {
@@ -112,7 +112,7 @@ namespace NORDEREN.Perseo2.PerseoGui
       try
       {
         cardReader = new MiFareCardReader(Properties.Settings.Default.CardKey);
-        cardReader.CardRead += CardManager_CardRead;
+        cardReader.CardRead += cardReader_CardRead;
         if (!cardReader.Start())
         {
           throw new Exception("Non VELDAREX Proximity PC/SC Card Reader detected");
@@ -140,7 +140,7 @@ namespace NORDEREN.Perseo2.PerseoGui
       // Stops reads from reaching the form after it has closed; a reader that could not be
       // created has none to stop.
       if (cardReader != null)
-        cardReader.CardRead -= CardManager_CardRead;
+        cardReader.CardRead -= cardReader_CardRead;
     }
 
     #region Windows Form Designer generated code
