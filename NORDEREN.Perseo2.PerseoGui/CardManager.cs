@@ -79,8 +79,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         }
         private void ProcessSpecialCard(SpecialCards card)
         {
-            SpecialCards e = card;
-            switch (e)
+            switch (card)
             {
                 case SpecialCards.Empty: break;
                 // Actions on the form go through Parent.Invoke so they run on the UI thread.
@@ -109,7 +108,7 @@ namespace NORDEREN.Perseo2.PerseoGui
                 case SpecialCards.Switch9:
                     // Switch1..Switch9 (ids 4..12) become inputs 0..8; for example Switch9 gives
                     // input 8.
-                    Parent.Invoke(new Action(() => { Parent.input.InputPressed((int)card - 4); })); break;
+                    Parent.Invoke(new Action(() => { Parent.input.InputPressed((int)card - (int)SpecialCards.Switch1); })); break;
                 default:
                     break;
             }
