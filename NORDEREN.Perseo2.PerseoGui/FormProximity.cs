@@ -39,7 +39,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         }));
 
       }
-      else if (value >= 1 && value <= 12) // Tarjetas especiales
+      else if (value >= (ulong)CardManager.SpecialCards.Stop && value <= (ulong)CardManager.SpecialCards.Switch9) // Tarjetas especiales
       {
         Invoke((Action)(() =>
         {
@@ -47,7 +47,7 @@ namespace NORDEREN.Perseo2.PerseoGui
           cardReader.CardRead += cardReader_CardRead;
         }));
       }
-      else if (value == 0) // Tarjetas en blanco
+      else if (value == (ulong)CardManager.SpecialCards.Empty) // Tarjetas en blanco
       {
         // This runs on the thread that raised CardRead, so UI work goes through Invoke.
         this.WriteCard(IdProximity);
