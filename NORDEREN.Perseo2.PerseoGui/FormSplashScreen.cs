@@ -40,18 +40,18 @@ namespace NORDEREN.Perseo2.PerseoGui
             // The screen DC serves as the destination DC; passing a null window handle returns the
             // whole screen's DC.
             IntPtr desktopDC = API.GetDC(IntPtr.Zero);
-            IntPtr compatibleDC1 = API.CreateCompatibleDC(desktopDC);
-            IntPtr bitmap0 = IntPtr.Zero;
-            IntPtr objectDC = IntPtr.Zero;
+            IntPtr memoryDC = API.CreateCompatibleDC(desktopDC);
+            IntPtr hBitmap = IntPtr.Zero;
+            IntPtr oldObject = IntPtr.Zero;
             try
             {
                 // Copying into a Bitmap makes GetHbitmap available whatever Image subtype is
                 // passed in.
                 Bitmap bRedraw = new Bitmap(backgroundImage);
-                bitmap0 = bRedraw.GetHbitmap(Color.FromArgb(0));
+                hBitmap = bRedraw.GetHbitmap(Color.FromArgb(0));
                 // The previous object is kept so it can be selected back before the bitmap is
                 // deleted. GDI does not delete a bitmap that is still selected into a DC.
-                objectDC = API.SelectObject(compatibleDC1, bitmap0);
+                oldObject = API.SelectObject(memoryDC, hBitmap);
                 Size sizNew = bRedraw.Size;
                 Point pNull = new Point(0, 0);
                 // The window keeps its current screen position and takes the image's size. For
@@ -65,17 +65,17 @@ namespace NORDEREN.Perseo2.PerseoGui
                 blend.SourceConstantAlpha = 255;
                 blend.AlphaFormat = API.AC_SRC_ALPHA;
                 // The color key of 0 plays no part, because ULW_ALPHA is the flag passed.
-                API.UpdateLayeredWindow(Handle, desktopDC, ref topLoc, ref sizNew, compatibleDC1,
+                API.UpdateLayeredWindow(Handle, desktopDC, ref topLoc, ref sizNew, memoryDC,
                     ref pNull, 0, ref blend, API.ULW_ALPHA);
                 //clean up using the objects since they are not managed resources
                 bRedraw.Dispose();
                 API.ReleaseDC(IntPtr.Zero, desktopDC);
-                if (bitmap0 != IntPtr.Zero)
+                if (hBitmap != IntPtr.Zero)
                 {
-                    API.SelectObject(compatibleDC1, objectDC);
-                    API.DeleteObject(bitmap0);
+                    API.SelectObject(memoryDC, oldObject);
+                    API.DeleteObject(hBitmap);
                 }
-                API.DeleteDC(compatibleDC1);
+                API.DeleteDC(memoryDC);
             }
             catch (System.Exception)
             {
