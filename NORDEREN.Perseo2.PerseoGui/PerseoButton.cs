@@ -208,8 +208,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                     // This is the largest scale that fits both the width and the height left above
                     // the text. For a 200x100 client with text 20 high, the reserve is 36; a
                     // 128x128 image gets min(1.5625, 0.5) = 0.5 and becomes 64x64.
-                    float ratio = Math.Min((float)ClientSize.Width / (float)img.Size.Width,
-                                           (float)(ClientSize.Height - iTextHeight) / (float)img.Size.Height);
+                    float ratio = Math.Min((float)ClientSize.Width / img.Size.Width,
+                                           (float)(ClientSize.Height - iTextHeight) / img.Size.Height);
                     Image = new Bitmap((int)(img.Size.Width * ratio), (int)(img.Size.Height * ratio));
                     using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(Image))
                         gr.DrawImage(img, 0, 0, img.Size.Width * ratio, img.Size.Height * ratio);
