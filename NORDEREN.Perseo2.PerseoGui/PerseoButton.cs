@@ -99,12 +99,12 @@ namespace NORDEREN.Perseo2.PerseoGui
                 if (celda != null)
                     celda.Play();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                NORDEREN.libUtil.Logger.GetInstance().Error(e1.ToString());
+                NORDEREN.libUtil.Logger.GetInstance().Error(ex.ToString());
                 // Play errors are logged and shown but not rethrown, so a failing cell leaves the
                 // button usable.
-                Program.ShowError(e1);
+                Program.ShowError(ex);
             }
             NORDEREN.libUtil.Logger.GetInstance().Debug("Out");
         }
@@ -118,11 +118,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                 if (celda != null)
                     celda.Stop();
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                NORDEREN.libUtil.Logger.GetInstance().Error(e2.ToString());
-                Console.WriteLine(e2.ToString());
-                Program.ShowError(e2);
+                NORDEREN.libUtil.Logger.GetInstance().Error(ex.ToString());
+                Console.WriteLine(ex.ToString());
+                Program.ShowError(ex);
             }
             System.Windows.Forms.Cursor.Current = Cursors.Default;
             NORDEREN.libUtil.Logger.GetInstance().Debug("Out");
