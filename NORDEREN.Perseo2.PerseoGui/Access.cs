@@ -144,12 +144,12 @@ namespace NORDEREN.Perseo2.PerseoGui
                     case BUT_SCAN: scanningManager.SwitchReleased(); break;
                     case BUT_RAND: ((PerseoButton)tabControl.SelectedTab.Controls[0].Controls[rand]).Up();break;
                     case BUT_NEXT:
-                        PerseoButton button1 = (PerseoButton)tabControl.SelectedTab.Controls[0].Controls[next];
+                        PerseoButton nextButton = (PerseoButton)tabControl.SelectedTab.Controls[0].Controls[next];
                         // Wraps round: with 4 buttons, next runs 0,1,2,3,0. The button is fetched
                         // before advancing.
                         next = (next + 1) % tabControl.SelectedTab.Controls[0].Controls.Count;
 
-                    button1.Up();
+                    nextButton.Up();
                     break; 
                 }
             }catch(Exception ex) { Console.Write(ex.Message); }
