@@ -27,7 +27,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
         public void Init()
         {
-            timer.Tick += new EventHandler(timer_Elapsed);
+            timer.Tick += new EventHandler(timer_Tick);
         }
 
         public void Stop()
@@ -53,7 +53,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         }
 
 
-        private void timer_Elapsed(object sender, EventArgs e)
+        private void timer_Tick(object sender, EventArgs e)
         {
             ScanningNext();
         }
