@@ -41,7 +41,7 @@ namespace NORDEREN.Perseo2.PerseoGui
         // The package is extracted to a temporary folder, and its user file supplies the scenes
         // and categories offered for import.
         tmpPath = Usuario.TempExtract(FileName);
-        tmpUser = Usuario.Load(Path.Combine(tmpPath, "bjc-veldarex.usuario"));
+        tmpUser = Usuario.Load(Path.Combine(tmpPath, Perseo.CFG_FILE));
 
         MostrarEscenas();
         MostrarCategorias();
@@ -163,7 +163,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
               // The user file is left out because its contents are merged below. Every other
               // extracted file overwrites a file of the same name.
-              if (!s.Contains("bjc-veldarex.usuario"))
+              if (!s.Contains(Perseo.CFG_FILE))
               {
                 File.Copy(s, Path.Combine(Perseo.PATH_USER, Path.GetFileName(s)), true);
               }
