@@ -18,13 +18,12 @@ namespace NORDEREN.Perseo2.PerseoGui
 			this.InitializeComponent();
 			string text = Perseo.Instance.License.ToString();
 			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CustomName.dat");
-			string text2 = (File.Exists(path) ? File.ReadAllText(path).Replace('/', ' ').Trim().ToUpper() : "-");
+			string customName = (File.Exists(path) ? File.ReadAllText(path).Replace('/', ' ').Trim().ToUpper() : "-");
 			this.labelAppName.Text += (Util.Isx64() ? " (x64)" : " (x86)");
 			this.labelVersion.Text = this.labelVersion.Text.Trim() + " " + Program.Version;
 			Label label = this.labelLicense;
 			label.Text = label.Text.Trim() + ": " + (string.IsNullOrWhiteSpace(text) ? "-" : text);
-			Label label2 = this.labelBranch;
-			label2.Text = label2.Text.Trim() + ": " + text2;
+			this.labelBranch.Text = this.labelBranch.Text.Trim() + ": " + customName;
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)
@@ -54,13 +53,13 @@ namespace NORDEREN.Perseo2.PerseoGui
 
 		private void llCheck_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			System.Collections.Generic.List<string> list = Perseo.Instance.User.CheckContents();
-			if (list != null)
+			System.Collections.Generic.List<string> missingFiles = Perseo.Instance.User.CheckContents();
+			if (missingFiles != null)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				foreach (string value in list)
+				foreach (string entry in missingFiles)
 				{
-					stringBuilder.Append(value);
+					stringBuilder.Append(entry);
 					stringBuilder.Append('\n');
 				}
 				MessageBox.Show(stringBuilder.ToString(), Resources.FilesMissing, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
