@@ -18,7 +18,7 @@ namespace NORDEREN.Perseo2.PerseoGui
 
 		private void FormDMX_Load(object sender, EventArgs e)
 		{
-			this.lbDMX.Items.Add(0.ToString() + " - " + Resources.DMXDeviceAll);
+			this.lbDMX.Items.Add(DMX.TODOS.ToString() + " - " + Resources.DMXDeviceAll);
 			foreach (Device item in this.Devices)
 			{
 				this.lbDMX.Items.Add(item.ToString());
