@@ -74,7 +74,7 @@ namespace NORDEREN.Perseo2.PerseoGui
             this.comboBoxType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, 42), Size = new Size(240, 23) };
             this.comboBoxType.Items.AddRange(new object[] { "DMX", "Network lamp (IP)" });
             this.comboBoxType.SelectedIndexChanged += new EventHandler(this.comboBoxType_SelectedIndexChanged);
-            this.nupChannel = new NumericUpDown { Minimum = 1, Maximum = 512, Location = new Point(130, 72), Size = new Size(80, 23) };
+            this.nupChannel = new NumericUpDown { Minimum = 1, Maximum = DMX.DMX_SIZE, Location = new Point(130, 72), Size = new Size(80, 23) };
             this.labelSlots = new Label { Location = new Point(12, 104), Size = new Size(358, 20) };
             this.textBoxSlots = new TextBox { Location = new Point(12, 126), Size = new Size(358, 23) };
             this.checkBoxNoTodos = new CheckBox { Text = "Leave out of \"All\"", Location = new Point(12, 158), Size = new Size(358, 24) };

@@ -110,7 +110,7 @@ namespace NORDEREN.Perseo2.PerseoGui.src.gui
             this.comboBoxMode = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, 72), Size = new Size(240, 23) };
             this.comboBoxMode.Items.AddRange(new object[] { "RF + DMX", "DMX", "Wi-Fi" });
             this.comboBoxMode.SelectedIndexChanged += new EventHandler(this.comboBoxMode_SelectedIndexChanged);
-            this.nupBaseDmx = new NumericUpDown { Minimum = 1, Maximum = 512, Location = new Point(130, 102), Size = new Size(80, 23) };
+            this.nupBaseDmx = new NumericUpDown { Minimum = 1, Maximum = DMX.DMX_SIZE, Location = new Point(130, 102), Size = new Size(80, 23) };
             this.textBoxIps = new TextBox { Location = new Point(130, 132), Size = new Size(240, 23) };
             this.comboBoxRango = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, 162), Size = new Size(80, 23) };
             this.comboBoxRango.Items.AddRange(Enum.GetNames(typeof(LumineaDevice.RangoRF)));
