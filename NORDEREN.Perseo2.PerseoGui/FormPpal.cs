@@ -49,7 +49,6 @@ namespace NORDEREN.Perseo2.PerseoGui
 
             FormEdit fEdit = new FormEdit();
             fEdit.nTab = tabControl.SelectedIndex;
-            Escena aEscena = null;
             if (fEdit.ShowDialog() == DialogResult.OK) {
                 // Read again from settings so the rebuild uses the category that is stored now.
                 lastCategoryId = Settings.Default.lastCategory;
@@ -71,7 +70,6 @@ namespace NORDEREN.Perseo2.PerseoGui
             LoadCurrentCategory();
             
             if (fEdit.nTab>=0 && fEdit.nTab<this.currentEscenas.Count) {
-                aEscena = this.currentEscenas[fEdit.nTab];
                 this.tabControl.SelectedIndex = fEdit.nTab;
             }
 
