@@ -779,8 +779,8 @@ namespace NORDEREN.Perseo2.PerseoGui
                 // Buttons were added in the same order as Celdas, so Controls[IndexOf(celda)] is
                 // the button for that cell. For a span, every covered position except the top-left
                 // one is hidden, then the span is set. For example, a cell at row 0 column 1 with
-                // Anchura 2 and Altura 2 hides (1,0), (2,0)... more precisely the buttons at
-                // columns 2, 1 and 2 of rows 0, 1 and 1.
+                // Anchura 2 and Altura 2 hides the buttons at columns 2, 1 and 2 of rows 0, 1
+                // and 1.
                 foreach (Celda celda in escena.Celdas) {
                     if (celda.Anchura > 1 || celda.Altura > 1) {
                         int rowIndex = tabelLayoutPanel.GetCellPosition(tabelLayoutPanel.Controls[escena.Celdas.IndexOf(celda)]).Row;
