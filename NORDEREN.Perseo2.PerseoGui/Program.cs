@@ -371,42 +371,42 @@ namespace NORDEREN.Perseo2.PerseoGui
             {
                 if (msg.Contains("scene"))
                 {
-                    VeldarexMsg obj = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexMsg>(msg);
+                    VeldarexMsg command = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexMsg>(msg);
                     if (Perseo.Instance.Jumper != null)
                     {
-                        Perseo.Instance.Jumper.Run(obj.scene, obj.button);
+                        Perseo.Instance.Jumper.Run(command.scene, command.button);
                     }
                 }
                 else if (msg.Contains("jumpCategory"))
                 {
-                    VeldarexJumpCategory obj = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJumpCategory>(msg);
+                    VeldarexJumpCategory command = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJumpCategory>(msg);
                     if (Perseo.Instance.Jumper != null)
                     {
-                        Perseo.Instance.Jumper.JumpCategory(obj.jumpCategory);
+                        Perseo.Instance.Jumper.JumpCategory(command.jumpCategory);
                     }
                 }
                 else if (msg.Contains("jumpID"))
                 {
-                    VeldarexJumpID obj = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJumpID>(msg);
+                    VeldarexJumpID command = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJumpID>(msg);
                     if (Perseo.Instance.Jumper != null)
                     {
-                        Perseo.Instance.Jumper.Jump(obj.jumpID);
+                        Perseo.Instance.Jumper.Jump(command.jumpID);
                     }
                 }
                 else if (msg.Contains("jump"))
                 {
-                    VeldarexJump obj = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJump>(msg);
+                    VeldarexJump command = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexJump>(msg);
                     if (Perseo.Instance.Jumper != null)
                     {
-                        Perseo.Instance.Jumper.Jump(obj.jump);
+                        Perseo.Instance.Jumper.Jump(command.jump);
                     }
                 }
                 else if (msg.Contains("text"))
                 {
-                    VeldarexText obj = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexText>(msg);
+                    VeldarexText command = Newtonsoft.Json.JsonConvert.DeserializeObject<VeldarexText>(msg);
                     if (Perseo.Instance.Jumper != null)
                     {
-                        Perseo.Instance.Jumper.RunText(obj.text);
+                        Perseo.Instance.Jumper.RunText(command.text);
                     }
                 }
             }
