@@ -61,6 +61,11 @@ namespace NORDEREN.Perseo2.PerseoGui
                 MessageBox.Show(network ? "Enter a name and the lamp's IP addresses." : "Enter a name.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            if (!network && (int)nupChannel.Value + slots.Count - 1 > DMX.DMX_SIZE)
+            {
+                MessageBox.Show("The slots run past channel " + DMX.DMX_SIZE + ": lower the start channel or remove slots.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             DmxDevice.Name = textBoxName.Text.Trim();
             DmxDevice.Code = network ? DMX.UDPCODE : (int)nupChannel.Value;
             DmxDevice.Extra = slots.Count > 0 ? slots : null;

@@ -182,8 +182,12 @@ namespace Perseo.Tests
                     When<FormEditDMX>(e =>
                     {
                         Get<TextBox>(e, "textBoxName").Text = "Spot";
-                        Get<NumericUpDown>(e, "nupChannel").Value = 10;
+                        Get<NumericUpDown>(e, "nupChannel").Value = 509;
                         Get<TextBox>(e, "textBoxSlots").Text = "r, g, b, 255, -1";
+                        CloseMessageBox();
+                        Press(e, "buttonOK");
+                        Assert.Equal(DialogResult.None, e.DialogResult);
+                        Get<NumericUpDown>(e, "nupChannel").Value = 508;
                         Press(e, "buttonOK");
                     });
                     Press(d, "bAdd");
@@ -199,7 +203,7 @@ namespace Perseo.Tests
                     Assert.Equal("IP (127.0.0.1) - Old", list.Items[1]);
                     list.SelectedIndex = 1;
                     Press(d, "bRemove");
-                    Assert.Equal(new[] { "DMX (10) - Spot" }, list.Items.Cast<string>().Skip(1));
+                    Assert.Equal(new[] { "DMX (508) - Spot" }, list.Items.Cast<string>().Skip(1));
                     Press(d, "buttonOK");
                 });
                 Press(f, "buttonDMX");
@@ -207,7 +211,7 @@ namespace Perseo.Tests
             });
             Device spot = Usuario.Load(NORDEREN.Perseo2.libperseo.Perseo.FILE_USER).DmxDevices.Single();
             Assert.Equal("Spot", spot.Name);
-            Assert.Equal(10, spot.Code);
+            Assert.Equal(508, spot.Code);
             Assert.Equal(new[] { "R", "G", "B", "255", "-1" }, (List<string>)spot.Extra);
         });
 

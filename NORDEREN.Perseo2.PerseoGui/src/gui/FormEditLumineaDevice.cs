@@ -23,6 +23,8 @@ namespace NORDEREN.Perseo2.PerseoGui.src.gui
             LumineaDevice.newCarpet, LumineaDevice.newFountain, LumineaDevice.newCourtain, LumineaDevice.newSky,
             LumineaDevice.newPool, LumineaDevice.newLedLine, () => new LumineaDevice() };
         private LumineaDevice device;
+        // The slots of the light entry that createFamilyDevices lays from the base address in DMX modes.
+        private const int LightSlots = 8;
 
         private ComboBox comboBoxType;
         private TextBox textBoxName;
@@ -88,6 +90,11 @@ namespace NORDEREN.Perseo2.PerseoGui.src.gui
             if (textBoxName.Text.Trim().Length == 0 || !ips.All(s => IPAddress.TryParse(s, out ip)) || (mode == LumineaDevice.ConfigMode.WIFI && ips.Count == 0))
             {
                 MessageBox.Show("Enter a name, and the IP addresses for Wi-Fi.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (mode != LumineaDevice.ConfigMode.WIFI && (int)nupBaseDmx.Value + LightSlots - 1 > DMX.DMX_SIZE)
+            {
+                MessageBox.Show("The light's " + LightSlots + " slots run past channel " + DMX.DMX_SIZE + ": lower the base DMX address.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             device.Name = textBoxName.Text.Trim();
